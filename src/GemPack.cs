@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GemPack : RItem {
+
+    public int gemsAwarded;
+}
