@@ -89,13 +89,13 @@ public class RPlayerData
 		}
 
 		public void addCard(string tName){
-			RCollectible RC = RPHGlobal.instance.collectibleLibrary.getCardByName(tName);
+			RCollectible RC = MITEVIK.instance.collectibleLibrary.getCardByName(tName);
 
 			Rarity rarity = RC.rarity;
 
 			Debug.Log("Card awarded: " + tName + "\nCard rarity: " + rarity.ToString());
 			// Runs for every copy awarded, duplicates included.
-			RPHGlobal.instance.gpgAchievements.awardCardAchievement(rarity);
+			MITEVIK.instance.gpgAchievements.awardCardAchievement(rarity);
 
 			if (!inventory.ContainsKey(tName)) {
 				inventory.Add(tName,1);

@@ -968,7 +968,7 @@ namespace MITEVIK
 
         public void toTown()
         {
-            MITEVIK.instance.loadScene("RMain", loadingScreen: true);
+            MITEVIK.instance.loadScene("RMain", tIsSplash: false);
         }
     }
 }

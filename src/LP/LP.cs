@@ -1,0 +1,3 @@
+// Imported by RDialogueBox, RFoodGrab, RHotChocolate and RHotChocolateRotator; nothing in it is used.
+namespace LP {
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Mouse buttons as Input.GetMouseButton* numbers them.
+/// </summary>
+public enum MouseButton {
+	LEFTMOUSEBUTTON = 0,
+}

@@ -1,0 +1,3 @@
+// Imported by RStoreDialogue; nothing in it is used.
+namespace Stores {
+}

@@ -1,0 +1,5 @@
+// Stand-in for UnityEngine.EventSystems.IEventSystemHandler (Unity engine): the base of the event handler interfaces.
+namespace UnityEngine.EventSystems {
+    public interface IEventSystemHandler {
+    }
+}

@@ -1,0 +1,162 @@
+// Stand-in for UnityEngine.Events.UnityEventBase (Unity engine): persistent (Inspector) calls, then code listeners.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine.Events {
+    [Serializable]
+    public abstract class UnityEventBase {
+        // One Inspector-set call: a target object, a method name and at most one fixed argument
+        // (Unity's PersistentCall + ArgumentCache). Serializable so Instantiate copies it and remaps target.
+        [Serializable]
+        public class PersistentCall {
+            public enum Mode { Void, Object, Int, Float, String, Bool }
+
+            public UnityEngine.Object target;
+            public string methodName;
+            public Mode mode;
+            public UnityEngine.Object objectArgument;
+            public int intArgument;
+            public float floatArgument;
+            public string stringArgument;
+            public bool boolArgument;
+        }
+
+        [SerializeField] private List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
+        [NonSerialized] private List<Delegate> m_Calls = new List<Delegate>();
+
+        // Removes the listeners added from code; the persistent (Inspector) calls stay.
+        public void RemoveAllListeners() {
+            if (m_Calls != null) {
+                m_Calls.Clear();
+            }
+        }
+
+        // Host helper: adds an Inspector-style call. target is a Component, or a GameObject (then the method is
+        // looked up on the GameObject itself and then on its components in order). argument: null (no parameter),
+        // a UnityEngine.Object, int, float, string or bool.
+        public void AddPersistentListener(UnityEngine.Object target, string methodName, object argument = null) {
+            PersistentCall call = new PersistentCall();
+            call.target = target;
+            call.methodName = methodName;
+            if (argument == null) {
+                call.mode = PersistentCall.Mode.Void;
+            } else if (argument is UnityEngine.Object o) {
+                call.mode = PersistentCall.Mode.Object;
+                call.objectArgument = o;
+            } else if (argument is int i) {
+                call.mode = PersistentCall.Mode.Int;
+                call.intArgument = i;
+            } else if (argument is float f) {
+                call.mode = PersistentCall.Mode.Float;
+                call.floatArgument = f;
+            } else if (argument is string s) {
+                call.mode = PersistentCall.Mode.String;
+                call.stringArgument = s;
+            } else if (argument is bool b) {
+                call.mode = PersistentCall.Mode.Bool;
+                call.boolArgument = b;
+            } else {
+                throw new ArgumentException("A persistent argument must be a UnityEngine.Object, int, float, string or bool, not " + argument.GetType());
+            }
+            object receiver;
+            MethodInfo method;
+            if (!((object)target == null) && !Resolve(call, out receiver, out method)) {
+                throw new ArgumentException("No method " + methodName + " taking " + call.mode + " found on " + target.GetType());
+            }
+            m_PersistentCalls.Add(call);
+        }
+
+        protected void AddCall(Delegate call) {
+            if (m_Calls == null) {
+                m_Calls = new List<Delegate>();
+            }
+            m_Calls.Add(call);
+        }
+
+        protected void RemoveCall(Delegate call) {
+            if (m_Calls != null) {
+                m_Calls.RemoveAll(d => d.Equals(call));
+            }
+        }
+
+        // Runs the persistent calls and returns the code listeners as they were when the invocation began.
+        protected Delegate[] InvokePersistentCalls() {
+            Delegate[] calls = m_Calls == null ? new Delegate[0] : m_Calls.ToArray();
+            if (m_PersistentCalls != null) {
+                foreach (PersistentCall call in m_PersistentCalls.ToArray()) {
+                    if (call.target == null) {
+                        continue;
+                    }
+                    object receiver;
+                    MethodInfo method;
+                    if (!Resolve(call, out receiver, out method)) {
+                        continue;
+                    }
+                    object[] args;
+                    switch (call.mode) {
+                        case PersistentCall.Mode.Object: args = new object[] { call.objectArgument }; break;
+                        case PersistentCall.Mode.Int: args = new object[] { call.intArgument }; break;
+                        case PersistentCall.Mode.Float: args = new object[] { call.floatArgument }; break;
+                        case PersistentCall.Mode.String: args = new object[] { call.stringArgument }; break;
+                        case PersistentCall.Mode.Bool: args = new object[] { call.boolArgument }; break;
+                        default: args = new object[0]; break;
+                    }
+                    try {
+                        method.Invoke(method.IsStatic ? null : receiver, args);
+                    } catch (TargetInvocationException e) {
+                        System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                    }
+                }
+            }
+            return calls;
+        }
+
+        private static bool Resolve(PersistentCall call, out object receiver, out MethodInfo method) {
+            receiver = call.target;
+            method = FindMethod(call.target.GetType(), call);
+            if (method != null) {
+                return true;
+            }
+            GameObject go = call.target as GameObject;
+            if (go != null) {
+                foreach (Component c in go.GetComponents<Component>()) {
+                    method = FindMethod(c.GetType(), call);
+                    if (method != null) {
+                        receiver = c;
+                        return true;
+                    }
+                }
+            }
+            return false;
+        }
+
+        // Public or not, declared on the type or inherited; the most-derived declaration wins.
+        private static MethodInfo FindMethod(Type type, PersistentCall call) {
+            const BindingFlags flags = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public
+                | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+            for (Type t = type; t != null && t != typeof(object); t = t.BaseType) {
+                foreach (MethodInfo m in t.GetMethods(flags)) {
+                    if (m.Name == call.methodName && Accepts(m.GetParameters(), call)) {
+                        return m;
+                    }
+                }
+            }
+            return null;
+        }
+
+        private static bool Accepts(ParameterInfo[] p, PersistentCall call) {
+            switch (call.mode) {
+                case PersistentCall.Mode.Void: return p.Length == 0;
+                case PersistentCall.Mode.Object:
+                    return p.Length == 1 && !p[0].ParameterType.IsValueType
+                        && ((object)call.objectArgument == null || p[0].ParameterType.IsInstanceOfType(call.objectArgument));
+                case PersistentCall.Mode.Int: return p.Length == 1 && p[0].ParameterType == typeof(int);
+                case PersistentCall.Mode.Float: return p.Length == 1 && p[0].ParameterType == typeof(float);
+                case PersistentCall.Mode.String: return p.Length == 1 && p[0].ParameterType == typeof(string);
+                case PersistentCall.Mode.Bool: return p.Length == 1 && p[0].ParameterType == typeof(bool);
+            }
+            return false;
+        }
+    }
+}

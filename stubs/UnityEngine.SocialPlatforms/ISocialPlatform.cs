@@ -1,0 +1,10 @@
+// Stand-in for UnityEngine.SocialPlatforms.ISocialPlatform (Unity Social API): what Social forwards to.
+using System;
+
+namespace UnityEngine.SocialPlatforms {
+    public interface ISocialPlatform {
+        ILocalUser localUser { get; }
+        void ReportProgress(string achievementID, double progress, Action<bool> callback);
+        void ShowAchievementsUI();
+    }
+}

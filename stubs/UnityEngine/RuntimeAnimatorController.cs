@@ -1,0 +1,12 @@
+// Stand-in for UnityEngine.RuntimeAnimatorController (Unity engine): the set of clips an Animator can play.
+namespace UnityEngine {
+    public class RuntimeAnimatorController : Object {
+        public AnimationClip[] animationClips { get; set; } = new AnimationClip[0];
+
+        public RuntimeAnimatorController() { }
+
+        public RuntimeAnimatorController(params AnimationClip[] clips) {
+            animationClips = clips;
+        }
+    }
+}
