@@ -102,6 +102,23 @@ namespace UnityEngine {
             }
         }
 
+        // A new game script gets what Unity's serializer gives it: empty strings, arrays and lists, and
+        // instances of [Serializable] classes (such as UnityEvent) in place of null serialized fields.
+        internal static void FillSerializedDefaults(Component c) {
+            for (Type t = c.GetType(); t != null && t.Assembly != Engine; t = t.BaseType) {
+                foreach (var f in t.GetFields(Declared)) {
+                    if (f.IsLiteral || f.IsNotSerialized || f.IsInitOnly || f.GetValue(c) != null) continue;
+                    if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
+                    Type ft = f.FieldType;
+                    if (!IsSerializable(ft, true) || typeof(Object).IsAssignableFrom(ft)) continue;
+                    if (ft == typeof(string)) f.SetValue(c, "");
+                    else if (ft.IsArray) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if (ft.GetConstructor(Declared & ~BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null) != null)
+                        f.SetValue(c, Activator.CreateInstance(ft, true));
+                }
+            }
+        }
+
         static bool IsSerializable(Type t, bool allowCollection) {
             if (t.IsPrimitive || t == typeof(string) || t.IsEnum) return true;
             if (typeof(Object).IsAssignableFrom(t)) return true;

@@ -20,17 +20,18 @@ namespace UnityEngine {
 
         bool Ready() {
             if (m_Waiting is WaitForSeconds) return Time.frameCount > m_YieldFrame && Time.Reached(m_ResumeAt);
-            if (m_Waiting is WaitUntil wu) {
-                if (Time.frameCount <= m_YieldFrame) return false;
-                try {
-                    return wu.m_Predicate == null || wu.m_Predicate();
-                } catch (Exception e) {
-                    World.ReportException(e);
-                    return false;
-                }
-            }
+            if (m_Waiting is WaitUntil wu) return Time.frameCount > m_YieldFrame && Holds(wu);
             if (m_Waiting is Coroutine co) return co.m_Done;
             return Time.frameCount > m_YieldFrame;
+        }
+
+        static bool Holds(WaitUntil wu) {
+            try {
+                return wu.m_Predicate == null || wu.m_Predicate();
+            } catch (Exception e) {
+                World.ReportException(e);
+                return false;
+            }
         }
 
         // Runs the coroutine until its next yield (or its end).
@@ -57,6 +58,7 @@ namespace UnityEngine {
                     m_Stack.Push(nested);           // a bare IEnumerator runs as a nested coroutine
                     continue;
                 }
+                if (cur is WaitUntil until && Holds(until)) continue;   // checked at once, as Unity's CustomYieldInstruction is
                 m_Waiting = cur;
                 m_YieldFrame = Time.frameCount;
                 if (cur is Coroutine child && !child.m_Done) child.m_Waiter = this;

@@ -112,6 +112,7 @@ namespace UnityEngine {
                 if (rc.m_Type0 != null && GetComponent(rc.m_Type0) == null) AddComponent(rc.m_Type0);
             }
             var c = (Component)Activator.CreateInstance(componentType, true);
+            Cloning.FillSerializedDefaults(c);
             Attach(c);
             World.RefreshComponent(c);
             return c;
