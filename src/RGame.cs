@@ -441,13 +441,13 @@ public class RGame : RLevel
         while (tValueTracker < tTarget)
         {
             tValueTracker += (tTarget - tValue) * Time.deltaTime / tempDuration;
-            float temp = tValueTracker;
-            bgm.pitch = temp;
-            Time.timeScale = temp;
             if (tValueTracker > tTarget)
             {
                 tValueTracker = tTarget;
             }
+            float temp = tValueTracker;
+            bgm.pitch = temp;
+            Time.timeScale = temp;
             yield return null;
         }
     }

@@ -45,7 +45,7 @@ public class RPizzacade : MonoBehaviour {
 			isReset = true;
 
 			RPlayerData.deleteData();
-			RPlayerData.loadData();
+			gameData = RPlayerData.loadData();
 		}
 	}
 
