@@ -10,11 +10,15 @@ public abstract class EngineTest : IDisposable {
     protected readonly string dataPath;
 
     protected EngineTest() {
-        Host.Reset();
         dataPath = Path.Combine(Path.GetTempPath(), "engine-test-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dataPath);
+        Relaunch();
+    }
+
+    // A fresh app start over the same save folder: a new world, and the game's statics back to their start values.
+    protected void Relaunch() {
+        Host.Reset();
         Application.persistentDataPath = dataPath;
-        // Statics of the game's own scripts that outlive a scene (as a fresh app start would have them).
         MITEVIK.MITEVIK.instance = null;
         MITEVIK.RDailyReward.isCollected = false;
         MITEVIK.RBuilding.isReady = true;
