@@ -528,6 +528,7 @@ namespace MITEVIK {
             // Waits for the start sound plus one second so it is not cut off by the scene change.
             yield return new WaitForSeconds(gameStartSFX.length + 1);
 
+            MITEVIK.instance.modDict = modDict;
             // Not a splash load, so the loading screen stays up for 5 seconds before the game
             // scene loads.
             MITEVIK.instance.loadScene("RGame", false, 5f);
