@@ -11,6 +11,10 @@ public class FoodMarchManager : MITEVIK.RMinigame
     public int foodsToWin = 5;
     public FoodMarchInputManager inputManager;
     public TextMeshProUGUI scoreText;
+    /// <summary>
+    /// The round's foods, held inactive until main sets them marching.
+    /// </summary>
+    public GameObject foods;
 
     bool _isRunning;
 
@@ -19,6 +23,7 @@ public class FoodMarchManager : MITEVIK.RMinigame
         base.main();
         _isRunning = true;
         inputManager.enabled = true;
+        foods.SetActive(true);
         game.timer.onTimeOut += TimeUp;
         updateUI();
     }

@@ -11,4 +11,13 @@ public class FoodMarchPawn : RFood
     {
         transform.position += new Vector3(marchSpeed * Time.deltaTime, 0, 0);
     }
+
+    void OnTriggerEnter2D(Collider2D tCollider)
+    {
+        // A catcher takes the food away (its teleport effect plays there), whether it matched or not.
+        if (tCollider.GetComponent<FoodMarchFoodCatcher>() != null)
+        {
+            Destroy(gameObject);
+        }
+    }
 }
