@@ -96,7 +96,7 @@ namespace MITEVIK
             RCollectible rCollectible = tGO.GetComponent<RCollectible>();
 
             rCollectible.displayCard();
-            tGO.transform.SetParent(displayObject.transform, false);
+            tGO.transform.SetParent(cardDisplay.transform, false);
             tGO.transform.localPosition = new Vector3(0f, -0.85f, 0f);
             tGO.transform.localScale = Vector3.one * 1f;
 
