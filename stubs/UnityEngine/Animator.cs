@@ -87,8 +87,14 @@ namespace UnityEngine {
         public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
         public float GetFloat(int id) { return m_Parameters.TryGetValue(id, out object v) && v is float f ? f : 0f; }
 
-        // Called by the frame loop while the Animator is enabled and its object active: fires due events.
-        void Update() {
+        // Enabling the Animator (or activating its object) enters the controller's default state, as Unity does.
+        void OnEnable() {
+            if (m_Controller != null && m_Controller.defaultState != null) Play(m_Controller.defaultState);
+        }
+
+        // Called by the frame loop after coroutines and invokes, as Unity's animation step comes after them, while
+        // the Animator is enabled and its object active: fires due events.
+        void ProcessAnimation() {
             if (m_Pending == null || Time.frameCount <= m_PlayFrame) return;
             m_StateTime += Time.deltaTime;
             int version = m_Version;

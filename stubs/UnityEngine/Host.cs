@@ -31,7 +31,7 @@ namespace UnityEngine {
             Resetting?.Invoke();
         }
 
-        // One frame: Start for new components, FixedUpdate, Update (Animator events included), coroutines, invokes,
+        // One frame: Start for new components, FixedUpdate, Update, coroutines, invokes, Animator events,
         // LateFrame, due destroys, the pending scene load, then Input.NextFrame().
         public static void Frame(float dt = 1f / 60f) {
             Time.Advance(dt);
@@ -41,6 +41,7 @@ namespace UnityEngine {
             World.UpdatePhase(live, "Update");
             World.CoroutinePhase();
             World.InvokePhase();
+            World.UpdatePhase(live, "ProcessAnimation");
             try {
                 LateFrame?.Invoke();
             } catch (Exception e) {

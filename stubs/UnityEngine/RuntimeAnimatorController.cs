@@ -3,6 +3,9 @@ namespace UnityEngine {
     public class RuntimeAnimatorController : Object {
         public AnimationClip[] animationClips { get; set; } = new AnimationClip[0];
 
+        // Host: the controller's default state (a state name), which an Animator enters whenever it is enabled.
+        public string defaultState { get; set; }
+
         public RuntimeAnimatorController() { }
 
         public RuntimeAnimatorController(params AnimationClip[] clips) {
