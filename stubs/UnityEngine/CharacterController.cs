@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.CharacterController (Unity engine): SimpleMove on flat ground.
 namespace UnityEngine {
-    public class CharacterController : Component {
+    public class CharacterController : Collider {
         // Moves by speed per second over the ground (y of speed is ignored); the ground is flat, so
         // the controller stays grounded and the call returns true.
         public bool SimpleMove(Vector3 speed) {
