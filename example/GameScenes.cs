@@ -112,6 +112,8 @@ public static class GameScenes {
             r.onAwardCoins = new UnityEvent();
             r.onAwardGems = new UnityEvent();
             r.onNewCard = new UnityEvent();
+            r.onAwardCoins.AddPersistentListener(r, "incrementCoins");
+            r.onAwardGems.AddPersistentListener(r, "incrementGems");
         });
 
         var prefab = Host.Prefab("Game Prefab", root => {
@@ -217,9 +219,10 @@ public static class GameScenes {
             mods.folders[r] = Child(mods.transform, RarityNames[r]);
             collectibles.rarityParents[r] = Child(collectibles.transform, RarityNames[r]).transform;
         }
-        var gemReward = Add<RCollectible>(collectibles.transform, "Gem Reward", false);
-        gemReward.gameObject.AddComponent<RGemCollectible>();
-        collectibles.gemRewardTemplate = gemReward;
+        collectibles.gemRewardTemplate = Host.Prefab("Gem Reward", go => {
+            go.AddComponent<SpriteRenderer>().sprite = new Sprite("Gem");
+            go.AddComponent<RGemCollectible>().gemText = Add<TextMeshPro>(go.transform, "Gem Text");
+        }).AddComponent<RCollectible>();
 
         foreach (var info in Cards) {
             int r = (int)info.rarity;

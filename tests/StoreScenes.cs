@@ -23,20 +23,6 @@ public static class StoreScenes {
     public static MGallery gallery;
     public static RGameShow show;
 
-    // The Game Prefab, with the parts of its reward prefab the Inspector wires: a duplicate's payout events call
-    // the reward's own incrementCoins/incrementGems, and the gem reward template is a prefab with its label.
-    public static GameObject RegisterGamePrefab() {
-        var prefab = GameScenes.RegisterGamePrefab();
-        var m = prefab.GetComponent<Manager>();
-        m.reward.onAwardCoins.AddPersistentListener(m.reward, "incrementCoins");
-        m.reward.onAwardGems.AddPersistentListener(m.reward, "incrementGems");
-        m.collectibleLibrary.gemRewardTemplate = Host.Prefab("Gem Reward", go => {
-            go.AddComponent<SpriteRenderer>().sprite = new Sprite("Gem");
-            go.AddComponent<RGemCollectible>().gemText = Add<TextMeshPro>(go.transform, "Gem Text");
-        }).AddComponent<RCollectible>();
-        return prefab;
-    }
-
     // The data file shipped with the game's code: src/MITEVIK/Resources/Trivia.xml.
     public static TextAsset Trivia([CallerFilePath] string here = "") {
         string path = Path.Combine(Path.GetDirectoryName(here), "..", "src", "MITEVIK", "Resources", "Trivia.xml");

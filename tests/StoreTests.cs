@@ -20,7 +20,7 @@ using R = MITEVIK.Rarity;
 
 public class StoreTests : EngineTest {
     public StoreTests() {
-        StoreScenes.RegisterGamePrefab();
+        GameScenes.RegisterGamePrefab();
         Host.RegisterScene("RMain", () => { });   // the town: these jobs only leave for it
         StoreScenes.RegisterStore2();
         StoreScenes.RegisterStore();
