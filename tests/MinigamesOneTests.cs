@@ -152,6 +152,7 @@ public class MinigamesOneTests : EngineTest {
             Click("Next Button");
         }
         Assert.Equal(300, Finish(1).score);
+        Assert.Empty(Host.exceptions);
     }
 
     // ---- M9 Pizza Race ----
