@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using MITEVIK;
 using TMPro;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 using Manager = MITEVIK.MITEVIK;
 
@@ -84,13 +83,10 @@ public static class GameScenes {
         return Host.Prefab(name, go => go.AddComponent<SpriteRenderer>().sprite = new Sprite(name));
     }
 
-    static RMonoButton MonoButton(GameObject go, Object target, string method) {
+    // An RMonoButton on a sprite: its release calls method on target.
+    public static RMonoButton MonoButton(GameObject go, Object target, string method) {
         var b = go.AddComponent<RMonoButton>();
         b.sr = go.GetComponent<SpriteRenderer>();
-        b.pressedEvent = new UnityEvent();
-        b.releasedEvent = new UnityEvent();
-        b.hoverOverEvent = new UnityEvent();
-        b.hoverOutEvent = new UnityEvent();
         if (target != null) b.releasedEvent.AddPersistentListener(target, method);
         return b;
     }
@@ -108,10 +104,6 @@ public static class GameScenes {
             r.coinRewardUncommon = 50;
             r.coinRewardRare = 5;
             r.coinRewardLegendary = 10;
-            r.onStart = new UnityEvent();
-            r.onAwardCoins = new UnityEvent();
-            r.onAwardGems = new UnityEvent();
-            r.onNewCard = new UnityEvent();
             r.onAwardCoins.AddPersistentListener(r, "incrementCoins");
             r.onAwardGems.AddPersistentListener(r, "incrementGems");
         });
@@ -136,7 +128,6 @@ public static class GameScenes {
             var transitions = Add<MITEVIK.RTransition>(t, "Transitions");
             transitions.anim = transitions.gameObject.AddComponent<Animator>();
             transitions.loadingIcon = Child(transitions.transform, "Loading Icon", false);
-            transitions.onCovered = new UnityEvent();
             m.transitions = transitions;
             m.loadingScreen = Child(t, "Loading Screen", false);
             m.splashScreen = Child(t, "Splash Screen", true);
@@ -288,6 +279,14 @@ public static class GameScenes {
         d.submitButton = Add<Button>(ui, "Open Door");
         d.submitButton.onClick.AddPersistentListener(d, "onSubmit");
         return d;
+    }
+
+    // An app start as the host does it: the Game Prefab, the splash and the hub registered, the splash opened.
+    public static void OpenSplash() {
+        RegisterGamePrefab();
+        RegisterSplash("RInit");
+        RegisterHub();
+        Host.LoadSceneNow("RInit");
     }
 
     // ---- (b) the splash scene ----

@@ -6,10 +6,7 @@ using UnityEngine;
 public static class Program {
     public static int Main() {
         Host.echoLog = true;
-        GameScenes.RegisterGamePrefab();
-        GameScenes.RegisterSplash("RInit");
-        GameScenes.RegisterHub();
-        Host.LoadSceneNow("RInit");
+        GameScenes.OpenSplash();
         bool reached = Host.RunUntil(() => Host.sceneName == "RMain", 60f);
         Host.Run(1f);   // the hub's first second: Awake, Start, initTown
         Host.Quit();    // OnApplicationQuit: the manager saves the player data

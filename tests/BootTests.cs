@@ -13,10 +13,7 @@ using PlayerData = MITEVIK.RPlayerData;
 public class BootTests : EngineTest {
     // One app start: the host registers the assets, opens the splash and runs until the hub has loaded.
     static bool Boot() {
-        GameScenes.RegisterGamePrefab();
-        GameScenes.RegisterSplash("RInit");
-        GameScenes.RegisterHub();
-        Host.LoadSceneNow("RInit");
+        GameScenes.OpenSplash();
         return Host.RunUntil(() => Host.sceneName == "RMain", 30f);
     }
 
@@ -53,10 +50,7 @@ public class BootTests : EngineTest {
 
     [Fact]
     public void Boot_PriceAdjustorInSceneHoldsSplash() {
-        GameScenes.RegisterGamePrefab();
-        GameScenes.RegisterSplash("RInit");
-        GameScenes.RegisterHub();
-        Host.LoadSceneNow("RInit");
+        GameScenes.OpenSplash();
         new GameObject("PriceAdjustor");
         Assert.False(Host.RunUntil(() => Host.sceneName == "RMain", 15f));
         Assert.Contains("WE MADE IT!", Host.log);

@@ -7,14 +7,11 @@ static class GlobalScenes {
     public static readonly string[] rarities = { "Common", "Uncommon", "Rare", "Legendary" };
 
     public static GameObject Go(string name, Transform parent = null, bool active = true) {
-        var go = new GameObject(name);
-        if (parent != null) go.transform.SetParent(parent, false);
-        go.SetActive(active);
-        return go;
+        return GameScenes.Child(parent, name, active);
     }
 
     public static T Ui<T>(string name, Transform parent) where T : Component {
-        return Go(name, parent).AddComponent<T>();
+        return GameScenes.Add<T>(parent, name);
     }
 
     // A button whose OnClick the scene wires to target.method.

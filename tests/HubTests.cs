@@ -6,7 +6,6 @@ using MITEVIK;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.EventSystems;
-using UnityEngine.Events;
 using UnityEngine.UI;
 using Xunit;
 using Manager = MITEVIK.MITEVIK;
@@ -410,9 +409,6 @@ public class HubTests : EngineTest {
         var calls = new List<string>();
         var host = new GameObject("Animated");
         var relay = host.AddComponent<RAnimationEvent>();
-        relay.onAnimationBegin = new UnityEvent();
-        relay.onAnimationComplete = new UnityEvent();
-        relay.onAnimationTimeOutComplete = new UnityEvent();
         relay.onAnimationBegin.AddListener(() => calls.Add("begin"));
         relay.onAnimationComplete.AddListener(() => calls.Add("complete"));
         relay.onAnimationTimeOutComplete.AddListener(() => calls.Add("timeout"));

@@ -1,28 +1,15 @@
 // Builds the prefabs of Hydrate, PBJ Cross Fire, Pizza Race, Food Grab and Hot Chocolate as the prefabs hold them
-// (RunScene.MinigamePrefab adds the Animator and standard clips; Body, in MinigamesTwoScenes.cs, is the physics engine).
+// (RunScene.MinigamePrefab adds the Animator and standard clips; Body and the small builders At, Collide, Cam and
+// ScreenAt are MinigamesTwoScenes').
 using MITEVIK;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using static GameScenes;
+using static MinigamesTwoScenes;
 
 static class MinigamesOneScenes {
-    static GameObject At(Transform parent, string name, float x, float y, float z = 0f, bool active = true) {
-        var go = Child(parent, name, active);
-        go.transform.localPosition = new Vector3(x, y, z);
-        return go;
-    }
-
-    static Body Collide(GameObject go, float radius, bool isTrigger = false, bool moves = false, bool is3D = false) {
-        if (is3D) go.AddComponent<BoxCollider>(); else go.AddComponent<BoxCollider2D>();
-        var b = go.AddComponent<Body>();
-        b.radius = radius;
-        b.isTrigger = isTrigger;
-        b.moves = moves;
-        return b;
-    }
-
     // An Animator holding the clips, entering defaultState when enabled (null: none).
     static Animator Anim(GameObject go, string defaultState, params AnimationClip[] clips) {
         var a = go.AddComponent<Animator>();
@@ -38,14 +25,6 @@ static class MinigamesOneScenes {
         return sr;
     }
 
-    // A 2D minigame's own camera (RGame turns its camera off for it), with the raycaster drags need.
-    static Camera Cam(Transform parent) {
-        var cam = Add<Camera>(parent, "Camera");
-        cam.transform.localPosition = new Vector3(0f, 0f, -10f);
-        cam.gameObject.AddComponent<Physics2DRaycaster>();
-        return cam;
-    }
-
     // A UI button whose onClick calls the methods on target.
     static GameObject Button(Transform parent, string name, Object target, params string[] methods) {
         var go = Child(parent, name);
@@ -53,11 +32,6 @@ static class MinigamesOneScenes {
         var b = go.AddComponent<Button>();
         foreach (string m in methods) b.onClick.AddPersistentListener(target, m);
         return go;
-    }
-
-    public static Vector2 ScreenAt(Vector3 world) {
-        Vector3 s = Camera.main.WorldToScreenPoint(world);
-        return new Vector2(s.x, s.y);
     }
 
     // ---- M7 Hydrate: the cup tilts from 0; 40–80 degrees pours into the glass, 95–130 into the drain ----

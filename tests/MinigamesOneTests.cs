@@ -29,7 +29,7 @@ public class MinigamesOneTests : EngineTest {
     static void Click(string button) { Assert.True(Pointer.Click(GameObject.Find(button))); }
 
     static void DragTo(Component item, Vector3 world) {
-        Assert.True(Pointer.Drag(item.gameObject, S.ScreenAt(item.transform.position), S.ScreenAt(world)));
+        Assert.True(Pointer.Drag(item.gameObject, MinigamesTwoScenes.ScreenAt(item.transform.position), MinigamesTwoScenes.ScreenAt(world)));
     }
 
     static void Touch(float x, TouchPhase phase) {

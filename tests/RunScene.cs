@@ -25,7 +25,6 @@ using System.Collections.Generic;
 using MITEVIK;
 using TMPro;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 public static class RunScene {
@@ -210,14 +209,8 @@ public static class RunScene {
     // A sprite the player taps (RMonoButton: its release calls method on target).
     static GameObject TapTarget(GameObject root, string name, UnityEngine.Object target, string method, bool active) {
         var go = GameScenes.Child(root.transform, name, active);
-        var b = go.AddComponent<RMonoButton>();
-        b.sr = go.AddComponent<SpriteRenderer>();
-        b.sr.sprite = new Sprite(name);
-        b.pressedEvent = new UnityEvent();
-        b.releasedEvent = new UnityEvent();
-        b.hoverOverEvent = new UnityEvent();
-        b.hoverOutEvent = new UnityEvent();
-        b.releasedEvent.AddPersistentListener(target, method);
+        go.AddComponent<SpriteRenderer>().sprite = new Sprite(name);
+        GameScenes.MonoButton(go, target, method);
         return go;
     }
 }

@@ -14,6 +14,7 @@ using MGallery = MITEVIK.RGallery;
 using MModifier = MITEVIK.RModifier;
 using MData = MITEVIK.RPlayerData;
 using MStore = MITEVIK.RStore;
+using static GameScenes;
 
 public static class StoreScenes {
     // The components of the scene built last, for the tests to tap and read.
@@ -28,9 +29,6 @@ public static class StoreScenes {
         string path = Path.Combine(Path.GetDirectoryName(here), "..", "src", "MITEVIK", "Resources", "Trivia.xml");
         return new TextAsset(File.ReadAllText(path)) { name = "Trivia" };
     }
-
-    static GameObject Child(Transform p, string name, bool active = true) { return GameScenes.Child(p, name, active); }
-    static T Add<T>(Transform p, string name, bool active = true) where T : Component { return GameScenes.Add<T>(p, name, active); }
 
     // An RMonoButton on a sprite with a collider (2D under a view's raycaster), calling each (target, method, arg).
     static RMonoButton Tap(GameObject go, bool is2D, params object[] calls) {
