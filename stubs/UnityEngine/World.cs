@@ -65,12 +65,18 @@ namespace UnityEngine {
                     Messages.Send(c, "OnDisable");
                 }
             } else {
-                if (c.m_EnabledCalled) {
-                    c.m_EnabledCalled = false;
-                    Messages.Send(c, "OnDisable");
-                }
-                if (c is MonoBehaviour mb) mb.StopAllCoroutines();
+                SwitchOff(c);
             }
+        }
+
+        // A component leaving play (its object deactivated or destroyed): OnDisable if it was enabled, and its
+        // coroutines stop.
+        static void SwitchOff(Component c) {
+            if (c.m_EnabledCalled) {
+                c.m_EnabledCalled = false;
+                Messages.Send(c, "OnDisable");
+            }
+            if (c is MonoBehaviour mb) mb.StopAllCoroutines();
         }
 
         internal static void Refresh(GameObject go) {
@@ -187,13 +193,7 @@ namespace UnityEngine {
             Subtree(go, all);
             foreach (var g in all) g.m_Destroying = true;
             foreach (var g in all) {
-                foreach (var c in g.m_Components.ToArray()) {
-                    if (c.m_EnabledCalled) {
-                        c.m_EnabledCalled = false;
-                        Messages.Send(c, "OnDisable");
-                    }
-                    if (c is MonoBehaviour mb) mb.StopAllCoroutines();
-                }
+                foreach (var c in g.m_Components.ToArray()) SwitchOff(c);
             }
             foreach (var g in all)
                 foreach (var c in g.m_Components.ToArray())
@@ -209,11 +209,7 @@ namespace UnityEngine {
 
         static void DestroyComponent(Component c) {
             if (c is Transform) return;
-            if (c.m_EnabledCalled) {
-                c.m_EnabledCalled = false;
-                Messages.Send(c, "OnDisable");
-            }
-            if (c is MonoBehaviour mb) mb.StopAllCoroutines();
+            SwitchOff(c);
             if (c.m_Awakened && !c.m_Destroyed) Messages.Send(c, "OnDestroy");
             c.m_Destroyed = true;
             if (c.m_GameObject != null) c.m_GameObject.m_Components.Remove(c);
