@@ -1,5 +1,5 @@
 // Builds the prefabs of Hydrate, PBJ Cross Fire, Pizza Race, Food Grab and Hot Chocolate as the prefabs hold them
-// (RunScene.MinigamePrefab adds the Animator and standard clips; Body and the small builders At, Collide, Cam and
+// (RunScene.MinigamePrefab adds the Animator and standard clips; the small builders At, Box, Kinematic, Cam and
 // ScreenAt are MinigamesTwoScenes').
 using MITEVIK;
 using TMPro;
@@ -124,9 +124,6 @@ static class MinigamesOneScenes {
             var player = At(t, "Player", 0f, 1f, 0f);
             player.AddComponent<SpriteRenderer>().sprite = new Sprite("Car");
             player.AddComponent<CharacterController>();
-            var body = player.AddComponent<Body>();
-            body.radius = 0.5f;
-            body.moves = true;
             var mover = player.AddComponent<PizzaRacePlayer>();
             mover.player = player;
             mover.friction = 0.9f;
@@ -136,7 +133,9 @@ static class MinigamesOneScenes {
             r.cameraPosition = At(player.transform, "Camera Position", 0f, 3f, -6f).transform;
             r.playerCam = Add<Camera>(t, "Player Camera");
             var finish = At(t, "Finish Line", 0f, 2f, 40f);
-            Collide(finish, 2.5f, true, false, true);
+            var across = finish.AddComponent<BoxCollider>();   // across the three lanes
+            across.size = new Vector3(6f, 1f, 1f);
+            across.isTrigger = true;
             var line = finish.AddComponent<PizzaRaceInteractable>();
             line.isFinishLine = true;
             line.gameManager = r;
@@ -153,7 +152,7 @@ static class MinigamesOneScenes {
 
     static GameObject Pickup(string name, float hydration, int score) {
         return Host.Prefab(name, go => {
-            Collide(go, 0.5f, true, false, true);
+            go.AddComponent<BoxCollider>().isTrigger = true;
             var i = go.AddComponent<PizzaRaceInteractable>();
             i.isHydrating = true;
             i.hydrationAmt = hydration;
@@ -188,7 +187,7 @@ static class MinigamesOneScenes {
             g.foodCountUI = Add<Text>(t, "Food Count");
 
             var monsterGo = Child(t, "Monster");
-            Collide(monsterGo, 1.2f, true);
+            Box(monsterGo, 2.4f, 2.4f, true);
             var mc = monsterGo.AddComponent<FoodGrabMonsterController>();
             mc.enabled = false;
             mc.monsterMoveRange = 2f;
@@ -207,7 +206,7 @@ static class MinigamesOneScenes {
             g.monsterController = mc;
 
             var goalGo = Child(monsterGo.transform, "Goal");
-            Collide(goalGo, 0.8f, true);
+            Box(goalGo, 1.6f, 1.6f, true);
             var goal = goalGo.AddComponent<FoodGrabGoal>();
             goal.gameManager = g;
             goal.monster = monster;
@@ -220,7 +219,8 @@ static class MinigamesOneScenes {
 
     static FoodGrabPawn Food(string name, bool healthy, FoodEffect effect) {
         return Host.Prefab(name, go => {
-            Collide(go, 0.4f, false, true);
+            Kinematic(go);
+            Box(go, 0.8f, 0.8f);
             var p = go.AddComponent<FoodGrabPawn>();
             p.FoodName = default(FoodName);
             p.foodEffect = new[] { effect };
@@ -246,7 +246,8 @@ static class MinigamesOneScenes {
     public static GameObject HotChocolate(int spawn, int goal) {
         var coin = Host.Prefab("Coin Bonus", go => go.AddComponent<SpriteRenderer>());
         var mallow = Host.Prefab("Marshmallow", go => {
-            Collide(go, 0.3f, false, true);
+            Kinematic(go);
+            Box(go, 0.6f, 0.6f);
             var m = go.AddComponent<RToppingHotChocolate>();
             m.sprite = go.AddComponent<SpriteRenderer>();
             m.animator = Anim(go, null, Clip("OnInit"), Clip("PickedUp"), Clip("OffContainer"), Clip("InContainer"));
@@ -270,7 +271,7 @@ static class MinigamesOneScenes {
             h.pointsPerItem = 100;
             h.bonusPointPerItem = 50;
             h.container = Child(t, "Cup");
-            Collide(h.container, 2f, true);
+            Box(h.container, 2f, 2f, true);
             h.itemParent = Child(t, "Items").transform;
             h.spawnPosParent = Child(t, "Spawns").transform;
             for (int i = 0; i <= spawn; i++) {

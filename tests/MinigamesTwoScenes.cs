@@ -1,82 +1,13 @@
 // Builds the prefabs of Topping Removal, Salt Shaker, Sky Divers, Slendr, Treadmill and Food March, and the Checkout
-// and Food Factory parts, as their prefabs and scenes would hold them; Body stands in for the physics engine's contacts.
+// and Food Factory parts, as their prefabs and scenes would hold them.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using MITEVIK;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using static GameScenes;
-
-// The physics engine's part: a collider's reach. Once a frame, before Update (as after Unity's physics step), two
-// bodies that come within reach (one of them moving) get OnTriggerEnter2D/OnCollisionEnter2D (OnTriggerEnter for 3D
-// colliders) naming the other's collider, and the Exit message when they part.
-public class Body : MonoBehaviour {
-    public float radius = 0.3f;
-    public bool isTrigger;
-    public bool moves;
-
-    static readonly List<Body> live = new List<Body>();
-    static readonly HashSet<(Body, Body)> touching = new HashSet<(Body, Body)>();
-    static int steppedFrame = -1;
-
-    static Body() {
-        Host.Resetting += () => { live.Clear(); touching.Clear(); steppedFrame = -1; };
-    }
-
-    void OnEnable() { live.Add(this); }
-
-    void OnDisable() {
-        live.Remove(this);
-        touching.RemoveWhere(p => p.Item1 == this || p.Item2 == this);
-    }
-
-    void FixedUpdate() {
-        if (steppedFrame == Time.frameCount) return;
-        steppedFrame = Time.frameCount;
-        Body[] bodies = live.ToArray();
-        for (int i = 0; i < bodies.Length; i++) {
-            for (int j = i + 1; j < bodies.Length; j++) {
-                Body a = bodies[i], b = bodies[j];
-                if (a == null || b == null) continue;
-                bool near = (a.moves || b.moves) && a.Solid() && b.Solid() && a.Distance(b) <= a.radius + b.radius;
-                if (near && touching.Add((a, b))) { a.Tell("Enter", b); b.Tell("Enter", a); }
-                else if (!near && touching.Remove((a, b))) { a.Tell("Exit", b); b.Tell("Exit", a); }
-            }
-        }
-    }
-
-    bool Solid() {
-        if (!isActiveAndEnabled) return false;
-        Collider2D c2 = GetComponent<Collider2D>();
-        Collider c3 = GetComponent<Collider>();
-        return (c2 == null || c2.enabled) && (c3 == null || c3.enabled);
-    }
-
-    float Distance(Body other) {
-        Vector3 d = transform.position - other.transform.position;
-        return GetComponent<Collider>() != null ? d.magnitude : new Vector3(d.x, d.y, 0f).magnitude;
-    }
-
-    void Tell(string phase, Body other) {
-        string method;
-        object arg;
-        if (GetComponent<Collider>() != null) { method = "OnTrigger" + phase; arg = other.GetComponent<Collider>(); }
-        else if (isTrigger || other.isTrigger) { method = "OnTrigger" + phase + "2D"; arg = other.GetComponent<Collider2D>(); }
-        else { method = "OnCollision" + phase + "2D"; arg = new Collision2D(other.GetComponent<Collider2D>()); }
-        foreach (MonoBehaviour m in GetComponentsInChildren<MonoBehaviour>(true)) {
-            if (m.gameObject != gameObject) continue;
-            for (Type t = m.GetType(); t != typeof(MonoBehaviour); t = t.BaseType) {
-                if (t.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) != null) {
-                    gameObject.SendMessage(method, arg);
-                    return;
-                }
-            }
-        }
-    }
-}
 
 static class MinigamesTwoScenes {
     // ---- small builders ----
@@ -87,13 +18,18 @@ static class MinigamesTwoScenes {
         return go;
     }
 
-    public static Body Collide(GameObject go, float radius, bool isTrigger = false, bool moves = false, bool is3D = false) {
-        if (is3D) go.AddComponent<BoxCollider>(); else go.AddComponent<BoxCollider2D>();
-        var b = go.AddComponent<Body>();
-        b.radius = radius;
+    // A BoxCollider2D of the prefab's size, a trigger if asked.
+    public static void Box(GameObject go, float width, float height, bool isTrigger = false) {
+        var b = go.AddComponent<BoxCollider2D>();
+        b.size = new Vector2(width, height);
         b.isTrigger = isTrigger;
-        b.moves = moves;
-        return b;
+    }
+
+    // A kinematic Rigidbody2D: the object's own scripts move it, and it takes part in contacts.
+    public static Rigidbody2D Kinematic(GameObject go) {
+        var rb = go.AddComponent<Rigidbody2D>();
+        rb.isKinematic = true;
+        return rb;
     }
 
     // An Animator whose controller holds the clips.
@@ -148,14 +84,13 @@ static class MinigamesTwoScenes {
             var p = go.AddComponent<RToppingPizza>();
             p.calories = calories;
             p.toppingSprite = go.AddComponent<SpriteRenderer>();
-            p.rb = go.AddComponent<Rigidbody2D>();
-            p.rb.isKinematic = true;
+            p.rb = Kinematic(go);
             p.animator = go.AddComponent<Animator>();
             p.coinBonusDisplay = coin;
             p.bonusAmt = 25;
             p.maxJuggle = 1;
             p.bonusDisplayOffset = new Vector3(0f, 0.5f, 0f);
-            Collide(go, 0.2f, false, true);
+            Box(go, 0.4f, 0.4f);
         });
         return RunScene.MinigamePrefab("Topping Removal", root => {
             var t = root.transform;
@@ -168,7 +103,7 @@ static class MinigamesTwoScenes {
             tr.toppingPrefabs = new List<GameObject> { topping };
             tr.toppingMaster = Child(t, "Toppings").transform;
             var pizza = Child(t, "Pizza");
-            Collide(pizza, 1.5f, true);
+            Box(pizza, 3f, 3f, true);
             tr.toppingContainer = pizza;
             tr.centerMarker = pizza.transform;
             tr.pizzaAnimator = Anim(pizza, Clip("Explode", 0.3f, "OnExplode"));
@@ -191,7 +126,7 @@ static class MinigamesTwoScenes {
             }
             var kill = At(t, "Kill Zone", 0f, -15f);
             kill.AddComponent<RToppingKillZone>();
-            Collide(kill, 10f);
+            Box(kill, 40f, 2f);
         });
     }
 
@@ -250,7 +185,8 @@ static class MinigamesTwoScenes {
             f.fallSpeed = 4f;
             f.parachuteDrag = 0.5f;
             f.startHeight = 5f;
-            Collide(go, 0.3f, false, true, true);
+            go.AddComponent<BoxCollider>().size = new Vector3(0.6f, 0.6f, 0.6f);
+            go.AddComponent<Rigidbody>();   // kinematic: Translate moves it
         });
         return RunScene.MinigamePrefab("Sky Divers", root => {
             var t = root.transform;
@@ -282,7 +218,7 @@ static class MinigamesTwoScenes {
         c.targetFoodType = type;
         c.endPositions = Child(c.transform, "End Positions");
         Child(c.endPositions.transform, "End 0");
-        Collide(c.gameObject, 0.5f, true, false, true);
+        c.gameObject.AddComponent<BoxCollider>().isTrigger = true;
     }
 
     // ---- Slendr (M15) ----
@@ -374,7 +310,8 @@ static class MinigamesTwoScenes {
                 p.transform.localPosition = new Vector3(-2f - 5f * i, 0f, 0f);
                 p.foodEffect = new[] { foods[i] };
                 p.marchSpeed = 2f;
-                Collide(p.gameObject, 0.3f, false, true);
+                Kinematic(p.gameObject);
+                Box(p.gameObject, 0.6f, 0.6f);
             }
         }, RunScene.Clip("Setup", 1f, (0.5f, "IntroAnimationComplete"), (1f, "begin")),
             RunScene.Clip("Success", 1f, (0.5f, "OutroAnimationComplete"), (1f, "end")),
@@ -394,7 +331,7 @@ static class MinigamesTwoScenes {
         c.teleportFx = Add<ParticleSystem>(c.transform, "Teleport");
         c.introAnimNotifier = notifier;
         c.outroAnimNotifier = notifier;
-        Collide(c.gameObject, 0.4f, true);
+        Box(c.gameObject, 0.8f, 0.8f, true);
         return go;
     }
 
@@ -419,7 +356,8 @@ static class MinigamesTwoScenes {
             ctrl.initPos = go.transform.position;
             food.controller = ctrl;
             go.AddComponent<CheckoutDraggable>().controller = ctrl;
-            Collide(go, 0.3f, false, true);
+            Kinematic(go);
+            Box(go, 0.6f, 0.6f);
         });
         a = ca;
         b = cb;
@@ -431,7 +369,7 @@ static class MinigamesTwoScenes {
         c.transform.position = new Vector3(0f, y, 0f);
         c.startPos = At(c.transform, "Start", -3f, 0f).transform;
         c.endPos = At(c.transform, "End", 3f, 0f).transform;
-        Collide(c.gameObject, 3f, true);
+        Box(c.gameObject, 6f, 1f, true);
         return c;
     }
 
@@ -459,7 +397,7 @@ static class MinigamesTwoScenes {
             pawn.foodEffect = new[] { FoodEffect.Immunity };
             pawn.launchForce = 12f;
             go.AddComponent<Rigidbody2D>();
-            Collide(go, 0.3f, false, true);
+            Box(go, 0.6f, 0.6f);
         });
         swinger = b1;
         slider = b2;
@@ -470,7 +408,7 @@ static class MinigamesTwoScenes {
         var b = Add<FoodFactoryBarrel>(manager.transform, name);
         b.transform.localPosition = new Vector3(0f, y, 0f);
         b.gameManager = manager;
-        Collide(b.gameObject, 0.5f, true);
+        Box(b.gameObject, 1f, 1f, true);
         return b;
     }
 }

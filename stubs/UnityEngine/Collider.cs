@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Collider (Unity engine): a 3D collider that can be switched off.
+// Stand-in for UnityEngine.Collider (Unity engine): a 3D collider that can be switched off or made a trigger.
 namespace UnityEngine {
     public class Collider : Component {
         bool enabledValue = true;
@@ -7,5 +7,7 @@ namespace UnityEngine {
             get { return enabledValue; }
             set { enabledValue = value; }
         }
+
+        public bool isTrigger { get; set; }
     }
 }

@@ -3,8 +3,8 @@ namespace UnityEngine {
     public class Collision2D {
         Collider2D other;
 
-        // Host: a collision with the given collider.
-        public Collision2D(Collider2D collider) {
+        // The contact step's: a collision with the given collider.
+        internal Collision2D(Collider2D collider) {
             other = collider;
         }
 

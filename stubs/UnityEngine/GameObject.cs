@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine.GameObject (Unity engine): components, activation, hierarchy queries, Find, SendMessage.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine {
     public sealed class GameObject : Object {
@@ -132,15 +131,7 @@ namespace UnityEngine {
         }
 
         public void SendMessage(string methodName, object value = null) {
-            bool received = false;
-            foreach (var c in m_Components.ToArray()) {
-                if (c.m_Destroyed) continue;
-                MethodInfo m = Messages.FindForArgument(c.GetType(), methodName, value);
-                if (m == null) continue;
-                received = true;
-                Messages.Call(c, m, m.GetParameters().Length == 0 ? null : new[] { value });
-            }
-            if (!received) Debug.LogError("SendMessage " + methodName + " has no receiver!");
+            if (!Messages.SendAll(this, methodName, value)) Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
     }
 }

@@ -38,6 +38,7 @@ namespace UnityEngine {
             var live = World.LiveComponents();
             World.StartPhase(live);
             World.UpdatePhase(live, "FixedUpdate");
+            Contacts.Step();
             World.UpdatePhase(live, "Update");
             World.CoroutinePhase();
             World.InvokePhase();

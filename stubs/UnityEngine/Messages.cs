@@ -76,6 +76,20 @@ namespace UnityEngine {
             if (m != null) Call(c, m, null);
         }
 
+        // Sends a message to every component of the object that declares it, the value chosen as SendMessage
+        // does; true when one did.
+        internal static bool SendAll(GameObject go, string name, object value) {
+            bool received = false;
+            foreach (var c in go.m_Components.ToArray()) {
+                if (c.m_Destroyed) continue;
+                MethodInfo m = FindForArgument(c.GetType(), name, value);
+                if (m == null) continue;
+                received = true;
+                Call(c, m, m.GetParameters().Length == 0 ? null : new[] { value });
+            }
+            return received;
+        }
+
         internal static bool Has(Component c, string name) {
             return FindNoArg(c.GetType(), name) != null;
         }

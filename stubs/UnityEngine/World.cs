@@ -32,6 +32,7 @@ namespace UnityEngine {
             coroutines.Clear();
             invokes.Clear();
             pendingDestroys.Clear();
+            Contacts.Clear();
             scenes.Clear();
             pendingScene = null;
             building = 0;
