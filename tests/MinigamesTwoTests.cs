@@ -63,6 +63,8 @@ public class MinigamesTwoTests : EngineTest {
     [Fact]
     public void ToppingRemoval_RunningOutOfRemovalsOrTimeLosesAndThePizzaExplodes() {
         var tr = Start<RToppingRemoval>(ToppingRemoval(40f));
+        DragTo(tr.toppingMaster.GetChild(5).gameObject, new Vector3(0.3f, -0.3f, 0f));   // put back on the pizza
+        Assert.Equal(5, tr.toppingsLeft);
         for (int i = 0; i < 5; i++) {
             DragTo(tr.toppingMaster.GetChild(i).gameObject, new Vector3(0f, 4.4f, 0f));
             Host.Run(0.1f);
