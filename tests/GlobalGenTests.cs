@@ -635,12 +635,10 @@ public class GlobalGenTests : EngineTest {
         button.zoneId = "";
         Advertisement.hostReady = false;
         GUI.hostClick = "Show Ad";
-        button.SendMessage("OnGUI");   // the GUI pass Unity runs every frame
+        Host.Frame();
         Assert.Equal(0, Advertisement.showCount);
         Advertisement.hostReady = true;
-        button.SendMessage("OnGUI");
-        Host.Frame();
-        Host.Frame();
+        Host.Run(3 / 60f);
         Assert.Equal(1, Advertisement.showCount);
         Assert.Null(Advertisement.lastPlacement);
         Assert.Contains("Finished", Host.log);

@@ -32,7 +32,7 @@ namespace UnityEngine {
         }
 
         // One frame: Start for new components, FixedUpdate, Update, coroutines, invokes, Animator events,
-        // LateFrame, due destroys, the pending scene load, then Input.NextFrame().
+        // LateFrame, OnGUI, due destroys, the pending scene load, then Input.NextFrame().
         public static void Frame(float dt = 1f / 60f) {
             Time.Advance(dt);
             var live = World.LiveComponents();
@@ -48,6 +48,7 @@ namespace UnityEngine {
             } catch (Exception e) {
                 World.ReportException(e);
             }
+            World.UpdatePhase(live, "OnGUI");
             World.DestroyPhase();
             World.LoadPendingScene();
             Input.NextFrame();
