@@ -372,8 +372,7 @@ public class GlobalGenTests : EngineTest {
         Host.Frame();
         var store = (RStore)RPizzacade.instance.currentLevel;
         var data = RPizzacade.instance.gameData;
-        store.slider.value = 50;
-        store.onSlideHandle();   // the slider's On Value Changed
+        store.slider.value = 50;   // the player moves the spend slider
         Assert.Equal("50", store.sliderFeedback.text);
         Click("RStore/Lottery");
         Assert.Equal(50, data.coins);

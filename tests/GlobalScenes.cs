@@ -167,6 +167,7 @@ static class GlobalScenes {
             Btn("Confirm", s.purchaseCardUI.transform, s, "onConfirmPurchase");
             Btn("Cancel", s.purchaseCardUI.transform, s, "onCancelPurchase");
             s.slider = Ui<Slider>("Slider", t);
+            s.slider.onValueChanged.AddPersistentListener(s, "onSlideHandle");
             s.storeContent = Go("Content", t);
             Btn("Lottery", t, s, "playLottery");
             Btn("Town", t, s, "onClickTownButton");

@@ -17,6 +17,12 @@ static class HubScene {
             m.soundManager.mixer = new AudioMixer();
             m.soundManager.paused = new AudioMixerSnapshot();
             m.soundManager.unpaused = new AudioMixerSnapshot();
+            foreach (var (name, method) in new[] { ("SFX Volume", "setSFXVolume"), ("Music Volume", "setMusicVolume") }) {
+                var slider = GameScenes.Add<Slider>(go.transform, name);
+                slider.minValue = -80f;
+                slider.maxValue = 0f;
+                slider.onValueChanged.AddDynamicPersistentListener(m.soundManager, method);
+            }
             var social = GameScenes.Add<RSocialButton>(go.transform, "Facebook");
             social.url = SiteUrl;
             social.gameObject.AddComponent<Button>().onClick.AddPersistentListener(social, "navigateToURL", "");

@@ -355,8 +355,8 @@ public class HubTests : EngineTest {
         Pointer.Click(GameObject.Find("Facebook"));
         Assert.Equal(new[] { HubScene.SiteUrl }, Host.openedURLs);
         var sound = m.soundManager;
-        sound.setSFXVolume(-12f);
-        sound.setMusicVolume(-6f);
+        GameObject.Find("SFX Volume").GetComponent<Slider>().value = -12f;   // the player moves the volume sliders
+        GameObject.Find("Music Volume").GetComponent<Slider>().value = -6f;
         sound.togglePauseSnapshot(true);
         Assert.True(sound.mixer.GetFloat("sfxVolume", out float sfx) && sfx == -12f);
         Assert.True(sound.mixer.GetFloat("noFxVolume", out float music) && music == -6f);

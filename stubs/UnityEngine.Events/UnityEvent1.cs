@@ -8,9 +8,13 @@ namespace UnityEngine.Events {
             AddCall(call);
         }
 
-        // Persistent listeners first (with their own fixed arguments), then the code listeners.
+        protected override Type[] EventArgumentTypes {
+            get { return new[] { typeof(T0) }; }
+        }
+
+        // Persistent listeners first (Dynamic ones get arg0, the others their own fixed arguments), then the code listeners.
         public void Invoke(T0 arg0) {
-            foreach (Delegate d in InvokePersistentCalls()) {
+            foreach (Delegate d in InvokePersistentCalls(arg0)) {
                 ((UnityAction<T0>)d)(arg0);
             }
         }

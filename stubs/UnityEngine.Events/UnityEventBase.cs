@@ -6,11 +6,12 @@ using System.Reflection;
 namespace UnityEngine.Events {
     [Serializable]
     public abstract class UnityEventBase {
-        // One Inspector-set call: a target object, a method name and at most one fixed argument
-        // (Unity's PersistentCall + ArgumentCache). Serializable so Instantiate copies it and remaps target.
+        // One Inspector-set call: a target object, a method name and at most one fixed argument, or in
+        // EventDefined (Dynamic) mode the event's own arguments (Unity's PersistentCall + ArgumentCache).
+        // Serializable so Instantiate copies it and remaps target.
         [Serializable]
         public class PersistentCall {
-            public enum Mode { Void, Object, Int, Float, String, Bool }
+            public enum Mode { EventDefined, Void, Object, Int, Float, String, Bool }
 
             public UnityEngine.Object target;
             public string methodName;
@@ -59,12 +60,26 @@ namespace UnityEngine.Events {
             } else {
                 throw new ArgumentException("A persistent argument must be a UnityEngine.Object, int, float, string or bool, not " + argument.GetType());
             }
+            AddPersistentCall(call);
+        }
+
+        // Host helper: adds an Inspector "Dynamic" call, whose method takes the event's own arguments.
+        public void AddDynamicPersistentListener(UnityEngine.Object target, string methodName) {
+            AddPersistentCall(new PersistentCall { target = target, methodName = methodName, mode = PersistentCall.Mode.EventDefined });
+        }
+
+        void AddPersistentCall(PersistentCall call) {
             object receiver;
             MethodInfo method;
-            if (!((object)target == null) && !Resolve(call, out receiver, out method)) {
-                throw new ArgumentException("No method " + methodName + " taking " + call.mode + " found on " + target.GetType());
+            if (!((object)call.target == null) && !Resolve(call, out receiver, out method)) {
+                throw new ArgumentException("No method " + call.methodName + " taking " + call.mode + " found on " + call.target.GetType());
             }
             m_PersistentCalls.Add(call);
+        }
+
+        // The types of the event's own arguments, which a Dynamic call's method takes.
+        protected virtual Type[] EventArgumentTypes {
+            get { return Type.EmptyTypes; }
         }
 
         protected void AddCall(Delegate call) {
@@ -80,8 +95,9 @@ namespace UnityEngine.Events {
             }
         }
 
-        // Runs the persistent calls and returns the code listeners as they were when the invocation began.
-        protected Delegate[] InvokePersistentCalls() {
+        // Runs the persistent calls (Dynamic ones with eventArgs) and returns the code listeners as they were
+        // when the invocation began.
+        protected Delegate[] InvokePersistentCalls(params object[] eventArgs) {
             Delegate[] calls = m_Calls == null ? new Delegate[0] : m_Calls.ToArray();
             if (m_PersistentCalls != null) {
                 foreach (PersistentCall call in m_PersistentCalls.ToArray()) {
@@ -100,6 +116,7 @@ namespace UnityEngine.Events {
                         case PersistentCall.Mode.Float: args = new object[] { call.floatArgument }; break;
                         case PersistentCall.Mode.String: args = new object[] { call.stringArgument }; break;
                         case PersistentCall.Mode.Bool: args = new object[] { call.boolArgument }; break;
+                        case PersistentCall.Mode.EventDefined: args = eventArgs; break;
                         default: args = new object[0]; break;
                     }
                     try {
@@ -112,7 +129,7 @@ namespace UnityEngine.Events {
             return calls;
         }
 
-        private static bool Resolve(PersistentCall call, out object receiver, out MethodInfo method) {
+        private bool Resolve(PersistentCall call, out object receiver, out MethodInfo method) {
             receiver = call.target;
             method = FindMethod(call.target.GetType(), call);
             if (method != null) {
@@ -132,7 +149,7 @@ namespace UnityEngine.Events {
         }
 
         // Public or not, declared on the type or inherited; the most-derived declaration wins.
-        private static MethodInfo FindMethod(Type type, PersistentCall call) {
+        private MethodInfo FindMethod(Type type, PersistentCall call) {
             const BindingFlags flags = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public
                 | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
             for (Type t = type; t != null && t != typeof(object); t = t.BaseType) {
@@ -145,8 +162,11 @@ namespace UnityEngine.Events {
             return null;
         }
 
-        private static bool Accepts(ParameterInfo[] p, PersistentCall call) {
+        private bool Accepts(ParameterInfo[] p, PersistentCall call) {
             switch (call.mode) {
+                case PersistentCall.Mode.EventDefined:
+                    Type[] types = EventArgumentTypes;
+                    return p.Length == types.Length && Array.TrueForAll(p, q => q.ParameterType.IsAssignableFrom(types[q.Position]));
                 case PersistentCall.Mode.Void: return p.Length == 0;
                 case PersistentCall.Mode.Object:
                     return p.Length == 1 && !p[0].ParameterType.IsValueType

@@ -1,24 +1,45 @@
-// Stand-in for UnityEngine.UI.Slider (Unity UI): a value kept within minValue..maxValue.
+// Stand-in for UnityEngine.UI.Slider (Unity UI): a value kept within minValue..maxValue that tells onValueChanged when it changes.
+using System;
+using UnityEngine.Events;
+
 namespace UnityEngine.UI {
     public class Slider : Selectable {
+        [Serializable]
+        public class SliderEvent : UnityEvent<float> { }
+
         private float m_MinValue = 0f;
         private float m_MaxValue = 1f;
         private float m_Value = 0f;
+        private SliderEvent m_OnValueChanged = new SliderEvent();
+
+        public SliderEvent onValueChanged {
+            get { return m_OnValueChanged; }
+        }
 
         // Unity re-clamps the value when a bound changes.
         public float minValue {
             get { return m_MinValue; }
-            set { m_MinValue = value; m_Value = Clamp(m_Value); }
+            set { m_MinValue = value; Set(m_Value); }
         }
 
         public float maxValue {
             get { return m_MaxValue; }
-            set { m_MaxValue = value; m_Value = Clamp(m_Value); }
+            set { m_MaxValue = value; Set(m_Value); }
         }
 
         public float value {
             get { return m_Value; }
-            set { m_Value = Clamp(value); }
+            set { Set(value); }
+        }
+
+        // A changed (clamped) value is sent to onValueChanged, as when the player moves the handle.
+        private void Set(float input) {
+            float v = Clamp(input);
+            if (v == m_Value) {
+                return;
+            }
+            m_Value = v;
+            m_OnValueChanged.Invoke(v);
         }
 
         // (value - min) / (max - min), clamped to 0..1; 0 when min equals max.
