@@ -120,9 +120,14 @@ public static class RunScene {
         var anim = root.AddComponent<Animator>();
         var clips = new List<AnimationClip> {
             Clip("ScoreUpAnim", 1, (0.5f, "AEresultEventWin")), Clip("LifeDownAnim", 1, (0.5f, "AEresultEventLose")) };
-        foreach (var s in new[] { "Default", "FasterAnim", "HarderAnim", "FinalResultsReviveAnim", "FinalResultsAnim",
+        foreach (var s in new[] { "Default", "FasterAnim", "HarderAnim", "FinalResultsAnim",
                                   "GameBonusRoll", "GoldenHeartAnim", "BlackHeartAnim", "RemoveBlackAnim" })
             clips.Add(Clip(s, 1));
+        // The revivable results show the watch-ad and try-again buttons as the clip ends.
+        var revive = Clip("FinalResultsReviveAnim", 1);
+        foreach (var button in new[] { "Watch Ad Button", "Try Again Button" })
+            revive.SetCurve(button, typeof(GameObject), "m_IsActive", new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1)));
+        clips.Add(revive);
         anim.runtimeAnimatorController = new RuntimeAnimatorController(clips.ToArray());
         var g = root.AddComponent<MITEVIK.RGame>();
         g.anim = anim;

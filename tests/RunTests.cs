@@ -92,7 +92,6 @@ public class RunTests : EngineTest {
         Assert.True(RunScene.Over());
         var wallet = Manager.instance.wallet;
         int coins = wallet.coinAmount, gems = wallet.gemAmount;
-        g.watchAdButton.SetActive(true);   // shown by the FinalResultsReviveAnim clip
         foreach (var result in new[] { ShowResult.Skipped, ShowResult.Failed }) {
             Advertisement.hostNextResult = result;
             Pointer.Click(g.watchAdButton);
@@ -126,7 +125,6 @@ public class RunTests : EngineTest {
         Play("WL");
         Assert.True(RunScene.Over());
         Assert.Equal(Difficulty.MEDIUM, g.difficulty);
-        g.tryAgainButton.SetActive(true);   // shown by the results clip
         Pointer.Click(g.tryAgainButton);
         Assert.Equal(3, g.numLives);
         Assert.Equal(0, g.score);

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Animator (Unity engine): records states and parameters; sends the played clip's animation events over scaled time.
+// Stand-in for UnityEngine.Animator (Unity engine): records states and parameters; sends the played clip's animation events and applies its active keys over scaled time.
 using System;
 using System.Collections.Generic;
 
@@ -16,6 +16,8 @@ namespace UnityEngine {
         [NonSerialized] AnimationClip m_Clip;
         [NonSerialized] List<AnimationEvent> m_Pending;
         [NonSerialized] int m_Next;
+        [NonSerialized] List<(float time, string path, bool active)> m_Keys;
+        [NonSerialized] int m_NextKey;
         [NonSerialized] float m_StateTime;
         [NonSerialized] int m_PlayFrame;
         [NonSerialized] int m_Version;
@@ -61,8 +63,14 @@ namespace UnityEngine {
             if (m_Clip != null) {
                 m_Pending = new List<AnimationEvent>(m_Clip.m_Events);
                 m_Pending.Sort((a, b) => a.time.CompareTo(b.time));
+                m_Keys = new List<(float time, string path, bool active)>();
+                foreach (var curve in m_Clip.m_ActiveCurves) {
+                    foreach (Keyframe key in curve.Value.keys) m_Keys.Add((key.time, curve.Key, key.value > 0.5f));
+                }
+                m_Keys.Sort((a, b) => a.time.CompareTo(b.time));
             }
             m_Next = 0;
+            m_NextKey = 0;
             m_StateTime = 0f;
             m_PlayFrame = Time.frameCount;
         }
@@ -93,11 +101,17 @@ namespace UnityEngine {
         }
 
         // Called by the frame loop after coroutines and invokes, as Unity's animation step comes after them, while
-        // the Animator is enabled and its object active: fires due events.
+        // the Animator is enabled and its object active: applies due active keys, then fires due events.
         void ProcessAnimation() {
             if (m_Pending == null || Time.frameCount <= m_PlayFrame) return;
             m_StateTime += Time.deltaTime;
             int version = m_Version;
+            while (m_NextKey < m_Keys.Count && m_Keys[m_NextKey].time <= m_StateTime + Time.Epsilon) {
+                var key = m_Keys[m_NextKey++];
+                Transform target = Descendant(key.path);
+                if (target != null) target.gameObject.SetActive(key.active);
+                if (version != m_Version || !m_EnabledCalled || m_Destroyed) return;
+            }
             List<AnimationEvent> pending = m_Pending;
             string clipName = m_Clip != null ? m_Clip.name : lastPlayedState;
             while (m_Next < pending.Count && pending[m_Next].time <= m_StateTime + Time.Epsilon) {
@@ -105,6 +119,20 @@ namespace UnityEngine {
                 Messages.SendAnimationEvent(gameObject, ev, clipName);
                 if (version != m_Version || !m_EnabledCalled || m_Destroyed) return;
             }
+        }
+
+        // The object at a '/'-separated path of child names below this one, as a clip's curve names it.
+        Transform Descendant(string path) {
+            Transform t = transform;
+            foreach (string name in path.Split('/')) {
+                Transform next = null;
+                for (int i = 0; i < t.childCount && next == null; i++) {
+                    if (t.GetChild(i).name == name) next = t.GetChild(i);
+                }
+                if (next == null) return null;
+                t = next;
+            }
+            return t;
         }
     }
 }
