@@ -241,7 +241,7 @@ public class GlobalGenTests : EngineTest {
             fg.category1Text = Ui<TextMesh>("Cat1Text", p.transform);
             fg.category2Text = Ui<TextMesh>("Cat2Text", p.transform);
             fg.animator = p.AddComponent<Animator>();
-            fg.animator.runtimeAnimatorController = new RuntimeAnimatorController(FoodGrabClips());
+            fg.animator.runtimeAnimatorController = new RuntimeAnimatorController(FoodGrabClips()) { defaultState = "FoodGrabIntro" };
         }).GetComponent<FoodGrab>();
     }
 
@@ -255,7 +255,6 @@ public class GlobalGenTests : EngineTest {
         Assert.Equal(fg.goal2.targetEffect.ToString(), fg.goal2.title.text);
         Assert.Equal(4, fg.category1Master.childCount);
         Assert.Equal(2, fg.masterSpawnList.Count);
-        fg.animator.Play("FoodGrabIntro");   // the Animator's default state, played when the round is enabled
         Host.Run(0.6f);
         Assert.Equal(6, fg.spawnParent.childCount);
         Assert.True(fg.goal1.isEnabled && fg.goal2.isEnabled);
