@@ -196,6 +196,31 @@ public class StoreTests : EngineTest {
     }
 
     [Fact]
+    public void LegacyStore_AStallCardExpiredADayAgoIsReplacedCleanlyAndSellsAsShown() {
+        Save(d => {
+            d.gems = 400;
+            d.rotatingInventory = new Dictionary<string, DateTime> {
+                { "Almond", DateTime.Now.AddHours(5) }, { "Banana", DateTime.Now.AddDays(-1) },
+                { "Golden Kale", DateTime.Now.AddHours(5) }, { "Carrot Sticks", DateTime.Now.AddHours(5) } };
+        });
+        Open("RStore");
+        var s = StoreScenes.store;
+        Tap(s.oliveButton, 1f);
+        var slots = new[] { s.olivePurchaseable1, s.olivePurchaseable2, s.olivePurchaseable3, s.olivePurchaseable4 };
+        Assert.All(slots, slot => Assert.Single(slot.GetComponentsInChildren<RCollectible>()));
+        var card = s.olivePurchaseable2.GetComponentInChildren<RCollectible>();
+        int cost = s.olivePurchaseable2.GetComponent<ROliveItem>().cost;
+        Assert.Equal(new[] { 20, 80, 150, 300 }[(int)card.rarity], cost);
+        Tap(s.olivePurchaseable2);
+        Assert.Equal(400 - cost, data.gems);
+        Assert.Equal(1, data.inventory[card.characterName]);
+        Assert.Equal(4, data.rotatingInventory.Count);
+        Open("RStore");
+        Assert.Equal(4, data.rotatingInventory.Count);
+        Assert.Empty(Host.exceptions);
+    }
+
+    [Fact]
     public void LegacyStore_AWatchedAdPaysTwoToFourGemsAndStartsTheCooldown() {
         Save();
         Open("RStore");

@@ -92,9 +92,9 @@ namespace MITEVIK
             Dictionary<string, DateTime> inventory = MITEVIK.instance.data.rotatingInventory;
             Debug.Log("Dictionary entry count is " + inventory.Count);
 
-            // Every displayed stall card is cleared before the whole set is rebuilt. Destroy takes
+            // Every stall card, even hidden, is cleared before the whole set is rebuilt. Destroy takes
             // effect at the end of the frame.
-            RCollectible[] children = oliveInventory.GetComponentsInChildren<RCollectible>();
+            RCollectible[] children = oliveInventory.GetComponentsInChildren<RCollectible>(true);
 
             foreach (RCollectible item in children)
             {
