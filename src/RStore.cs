@@ -367,7 +367,7 @@ public class RStore : RLevel {
 			GameObject itemToAdd = Instantiate (featuredCards [ctr]);
 			itemToAdd.SetActive (true);
 
-			if (!data.hasCard (itemToAdd.name)) {
+			if (!data.hasCard (featuredCards [ctr].name)) {
 				if (itemToAdd.GetComponentInChildren<Animator> () != null) {
 					itemToAdd.GetComponentInChildren<Animator> ().enabled = false;
 				}

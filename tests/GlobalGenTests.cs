@@ -342,6 +342,19 @@ public class GlobalGenTests : EngineTest {
     }
 
     [Fact]
+    public void G10_AfterADrawTheShopLeavesOutCardsThePlayerOwns() {
+        RegisterResources();
+        RegisterStore();
+        Save(d => { for (int i = 0; i < 12; i++) d.addCard(i < 8 ? "Common" : "Uncommon", "Card" + i); });
+        Host.LoadSceneNow("RStore");
+        Host.Frame();
+        var data = RPizzacade.instance.gameData;
+        var shown = Find("RStore/Content").Cast<Transform>().Select(c => c.name.Replace("(Clone)", ""));
+        Assert.Equal(data.featuredCardList.Where(c => !data.hasCard(c)), shown);
+        Assert.Empty(Host.exceptions);
+    }
+
+    [Fact]
     public void FeaturedCardsStayUntilTheTenMinutesPassThenRotateToOthers() {
         RegisterResources();
         RegisterStore();
