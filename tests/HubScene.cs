@@ -30,7 +30,7 @@ static class HubScene {
             version.buildVersionText = version.gameObject.AddComponent<Text>();
             var snippet = GameScenes.Add<RSnippetGenerator>(m.loadingScreen.transform, "Snippet");
             snippet.text = snippet.gameObject.AddComponent<Text>();
-            snippet.xmlFile = new TextAsset("<Snippets><DYK> Almonds are seeds. </DYK><DYK>Broccoli is a flower.</DYK></Snippets>");
+            snippet.xmlFile = StoreScenes.Data("Snippets");
         });
     }
 }

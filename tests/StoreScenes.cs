@@ -24,10 +24,10 @@ public static class StoreScenes {
     public static MGallery gallery;
     public static RGameShow show;
 
-    // The data file shipped with the game's code: src/MITEVIK/Resources/Trivia.xml.
-    public static TextAsset Trivia([CallerFilePath] string here = "") {
-        string path = Path.Combine(Path.GetDirectoryName(here), "..", "src", "MITEVIK", "Resources", "Trivia.xml");
-        return new TextAsset(File.ReadAllText(path)) { name = "Trivia" };
+    // A data file shipped with the game's code: src/MITEVIK/Resources/<name>.xml.
+    public static TextAsset Data(string name, [CallerFilePath] string here = "") {
+        string path = Path.Combine(Path.GetDirectoryName(here), "..", "src", "MITEVIK", "Resources", name + ".xml");
+        return new TextAsset(File.ReadAllText(path)) { name = name };
     }
 
     // An RMonoButton on a sprite with a collider (2D under a view's raycaster), calling each (target, method, arg).
@@ -273,7 +273,7 @@ public static class StoreScenes {
     // ---- RGameShow: the question board with four choices, feedback panels and the retry ad ----
     public static void RegisterGameShow() {
         var confetti = GameScenes.SpritePrefab("Confetti");
-        var trivia = Trivia();
+        var trivia = Data("Trivia");
         Host.RegisterScene("RGameShow", () => {
             new GameObject("Main Camera").AddComponent<Camera>();
             var g = new GameObject("Game Show").AddComponent<RGameShow>();
