@@ -27,7 +27,7 @@ public static class GameScenes {
         new CardInfo("Golden Kale", MITEVIK.Rarity.LEGENDARY, Stats.MOOD, 2, Stats.SLEEP, 1),
     };
 
-    static readonly string[] RarityNames = { "Common", "Uncommon", "Rare", "Legendary" };
+    public static readonly string[] RarityNames = { "Common", "Uncommon", "Rare", "Legendary" };
 
     // Tutorial lines: as many as the tutorials index into (the in-store one reads up to line 19).
     static string[] Lines(string topic, int count) {

@@ -12,6 +12,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 using static GlobalScenes;
+using static GlobalGenScenes;
 using Object = UnityEngine.Object;
 
 public class GlobalGenTests : EngineTest {
