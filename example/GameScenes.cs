@@ -1,9 +1,11 @@
 // The host's part of the game's assets: the "Game Prefab" resource, the splash scene and the hub scene "RMain",
 // built as the scenes and prefabs hold them (objects, components and inspector values; art is blank placeholders).
 using System.Collections.Generic;
+using System.IO;
 using MITEVIK;
 using TMPro;
 using UnityEngine;
+using UnityEngine.Audio;
 using UnityEngine.UI;
 using Manager = MITEVIK.MITEVIK;
 
@@ -29,6 +31,9 @@ public static class GameScenes {
 
     public static readonly string[] RarityNames = { "Common", "Uncommon", "Rare", "Legendary" };
 
+    // The site the pause menu's social button opens.
+    public const string SiteUrl = "https://example.org/pizzacade";
+
     // Tutorial lines: as many as the tutorials index into (the in-store one reads up to line 19).
     static string[] Lines(string topic, int count) {
         var lines = new string[count];
@@ -37,6 +42,12 @@ public static class GameScenes {
     }
 
     // ---- small builders ----
+
+    // A data file shipped with the game's code (src/MITEVIK/Resources/<name>.xml), copied beside the program.
+    public static TextAsset Data(string name) {
+        string path = Path.Combine(System.AppContext.BaseDirectory, "Resources", name + ".xml");
+        return new TextAsset(File.ReadAllText(path)) { name = name };
+    }
 
     public static GameObject Child(Transform parent, string name, bool active = true) {
         var go = new GameObject(name);
@@ -130,29 +141,51 @@ public static class GameScenes {
             transitions.loadingIcon = Child(transitions.transform, "Loading Icon", false);
             m.transitions = transitions;
             m.loadingScreen = Child(t, "Loading Screen", false);
+            var snippet = Add<RSnippetGenerator>(m.loadingScreen.transform, "Snippet");
+            snippet.text = snippet.gameObject.AddComponent<Text>();
+            snippet.xmlFile = Data("Snippets");
             m.splashScreen = Child(t, "Splash Screen", true);
 
-            // Pause menu and buttons
-            m.pauseButton = Child(t, "Pause Button", false);
-            var pauseClick = m.pauseButton.AddComponent<Button>();
-            pauseClick.onClick.AddPersistentListener(m, "togglePause");
-            m.pauseMenu = Child(t, "Pause Menu", false);
-            var resume = Child(m.pauseMenu.transform, "Resume").AddComponent<Button>();
-            resume.onClick.AddPersistentListener(m, "togglePause");
-            m.achievementMenuButton = Child(m.pauseMenu.transform, "Achievements", false);
-            m.gemStore = Child(t, "Gem Store", false);
-
-            // Dialogue box and sound
+            // Dialogue box, sound (the mixer with its pause snapshots) and achievements
             var dialogue = Add<RDialogueBox>(t, "Dialogue Box", false);
             dialogue.text = NewText(dialogue.transform, "Text");
             m.dialogueBox = dialogue;
-            m.soundManager = Add<MITEVIK.RSoundManager>(t, "Sound Manager");
+            var sound = Add<MITEVIK.RSoundManager>(t, "Sound Manager");
+            sound.mixer = new AudioMixer();
+            sound.paused = new AudioMixerSnapshot();
+            sound.unpaused = new AudioMixerSnapshot();
+            m.soundManager = sound;
             var gpg = Add<RGPGAchievements>(t, "GPG Achievements");
             gpg.beginnerTier = 100;
             gpg.noviceTier = 500;
             gpg.advancedTier = 1000;
             gpg.masterTier = 2500;
             m.gpgAchievements = gpg;
+
+            // Pause menu and buttons, with the settings: volume sliders, the social link and the version
+            m.pauseButton = Child(t, "Pause Button", false);
+            var pauseClick = m.pauseButton.AddComponent<Button>();
+            pauseClick.onClick.AddPersistentListener(m, "togglePause");
+            pauseClick.onClick.AddPersistentListener(sound, "togglePauseSnapshot", true);
+            m.pauseMenu = Child(t, "Pause Menu", false);
+            var menu = m.pauseMenu.transform;
+            var resume = Add<Button>(menu, "Resume");
+            resume.onClick.AddPersistentListener(m, "togglePause");
+            resume.onClick.AddPersistentListener(sound, "togglePauseSnapshot", false);
+            m.achievementMenuButton = Child(menu, "Achievements", false);
+            m.achievementMenuButton.AddComponent<Button>().onClick.AddPersistentListener(gpg, "showAchievementUI");
+            foreach (var (name, method) in new[] { ("SFX Volume", "setSFXVolume"), ("Music Volume", "setMusicVolume") }) {
+                var slider = Add<Slider>(menu, name);
+                slider.minValue = -80f;
+                slider.maxValue = 0f;
+                slider.onValueChanged.AddDynamicPersistentListener(sound, method);
+            }
+            var social = Add<RSocialButton>(menu, "Facebook");
+            social.url = SiteUrl;
+            social.gameObject.AddComponent<Button>().onClick.AddPersistentListener(social, "navigateToURL", "");
+            var version = Add<RVersionTextSetter>(menu, "Version");
+            version.buildVersionText = version.gameObject.AddComponent<Text>();
+            m.gemStore = Child(t, "Gem Store", false);
 
             // Tutorials (the canvas is off until a tutorial shows it)
             var tut = Add<RTutorial>(t, "Tutorial", false);

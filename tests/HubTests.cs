@@ -32,7 +32,7 @@ public class HubTests : EngineTest {
     // The hub opened alone (RMain.Awake makes the manager from "Game Prefab"), over the save given.
     void OpenHub(Data save = null) {
         if (save != null) save.saveData();
-        HubScene.AddSettings(GameScenes.RegisterGamePrefab());
+        GameScenes.RegisterGamePrefab();
         GameScenes.RegisterHub();
         foreach (var s in new[] { "RGame", "RStore2", "RGallery2", "RGameShow" }) Host.RegisterScene(s, () => { });
         Reload();
@@ -353,17 +353,15 @@ public class HubTests : EngineTest {
         Host.Frame();
         Assert.Equal("version 1.0", m.pauseMenu.GetComponentInChildren<RVersionTextSetter>().buildVersionText.text);
         Pointer.Click(GameObject.Find("Facebook"));
-        Assert.Equal(new[] { HubScene.SiteUrl }, Host.openedURLs);
+        Assert.Equal(new[] { GameScenes.SiteUrl }, Host.openedURLs);
         var sound = m.soundManager;
         GameObject.Find("SFX Volume").GetComponent<Slider>().value = -12f;   // the player moves the volume sliders
         GameObject.Find("Music Volume").GetComponent<Slider>().value = -6f;
-        sound.togglePauseSnapshot(true);
         Assert.True(sound.mixer.GetFloat("sfxVolume", out float sfx) && sfx == -12f);
         Assert.True(sound.mixer.GetFloat("noFxVolume", out float music) && music == -6f);
         Assert.True(sound.mixer.GetFloat("pauseFxVolume", out float pauseFx) && pauseFx == -6f);
         Assert.Same(sound.paused, AudioMixerSnapshot.lastTransitioned);
         Pointer.Click(GameObject.Find("Resume"));
-        sound.togglePauseSnapshot(false);
         Assert.Same(sound.unpaused, AudioMixerSnapshot.lastTransitioned);
         Assert.Equal(0.2f, AudioMixerSnapshot.lastTransitionTime);
         Assert.False(m.pauseMenu.activeSelf);
@@ -372,6 +370,8 @@ public class HubTests : EngineTest {
         m.isGPGSEnabled = true;
         Pointer.Click(m.pauseButton);
         Assert.True(m.achievementMenuButton.activeSelf);
+        Pointer.Click(m.achievementMenuButton);
+        Assert.Equal(1, ((UnityEngine.SocialPlatforms.Local)Social.Active).achievementsUIShown);
         Pointer.Click(m.pauseButton);
 
         m.dialogueBox.openDialogue("Not enough coins!");

@@ -1,8 +1,6 @@
 // Scene builders for the store, gallery and game show jobs (M21-M31): RStore2, the older RStore, RGallery2, the
 // older RGallery and RGameShow, each built as its scene holds it; art is blank placeholders.
 using System.Collections.Generic;
-using System.IO;
-using System.Runtime.CompilerServices;
 using MITEVIK;
 using TMPro;
 using UnityEngine;
@@ -23,12 +21,6 @@ public static class StoreScenes {
     public static RGallery2 gallery2;
     public static MGallery gallery;
     public static RGameShow show;
-
-    // A data file shipped with the game's code: src/MITEVIK/Resources/<name>.xml.
-    public static TextAsset Data(string name, [CallerFilePath] string here = "") {
-        string path = Path.Combine(Path.GetDirectoryName(here), "..", "src", "MITEVIK", "Resources", name + ".xml");
-        return new TextAsset(File.ReadAllText(path)) { name = name };
-    }
 
     // An RMonoButton on a sprite with a collider (2D under a view's raycaster), calling each (target, method, arg).
     static RMonoButton Tap(GameObject go, bool is2D, params object[] calls) {
