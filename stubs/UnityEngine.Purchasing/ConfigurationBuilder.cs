@@ -18,7 +18,7 @@ namespace UnityEngine.Purchasing {
             foreach (ProductDefinition d in productList) {
                 if (d.id == id) return this;
             }
-            productList.Add(new ProductDefinition(id, type));
+            productList.Add(new ProductDefinition(id));
             return this;
         }
     }

@@ -1,8 +1,6 @@
-// Stand-in for UnityEngine.Purchasing.InitializationFailureReason (Unity IAP).
+// Stand-in for UnityEngine.Purchasing.InitializationFailureReason (Unity IAP): the reason the store stand-in gives.
 namespace UnityEngine.Purchasing {
     public enum InitializationFailureReason {
-        PurchasingUnavailable,
-        NoProductsAvailable,
-        AppNotKnown
+        NoProductsAvailable
     }
 }

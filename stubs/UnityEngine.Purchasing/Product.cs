@@ -1,14 +1,10 @@
-// Stand-in for UnityEngine.Purchasing.Product (Unity IAP): a product known to the store and its last transaction.
+// Stand-in for UnityEngine.Purchasing.Product (Unity IAP): a product known to the store.
 namespace UnityEngine.Purchasing {
     public class Product {
         public ProductDefinition definition { get; private set; }
-        public bool availableToPurchase { get; internal set; }
-        public string transactionID { get; internal set; }
-        public bool hasReceipt { get { return transactionID != null; } }
 
-        internal Product(ProductDefinition definition, bool availableToPurchase) {
+        internal Product(ProductDefinition definition) {
             this.definition = definition;
-            this.availableToPurchase = availableToPurchase;
         }
     }
 }

@@ -1,14 +1,10 @@
-// Stand-in for UnityEngine.Purchasing.ProductDefinition (Unity IAP): a product's id and type.
+// Stand-in for UnityEngine.Purchasing.ProductDefinition (Unity IAP): a product's id.
 namespace UnityEngine.Purchasing {
     public class ProductDefinition {
         public string id { get; private set; }
-        public string storeSpecificId { get; private set; }
-        public ProductType type { get; private set; }
 
-        public ProductDefinition(string id, ProductType type) {
+        internal ProductDefinition(string id) {
             this.id = id;
-            this.storeSpecificId = id;
-            this.type = type;
         }
     }
 }

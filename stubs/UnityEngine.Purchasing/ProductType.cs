@@ -1,8 +1,6 @@
-// Stand-in for UnityEngine.Purchasing.ProductType (Unity IAP).
+// Stand-in for UnityEngine.Purchasing.ProductType (Unity IAP): the type of the game's products.
 namespace UnityEngine.Purchasing {
     public enum ProductType {
-        Consumable,
-        NonConsumable,
-        Subscription
+        Consumable
     }
 }

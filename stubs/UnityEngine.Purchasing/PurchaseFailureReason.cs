@@ -1,13 +1,8 @@
-// Stand-in for UnityEngine.Purchasing.PurchaseFailureReason (Unity IAP).
+// Stand-in for UnityEngine.Purchasing.PurchaseFailureReason (Unity IAP): the reasons the store stand-in gives.
 namespace UnityEngine.Purchasing {
     public enum PurchaseFailureReason {
-        PurchasingUnavailable,
         ExistingPurchasePending,
         ProductUnavailable,
-        SignatureInvalid,
-        UserCancelled,
-        PaymentDeclined,
-        DuplicateTransaction,
-        Unknown
+        UserCancelled
     }
 }

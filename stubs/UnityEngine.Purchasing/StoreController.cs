@@ -4,27 +4,21 @@ using System.Collections.Generic;
 namespace UnityEngine.Purchasing {
     internal class StoreController : IStoreController, IExtensionProvider {
         readonly IStoreListener listener;
-        readonly List<Product> pending = new List<Product>();
         bool purchaseInProgress;
 
-        public ProductCollection products { get; private set; }
+        internal readonly List<Product> products = new List<Product>();
 
         internal StoreController(IStoreListener listener, IEnumerable<ProductDefinition> definitions) {
             this.listener = listener;
-            List<Product> list = new List<Product>();
-            foreach (ProductDefinition d in definitions) list.Add(new Product(d, true));
-            products = new ProductCollection(list.ToArray());
+            foreach (ProductDefinition d in definitions) products.Add(new Product(d));
         }
 
         public void InitiatePurchase(string productId) {
-            Product p = products.WithID(productId);
-            InitiatePurchase(p ?? new Product(new ProductDefinition(productId, ProductType.Consumable), false));
-        }
-
-        public void InitiatePurchase(Product product) {
-            UnityPurchasing.purchasesAttempted.Add(product.definition.id);
-            if (!product.availableToPurchase || products.WithID(product.definition.id) != product) {
-                SdkLater.Post(() => listener.OnPurchaseFailed(product, PurchaseFailureReason.ProductUnavailable));
+            UnityPurchasing.purchasesAttempted.Add(productId);
+            Product product = products.Find(p => p.definition.id == productId);
+            if (product == null) {
+                Product unknown = new Product(new ProductDefinition(productId));
+                SdkLater.Post(() => listener.OnPurchaseFailed(unknown, PurchaseFailureReason.ProductUnavailable));
                 return;
             }
             if (purchaseInProgress) {
@@ -34,23 +28,9 @@ namespace UnityEngine.Purchasing {
             purchaseInProgress = true;
             SdkLater.Post(() => {
                 purchaseInProgress = false;
-                if (!UnityPurchasing.hostCompletePurchases) {
-                    listener.OnPurchaseFailed(product, UnityPurchasing.hostFailureReason);
-                    return;
-                }
-                UnityPurchasing.transactionCount++;
-                product.transactionID = "transaction-" + UnityPurchasing.transactionCount;
-                if (listener.ProcessPurchase(new PurchaseEventArgs(product)) == PurchaseProcessingResult.Complete) {
-                    UnityPurchasing.purchasesCompleted.Add(product.definition.id);
-                } else {
-                    pending.Add(product);
-                }
+                if (UnityPurchasing.hostCompletePurchases) listener.ProcessPurchase(new PurchaseEventArgs(product));
+                else listener.OnPurchaseFailed(product, PurchaseFailureReason.UserCancelled);
             });
-        }
-
-        // Finishes a purchase the listener answered with Pending.
-        public void ConfirmPendingPurchase(Product product) {
-            if (pending.Remove(product)) UnityPurchasing.purchasesCompleted.Add(product.definition.id);
         }
     }
 }

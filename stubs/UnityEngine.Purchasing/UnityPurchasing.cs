@@ -3,40 +3,24 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Purchasing {
     public static class UnityPurchasing {
-        // Host switches (tests only; the game never sets them).
+        // Host switch (tests only; the game never sets it): purchases complete instead of being cancelled.
         public static bool hostCompletePurchases = false;
-        public static PurchaseFailureReason hostFailureReason = PurchaseFailureReason.UserCancelled;
-        public static bool hostInitializeFails = false;
 
-        // Host records.
+        // Host record: every product id a purchase was started for.
         public static readonly List<string> purchasesAttempted = new List<string>();
-        public static readonly List<string> purchasesCompleted = new List<string>();
-        public static IStoreController controller;
-        internal static int transactionCount;
 
         static UnityPurchasing() {
             Host.Resetting += () => {
                 hostCompletePurchases = false;
-                hostFailureReason = PurchaseFailureReason.UserCancelled;
-                hostInitializeFails = false;
                 purchasesAttempted.Clear();
-                purchasesCompleted.Clear();
-                controller = null;
-                transactionCount = 0;
             };
         }
 
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder) {
             StoreController store = new StoreController(listener, builder.products);
             SdkLater.Post(() => {
-                if (hostInitializeFails) {
-                    listener.OnInitializeFailed(InitializationFailureReason.PurchasingUnavailable);
-                } else if (store.products.all.Length == 0) {
-                    listener.OnInitializeFailed(InitializationFailureReason.NoProductsAvailable);
-                } else {
-                    controller = store;
-                    listener.OnInitialized(store, store);
-                }
+                if (store.products.Count == 0) listener.OnInitializeFailed(InitializationFailureReason.NoProductsAvailable);
+                else listener.OnInitialized(store, store);
             });
         }
     }
