@@ -39,32 +39,6 @@ namespace UnityEngine.EventSystems {
             return ExecuteOn<IPointerUpHandler>(HandlerObject<IPointerUpHandler>(go), h => h.OnPointerUp(data));
         }
 
-        // The pointer moves onto go: OnPointerEnter on go and each of its ancestors.
-        public static bool Enter(GameObject go, Vector2 position) {
-            if (!CanBeHit(go)) {
-                return false;
-            }
-            PointerEventData data = NewData(position);
-            bool sent = false;
-            for (Transform t = go.transform; t != null; t = t.parent) {
-                sent |= ExecuteOn<IPointerEnterHandler>(t.gameObject, h => h.OnPointerEnter(data));
-            }
-            return sent;
-        }
-
-        // The pointer leaves go: OnPointerExit on go and each of its ancestors.
-        public static bool Exit(GameObject go, Vector2 position) {
-            if (go == null) {
-                return false;
-            }
-            PointerEventData data = NewData(position);
-            bool sent = false;
-            for (Transform t = go.transform; t != null; t = t.parent) {
-                sent |= ExecuteOn<IPointerExitHandler>(t.gameObject, h => h.OnPointerExit(data));
-            }
-            return sent;
-        }
-
         // A drag gesture over steps frames: press at from (OnPointerDown, OnInitializePotentialDrag), one
         // Host.Frame(); then per step the position moves toward to: OnBeginDrag once past the drag threshold,
         // OnDrag, one Host.Frame(); then release at to: OnPointerUp, OnEndDrag. No click follows a drag.
@@ -83,10 +57,8 @@ namespace UnityEngine.EventSystems {
             bool dragging = false;
             for (int i = 1; i <= steps; i++) {
                 float k = (float)i / steps;
-                Vector2 previous = data.position;
                 Vector2 next = new Vector2(from.x + (to.x - from.x) * k, from.y + (to.y - from.y) * k);
                 data.position = next;
-                data.delta = new Vector2(next.x - previous.x, next.y - previous.y);
                 if (dragged != null) {
                     if (!dragging) {
                         float dx = next.x - from.x;
@@ -102,7 +74,6 @@ namespace UnityEngine.EventSystems {
                 }
                 Host.Frame();
             }
-            data.delta = new Vector2(0f, 0f);
             ExecuteOn<IPointerUpHandler>(press, h => h.OnPointerUp(data));
             if (dragging) {
                 ExecuteOn<IEndDragHandler>(dragged, h => h.OnEndDrag(data));
@@ -142,8 +113,6 @@ namespace UnityEngine.EventSystems {
         private static PointerEventData NewData(Vector2 position) {
             PointerEventData data = new PointerEventData();
             data.position = position;
-            data.pressPosition = position;
-            data.delta = new Vector2(0f, 0f);
             return data;
         }
 

@@ -8,10 +8,6 @@ namespace UnityEngine.Events {
             AddCall(call);
         }
 
-        public void RemoveListener(UnityAction call) {
-            RemoveCall(call);
-        }
-
         // Persistent listeners first, then the code listeners present when Invoke began.
         public void Invoke() {
             foreach (Delegate d in InvokePersistentCalls()) {

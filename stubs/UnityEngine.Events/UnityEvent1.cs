@@ -1,22 +1,16 @@
-// Stand-in for UnityEngine.Events.UnityEvent<T0> (Unity engine): a one-argument event with persistent and code listeners.
+// Stand-in for UnityEngine.Events.UnityEvent<T0> (Unity engine): a one-argument event with persistent (Inspector) listeners.
 using System;
 
 namespace UnityEngine.Events {
     [Serializable]
     public class UnityEvent<T0> : UnityEventBase {
-        public void AddListener(UnityAction<T0> call) {
-            AddCall(call);
-        }
-
         protected override Type[] EventArgumentTypes {
             get { return new[] { typeof(T0) }; }
         }
 
-        // Persistent listeners first (Dynamic ones get arg0, the others their own fixed arguments), then the code listeners.
+        // Dynamic persistent listeners get arg0, the others their own fixed arguments.
         public void Invoke(T0 arg0) {
-            foreach (Delegate d in InvokePersistentCalls(arg0)) {
-                ((UnityAction<T0>)d)(arg0);
-            }
+            InvokePersistentCalls(arg0);
         }
     }
 }

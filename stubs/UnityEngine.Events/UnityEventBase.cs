@@ -11,14 +11,12 @@ namespace UnityEngine.Events {
         // Serializable so Instantiate copies it and remaps target.
         [Serializable]
         public class PersistentCall {
-            public enum Mode { EventDefined, Void, Object, Int, Float, String, Bool }
+            public enum Mode { EventDefined, Void, Object, String, Bool }
 
             public UnityEngine.Object target;
             public string methodName;
             public Mode mode;
             public UnityEngine.Object objectArgument;
-            public int intArgument;
-            public float floatArgument;
             public string stringArgument;
             public bool boolArgument;
         }
@@ -35,7 +33,7 @@ namespace UnityEngine.Events {
 
         // Host helper: adds an Inspector-style call. target is a Component, or a GameObject (then the method is
         // looked up on the GameObject itself and then on its components in order). argument: null (no parameter),
-        // a UnityEngine.Object, int, float, string or bool.
+        // a UnityEngine.Object, string or bool.
         public void AddPersistentListener(UnityEngine.Object target, string methodName, object argument = null) {
             PersistentCall call = new PersistentCall();
             call.target = target;
@@ -45,12 +43,6 @@ namespace UnityEngine.Events {
             } else if (argument is UnityEngine.Object o) {
                 call.mode = PersistentCall.Mode.Object;
                 call.objectArgument = o;
-            } else if (argument is int i) {
-                call.mode = PersistentCall.Mode.Int;
-                call.intArgument = i;
-            } else if (argument is float f) {
-                call.mode = PersistentCall.Mode.Float;
-                call.floatArgument = f;
             } else if (argument is string s) {
                 call.mode = PersistentCall.Mode.String;
                 call.stringArgument = s;
@@ -58,7 +50,7 @@ namespace UnityEngine.Events {
                 call.mode = PersistentCall.Mode.Bool;
                 call.boolArgument = b;
             } else {
-                throw new ArgumentException("A persistent argument must be a UnityEngine.Object, int, float, string or bool, not " + argument.GetType());
+                throw new ArgumentException("A persistent argument must be a UnityEngine.Object, string or bool, not " + argument.GetType());
             }
             AddPersistentCall(call);
         }
@@ -89,12 +81,6 @@ namespace UnityEngine.Events {
             m_Calls.Add(call);
         }
 
-        protected void RemoveCall(Delegate call) {
-            if (m_Calls != null) {
-                m_Calls.RemoveAll(d => d.Equals(call));
-            }
-        }
-
         // Runs the persistent calls (Dynamic ones with eventArgs) and returns the code listeners as they were
         // when the invocation began.
         protected Delegate[] InvokePersistentCalls(params object[] eventArgs) {
@@ -112,8 +98,6 @@ namespace UnityEngine.Events {
                     object[] args;
                     switch (call.mode) {
                         case PersistentCall.Mode.Object: args = new object[] { call.objectArgument }; break;
-                        case PersistentCall.Mode.Int: args = new object[] { call.intArgument }; break;
-                        case PersistentCall.Mode.Float: args = new object[] { call.floatArgument }; break;
                         case PersistentCall.Mode.String: args = new object[] { call.stringArgument }; break;
                         case PersistentCall.Mode.Bool: args = new object[] { call.boolArgument }; break;
                         case PersistentCall.Mode.EventDefined: args = eventArgs; break;
@@ -171,8 +155,6 @@ namespace UnityEngine.Events {
                 case PersistentCall.Mode.Object:
                     return p.Length == 1 && !p[0].ParameterType.IsValueType
                         && ((object)call.objectArgument == null || p[0].ParameterType.IsInstanceOfType(call.objectArgument));
-                case PersistentCall.Mode.Int: return p.Length == 1 && p[0].ParameterType == typeof(int);
-                case PersistentCall.Mode.Float: return p.Length == 1 && p[0].ParameterType == typeof(float);
                 case PersistentCall.Mode.String: return p.Length == 1 && p[0].ParameterType == typeof(string);
                 case PersistentCall.Mode.Bool: return p.Length == 1 && p[0].ParameterType == typeof(bool);
             }
