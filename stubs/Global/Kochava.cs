@@ -1,5 +1,4 @@
-// Stand-in for the Kochava SDK's static Kochava class (global namespace): records the events the game fires; nothing is sent anywhere.
-using System;
+// Stand-in for the Kochava SDK's static Kochava class (global namespace): records the events the game fires; nothing is sent anywhere, and no attribution ever arrives.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -10,15 +9,10 @@ public static class Kochava {
     public static readonly List<(string name, string data)> firedEvents = new List<(string name, string data)>();
     public static readonly List<FireEventParameters> standardEvents = new List<FireEventParameters>();
 
-    static AttributionCallback attributionCallback;
-    static string attributionData = "{}";
-
     static Kochava() {
         Host.Resetting += () => {
             firedEvents.Clear();
             standardEvents.Clear();
-            attributionCallback = null;
-            attributionData = "{}";
         };
     }
 
@@ -30,18 +24,12 @@ public static class Kochava {
         standardEvents.Add(parameters);
     }
 
+    // No attribution arrives here, so the callback is never called.
     public static void SetAttributionCallback(AttributionCallback callback) {
-        attributionCallback = callback;
     }
 
-    // "{}" until the host delivers attribution data.
+    // The empty attribution data the SDK reports until attribution arrives.
     public static string GetAttributionData() {
-        return attributionData;
-    }
-
-    // Host helper: attribution arrives; it is stored and passed to the registered callback.
-    public static void HostDeliverAttribution(string data) {
-        attributionData = data;
-        if (attributionCallback != null) attributionCallback(data);
+        return "{}";
     }
 }

@@ -10,9 +10,6 @@ public static class LeanTween {
         Host.Resetting += () => { tweens.Clear(); };
     }
 
-    // Host helper: number of tweens still running.
-    public static int tweensRunning { get { return tweens.Count; } }
-
     public static LTDescr move(GameObject gameObject, Vector3 to, float time) {
         return Add(new LTDescr { gameObject = gameObject, kind = LTDescr.Kind.Move, from = gameObject.transform.position, to = to, time = time });
     }

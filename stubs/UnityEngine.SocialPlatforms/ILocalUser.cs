@@ -5,7 +5,5 @@ namespace UnityEngine.SocialPlatforms {
     public interface ILocalUser {
         void Authenticate(Action<bool> callback);
         bool authenticated { get; }
-        string userName { get; }
-        string id { get; }
     }
 }

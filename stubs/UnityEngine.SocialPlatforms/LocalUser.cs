@@ -5,10 +5,6 @@ namespace UnityEngine.SocialPlatforms {
     public class LocalUser : ILocalUser {
         bool isAuthenticated;
 
-        // Host-settable profile.
-        public string userName { get; set; } = "";
-        public string id { get; set; } = "";
-
         public bool authenticated { get { return isAuthenticated; } }
 
         public void Authenticate(Action<bool> callback) {
