@@ -467,7 +467,7 @@ public class GlobalGenTests : EngineTest {
         Assert.Equal(40, RPlayerData.loadData().coins);
         Host.Quit();
         Assert.Equal(41, RPlayerData.loadData().coins);
-        Input.SetTouches(Enumerable.Range(0, 4).Select(i => new Touch { fingerId = i, phase = TouchPhase.Began }).ToArray());
+        Input.SetTouches(Enumerable.Repeat(new Touch { phase = TouchPhase.Began }, 4).ToArray());
         Host.Frame();
         Assert.Equal(0, pz.gameData.coins);
         Host.Pause(true);

@@ -8,17 +8,10 @@ namespace UnityEngine {
         internal List<AnimationEvent> m_Events = new List<AnimationEvent>();
         internal List<KeyValuePair<string, AnimationCurve>> m_ActiveCurves = new List<KeyValuePair<string, AnimationCurve>>();
 
-        public AnimationClip() { }
-
         public AnimationClip(string name, float length = 1f, params AnimationEvent[] events) {
             m_Name = name;
             this.length = length;
             m_Events.AddRange(events);
-        }
-
-        public AnimationEvent[] events {
-            get { return m_Events.ToArray(); }
-            set { m_Events = new List<AnimationEvent>(value ?? new AnimationEvent[0]); }
         }
 
         public void AddEvent(AnimationEvent evt) {

@@ -8,7 +8,6 @@ namespace UnityEngine {
 
         // Runtime state, readable by the host (not copied by Instantiate).
         [NonSerialized] public string lastPlayedState;                       // name of the last state played (by name or known hash)
-        [NonSerialized] public int lastPlayedHash;
         [NonSerialized] public List<string> playedStates = new List<string>(); // every Play, in order
         [NonSerialized] public bool stopped;
 
@@ -48,7 +47,6 @@ namespace UnityEngine {
         public void Play(int stateNameHash) {
             m_Version++;
             stopped = false;
-            lastPlayedHash = stateNameHash;
             string name;
             lock (s_Names) s_Names.TryGetValue(stateNameHash, out name);
             lastPlayedState = name ?? ("#" + stateNameHash);
@@ -82,18 +80,11 @@ namespace UnityEngine {
         }
 
         public void SetBool(string name, bool value) { m_Parameters[StringToHash(name)] = value; }
-        public void SetBool(int id, bool value) { m_Parameters[id] = value; }
         public void SetInteger(string name, int value) { m_Parameters[StringToHash(name)] = value; }
-        public void SetInteger(int id, int value) { m_Parameters[id] = value; }
         public void SetFloat(string name, float value) { m_Parameters[StringToHash(name)] = value; }
         public void SetFloat(int id, float value) { m_Parameters[id] = value; }
 
-        public bool GetBool(string name) { return GetBool(StringToHash(name)); }
-        public bool GetBool(int id) { return m_Parameters.TryGetValue(id, out object v) && v is bool b && b; }
-        public int GetInteger(string name) { return GetInteger(StringToHash(name)); }
-        public int GetInteger(int id) { return m_Parameters.TryGetValue(id, out object v) && v is int i ? i : 0; }
-        public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
-        public float GetFloat(int id) { return m_Parameters.TryGetValue(id, out object v) && v is float f ? f : 0f; }
+        public bool GetBool(string name) { return m_Parameters.TryGetValue(StringToHash(name), out object v) && v is bool b && b; }
 
         // Enabling the Animator (or activating its object) enters the controller's default state, as Unity does.
         void OnEnable() {

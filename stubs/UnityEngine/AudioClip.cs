@@ -3,9 +3,6 @@ namespace UnityEngine {
     public class AudioClip : Object {
         float lengthValue;
 
-        public AudioClip() {
-        }
-
         // Host: a clip of the given name and length in seconds.
         public AudioClip(string name, float length) {
             this.name = name;

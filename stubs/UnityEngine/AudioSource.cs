@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.AudioSource (Unity engine): plays clips silently, keeping time and recording one-shots.
+// Stand-in for UnityEngine.AudioSource (Unity engine): plays clips silently, keeping time and recording the last one-shot.
 namespace UnityEngine {
     public class AudioSource : Component {
         AudioClip clipValue;
@@ -7,10 +7,8 @@ namespace UnityEngine {
         bool playing;
         float playTime;
 
-        // Host record of PlayOneShot calls.
-        public int oneShotCount;
+        // Host record: the clip of the last PlayOneShot call.
         public AudioClip lastOneShot;
-        public float lastOneShotVolume;
 
         public AudioClip clip {
             get { return clipValue; }
@@ -46,9 +44,7 @@ namespace UnityEngine {
         }
 
         public void PlayOneShot(AudioClip clip, float volumeScale) {
-            oneShotCount++;
             lastOneShot = clip;
-            lastOneShotVolume = volumeScale;
         }
 
         // Audio runs in real time (not scaled by timeScale) at the source's pitch.

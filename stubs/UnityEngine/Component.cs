@@ -1,6 +1,4 @@
-// Stand-in for UnityEngine.Component (Unity engine): the owner GameObject, its transform, component lookups, SendMessage.
-using System;
-
+// Stand-in for UnityEngine.Component (Unity engine): the owner GameObject, its transform, component lookups.
 namespace UnityEngine {
     public class Component : Object {
         // Core bookkeeping (never copied by Instantiate).
@@ -26,11 +24,6 @@ namespace UnityEngine {
             return m_GameObject.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type) {
-            if (m_GameObject == null || m_Destroyed) return null;
-            return m_GameObject.GetComponent(type);
-        }
-
         public T GetComponentInChildren<T>() {
             if (m_GameObject == null || m_Destroyed) return default(T);
             return m_GameObject.GetComponentInChildren<T>();
@@ -39,11 +32,6 @@ namespace UnityEngine {
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) {
             if (m_GameObject == null || m_Destroyed) return new T[0];
             return m_GameObject.GetComponentsInChildren<T>(includeInactive);
-        }
-
-        public void SendMessage(string methodName, object value = null) {
-            if (m_GameObject == null || m_Destroyed) return;
-            m_GameObject.SendMessage(methodName, value);
         }
     }
 }

@@ -21,7 +21,6 @@ namespace UnityEngine {
 
         internal static void Emit(string text, string stackTrace, LogType type) {
             Host.log.Add(text);
-            if (type == LogType.Error || type == LogType.Exception || type == LogType.Assert) Host.errors.Add(text);
             if (Host.echoLog) {
                 if (type == LogType.Log) Console.WriteLine(text);
                 else Console.WriteLine(type + ": " + text + (type == LogType.Exception ? "\n" + stackTrace : ""));

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.GameObject (Unity engine): components, activation, hierarchy queries, Find, SendMessage.
+// Stand-in for UnityEngine.GameObject (Unity engine): components, activation, hierarchy queries, Find.
 using System;
 using System.Collections.Generic;
 
@@ -128,10 +128,6 @@ namespace UnityEngine {
             foreach (var go in World.objects)
                 if (go.m_Name == name && go.IsLive) return go;
             return null;
-        }
-
-        public void SendMessage(string methodName, object value = null) {
-            if (!Messages.SendAll(this, methodName, value)) Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
     }
 }

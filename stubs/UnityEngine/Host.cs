@@ -5,7 +5,6 @@ using System.Collections.Generic;
 namespace UnityEngine {
     public static class Host {
         public static List<string> log = new List<string>();          // every Debug.Log/LogWarning/LogError line
-        public static List<string> errors = new List<string>();       // the errors and exceptions among them
         public static List<Exception> exceptions = new List<Exception>(); // exceptions thrown by messages, coroutines, invokes
         public static bool echoLog;                                    // also print log lines to the console
         public static List<string> openedURLs = new List<string>();    // Application.OpenURL calls
@@ -22,7 +21,6 @@ namespace UnityEngine {
             Time.Reset();
             Application.ClearLogHandlers();
             log.Clear();
-            errors.Clear();
             exceptions.Clear();
             openedURLs.Clear();
             sceneName = "";

@@ -11,7 +11,6 @@ namespace UnityEngine {
         static bool[] up = new bool[3];
         static List<Touch> hostTouches = new List<Touch>();
         static Gyroscope gyroscope = new Gyroscope();
-        static Vector3 accelerationValue;
 
         // Screen pixels, z = 0.
         public static Vector3 mousePosition { get { return mousePositionValue; } }
@@ -47,9 +46,6 @@ namespace UnityEngine {
 
         public static Gyroscope gyro { get { return gyroscope; } }
 
-        // Contract host value (the game reads no accelerometer directly).
-        public static Vector3 acceleration { get { return accelerationValue; } }
-
         // Touches set by the host, or else one touch that follows the left mouse button.
         static List<Touch> CurrentTouches() {
             if (hostTouches.Count > 0) return hostTouches;
@@ -61,7 +57,6 @@ namespace UnityEngine {
                 else if (mousePositionValue.x != mousePositionLastFrame.x || mousePositionValue.y != mousePositionLastFrame.y) phase = TouchPhase.Moved;
                 else phase = TouchPhase.Stationary;
                 Touch t = new Touch();
-                t.fingerId = 0;
                 t.position = mousePositionValue;
                 t.phase = phase;
                 list.Add(t);
@@ -98,10 +93,6 @@ namespace UnityEngine {
             else PressMouse(0);
         }
 
-        public static void SetAcceleration(Vector3 value) {
-            accelerationValue = value;
-        }
-
         // End of frame: clears Down/Up edges, ended touches go away and the others become Stationary.
         public static void NextFrame() {
             for (int i = 0; i < 3; i++) {
@@ -128,7 +119,6 @@ namespace UnityEngine {
             up = new bool[3];
             hostTouches = new List<Touch>();
             gyroscope = new Gyroscope();
-            accelerationValue = Vector3.zero;
         }
     }
 }

@@ -90,11 +90,7 @@ namespace UnityEngine {
             return received;
         }
 
-        internal static bool Has(Component c, string name) {
-            return FindNoArg(c.GetType(), name) != null;
-        }
-
-        // Sends an animation event to every component of the object: the argument is chosen by parameter type.
+        // Sends an animation event to every component of the object: a method with an int parameter gets intParameter.
         internal static void SendAnimationEvent(GameObject go, AnimationEvent ev, string clipName) {
             bool received = false;
             foreach (var c in go.m_Components.ToArray()) {
@@ -106,7 +102,7 @@ namespace UnityEngine {
                         if (m.Name != ev.functionName || m.IsGenericMethodDefinition) continue;
                         var ps = m.GetParameters();
                         if (ps.Length == 0) { chosen = m; args = null; }
-                        else if (ps.Length == 1 && TryArgument(ps[0].ParameterType, ev, out object a)) { chosen = m; args = new[] { a }; break; }
+                        else if (ps.Length == 1 && ps[0].ParameterType == typeof(int)) { chosen = m; args = new object[] { ev.intParameter }; break; }
                     }
                 }
                 if (chosen == null) continue;
@@ -115,22 +111,6 @@ namespace UnityEngine {
             }
             if (!received)
                 Debug.LogError("AnimationEvent '" + ev.functionName + "' on animation '" + clipName + "' has no receiver! Are you missing a component?");
-        }
-
-        static bool TryArgument(Type p, AnimationEvent ev, out object arg) {
-            arg = null;
-            if (p == typeof(AnimationEvent)) arg = ev;
-            else if (p == typeof(string)) arg = ev.stringParameter;
-            else if (p == typeof(int)) arg = ev.intParameter;
-            else if (p == typeof(float)) arg = ev.floatParameter;
-            else if (typeof(Object).IsAssignableFrom(p)) arg = ev.objectReferenceParameter;
-            else if (p == typeof(object)) {
-                if (!ReferenceEquals(ev.objectReferenceParameter, null)) arg = ev.objectReferenceParameter;
-                else if (ev.stringParameter != null) arg = ev.stringParameter;
-                else if (ev.intParameter != 0) arg = ev.intParameter;
-                else arg = ev.floatParameter;
-            } else return false;
-            return true;
         }
     }
 }

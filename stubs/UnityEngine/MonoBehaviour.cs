@@ -65,10 +65,5 @@ namespace UnityEngine {
             foreach (var e in World.invokes) if (e.owner == (object)this && e.method == methodName) e.cancelled = true;
             World.invokes.RemoveAll(e => e.cancelled);
         }
-
-        public void CancelInvoke() {
-            foreach (var e in World.invokes) if (e.owner == (object)this) e.cancelled = true;
-            World.invokes.RemoveAll(e => e.cancelled);
-        }
     }
 }

@@ -1,25 +1,11 @@
-// Stand-in for UnityEngine.ParticleSystem (Unity engine, legacy pre-5.5 API): Play and startColor, recorded.
+// Stand-in for UnityEngine.ParticleSystem (Unity engine, legacy pre-5.5 API): nothing is drawn; Play and startColor are taken and do nothing.
 namespace UnityEngine {
     // As in Unity, adding a ParticleSystem adds its ParticleSystemRenderer (GetComponent<Renderer>() finds it).
     [RequireComponent(typeof(ParticleSystemRenderer))]
     public class ParticleSystem : Component {
-        bool playing;
-        Color startColorValue = Color.white;
-
-        // Host record: how many times Play was called.
-        public int playCount;
-
-        // The systems are looping (Unity's default), so once started they keep playing.
-        public bool isPlaying { get { return playing; } }
-
-        public Color startColor {
-            get { return startColorValue; }
-            set { startColorValue = value; }
-        }
+        public Color startColor { get; set; } = Color.white;
 
         public void Play() {
-            playing = true;
-            playCount++;
         }
     }
 }

@@ -23,10 +23,6 @@ namespace UnityEngine {
             return AngleAxis(y, new Vector3(0f, 1f, 0f)) * AngleAxis(x, new Vector3(1f, 0f, 0f)) * AngleAxis(z, new Vector3(0f, 0f, 1f));
         }
 
-        public static Quaternion Euler(Vector3 euler) {
-            return Euler(euler.x, euler.y, euler.z);
-        }
-
         public static Quaternion AngleAxis(float angle, Vector3 axis) {
             float m = axis.magnitude;
             if (m < 1e-6f) return identity;

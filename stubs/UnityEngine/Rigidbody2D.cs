@@ -6,7 +6,6 @@ namespace UnityEngine {
 
         bool kinematic;
         Vector2 velocityValue;
-        float gravityScaleValue = 1f;
         float mass = 1f;
         Vector2 pendingForce;
 
@@ -23,16 +22,6 @@ namespace UnityEngine {
             }
         }
 
-        public Vector2 velocity {
-            get { return velocityValue; }
-            set { velocityValue = value; }
-        }
-
-        public float gravityScale {
-            get { return gravityScaleValue; }
-            set { gravityScaleValue = value; }
-        }
-
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force) {
             if (kinematic) return;
             if (mode == ForceMode2D.Impulse) velocityValue += force * (1f / mass);
@@ -42,7 +31,7 @@ namespace UnityEngine {
         void FixedUpdate() {
             if (kinematic) return;
             float dt = Time.deltaTime;
-            velocityValue += (pendingForce * (1f / mass) + new Vector2(0f, gravity * gravityScaleValue)) * dt;
+            velocityValue += (pendingForce * (1f / mass) + new Vector2(0f, gravity)) * dt;
             pendingForce = Vector2.zero;
             transform.position += (Vector3)(velocityValue * dt);
         }

@@ -6,8 +6,6 @@ namespace UnityEngine {
         // Host: the controller's default state (a state name), which an Animator enters whenever it is enabled.
         public string defaultState { get; set; }
 
-        public RuntimeAnimatorController() { }
-
         public RuntimeAnimatorController(params AnimationClip[] clips) {
             animationClips = clips;
         }

@@ -3,9 +3,6 @@ namespace UnityEngine {
     public class TextAsset : Object {
         string textValue = "";
 
-        public TextAsset() {
-        }
-
         // Host: an asset holding the given text.
         public TextAsset(string text) {
             textValue = text;

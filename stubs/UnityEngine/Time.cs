@@ -6,7 +6,6 @@ namespace UnityEngine {
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static int frameCount { get; private set; }
 
         public static float timeScale {
@@ -24,7 +23,6 @@ namespace UnityEngine {
         internal static void Advance(float dt) {
             frameCount++;
             unscaledDeltaTime = dt;
-            unscaledTime += dt;
             deltaTime = dt * s_TimeScale;
             time += deltaTime;
         }
@@ -34,7 +32,6 @@ namespace UnityEngine {
             deltaTime = 0f;
             unscaledDeltaTime = 0f;
             time = 0f;
-            unscaledTime = 0f;
             frameCount = 0;
         }
     }

@@ -4,10 +4,7 @@ using System;
 namespace UnityEngine {
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class TooltipAttribute : Attribute {
-        public readonly string tooltip;
-
         public TooltipAttribute(string tooltip) {
-            this.tooltip = tooltip;
         }
     }
 }

@@ -45,14 +45,7 @@ namespace UnityEngine {
             set { rotation = Quaternion.Euler(value.x, value.y, value.z); }
         }
 
-        public Vector3 localEulerAngles {
-            get { return m_LocalRotation.eulerAngles; }
-            set { m_LocalRotation = Quaternion.Euler(value.x, value.y, value.z); }
-        }
-
         public Vector3 up => rotation * new Vector3(0f, 1f, 0f);
-        public Vector3 right => rotation * new Vector3(1f, 0f, 0f);
-        public Vector3 forward => rotation * new Vector3(0f, 0f, 1f);
 
         // World scale, ignoring rotation (the product of the local scales up the chain).
         internal Vector3 LossyScale {
@@ -87,14 +80,6 @@ namespace UnityEngine {
             set { SetParent(value, true); }
         }
 
-        internal Transform root {
-            get {
-                Transform t = this;
-                while (!ReferenceEquals(t.m_Parent, null)) t = t.m_Parent;
-                return t;
-            }
-        }
-
         public void SetParent(Transform p) {
             SetParent(p, true);
         }
@@ -126,19 +111,6 @@ namespace UnityEngine {
 
         public Transform GetChild(int index) {
             return m_Children[index];
-        }
-
-        public int GetSiblingIndex() {
-            return NoParent ? 0 : m_Parent.m_Children.IndexOf(this);
-        }
-
-        public void SetSiblingIndex(int index) {
-            if (NoParent) return;
-            var list = m_Parent.m_Children;
-            list.Remove(this);
-            if (index < 0) index = 0;
-            if (index > list.Count) index = list.Count;
-            list.Insert(index, this);
         }
 
         public void SetAsLastSibling() {
