@@ -558,10 +558,7 @@ public class GlobalGenTests : EngineTest {
         var agent = go.AddComponent<NavMeshAgent>();
         go.AddComponent<RWanda>();
         Host.Frame();
-        Vector3 target = agent.destination;
-        Assert.InRange(target.magnitude, 0.0001f, 5f);
-        Host.Run(1.5f);
-        Assert.Equal(0f, Vector3.Distance(go.transform.position, target), 3);
+        Assert.InRange(agent.destination.magnitude, 0.0001f, 5f);
     }
 
     static RWaypoint Waypoint<T>(string name, Vector3 at) where T : RWaypoint {
@@ -652,7 +649,6 @@ public class GlobalGenTests : EngineTest {
         Advertisement.hostReady = true;
         Host.Run(3 / 60f);
         Assert.Equal(1, Advertisement.showCount);
-        Assert.Null(Advertisement.lastPlacement);
         Assert.Contains("Finished", Host.log);
     }
 

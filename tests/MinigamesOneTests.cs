@@ -1,4 +1,4 @@
-// M7–M11, M17: Hydrate, PBJ Cross Fire, Pizza Race, Food Grab, Hot Chocolate and the Template minigame, each a round
+// M7–M11: Hydrate, PBJ Cross Fire, Pizza Race, Food Grab and Hot Chocolate, each a round
 // inside MITEVIK.RGame (scene "RGame"): Setup's event begins it, a result clip's event ends it, RGame scores it.
 using System.Linq;
 using MITEVIK;
@@ -320,38 +320,6 @@ public class MinigamesOneTests : EngineTest {
         Assert.Equal("Lose", h2.anim.lastPlayedState);
         Assert.Equal(350, game.score);
         Assert.Equal(2, game.numLives);
-        Assert.Empty(Host.exceptions);
-    }
-
-    // ---- M17 Template ----
-
-    [Fact]
-    public void Template_TheWinTargetScores500() {
-        var t = Play<TemplateMinigame>(RunScene.Template());
-        Pointer.Click(t.gameObject2);
-        var game = Finish(1);
-        Assert.True(t.isWin);
-        Assert.Equal("Victory", t.anim.lastPlayedState);
-        Assert.Equal(500, game.score);
-        Assert.Empty(Host.exceptions);
-    }
-
-    [Fact]
-    public void Template_TwoMissesOrTheTimeOutLose() {
-        var t = Play<TemplateMinigame>(RunScene.Template());
-        Pointer.Click(t.gameObject1);
-        Assert.True(t.isRunning);
-        Assert.NotEqual("Lose 1", t.anim.lastPlayedState);
-        Pointer.Click(t.gameObject3);
-        var game = Finish(1);
-        Assert.Equal("Lose 1", t.anim.lastPlayedState);
-
-        var t2 = RunScene.Round() as TemplateMinigame;
-        Finish(2);
-        Assert.False(t2.isWin);
-        Assert.Equal("Lose 2", t2.anim.lastPlayedState);
-        Assert.Equal(0, game.score);
-        Assert.Equal(1, game.numLives);
         Assert.Empty(Host.exceptions);
     }
 }

@@ -106,6 +106,7 @@ public class RunTests : EngineTest {
         Assert.False(g.backButton.activeSelf);   // hidden until the roll is credited
         Host.Run(3);
         Assert.Equal(3, Advertisement.showCount);
+        Assert.Equal(3, Kochava.standardEvents.FindAll(e => e.eventType == FireEventType.ADVIEW && e.level == "RGame").Count);
         var roll = g.bonusObject.GetComponent<RGameBonusRoll>();
         Assert.True(roll.rarityRolls[0].activeSelf);   // a score of 500 rolls on the COMMON table
         int amount = int.Parse(roll.awardText.text.TrimStart('+'));
@@ -202,19 +203,12 @@ public class RunTests : EngineTest {
     }
 
     [Fact]
-    public void Kochava_ReceivesLossAndAdViewEvents_WhenTracking() {
-        var g = Load();
-        var t = RunScene.Round();
-        var sendLoss = typeof(MITEVIK.RMinigame).GetMethod("sendLossEvent", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-        sendLoss.Invoke(t, null);   // as a minigame's loss calls it
-        Assert.Equal(("MINIGAME_LOSS", "Template > 0"), Kochava.firedEvents[0]);
+    public void Kochava_GetsNoLossEvent_WhenTrackingIsOff() {
+        var g = Load(null, MinigamesTwoScenes.ToppingRemoval(40f));
         Manager.instance.isKochavaTracking = false;
-        sendLoss.Invoke(t, null);
-        Assert.Single(Kochava.firedEvents);
-        Manager.instance.isKochavaTracking = true;
-        g.adRevive();
-        Assert.Equal(FireEventType.ADVIEW, Kochava.standardEvents[0].eventType);
-        Assert.Equal("RGame", Kochava.standardEvents[0].level);
+        Assert.NotNull(RunScene.Round());
+        Assert.True(Host.RunUntil(() => g.numLives == 2, 15));   // the round times out: a loss
+        Assert.Empty(Kochava.firedEvents);
         Assert.Empty(Host.exceptions);
     }
 

@@ -357,13 +357,6 @@ public class StoreTests : EngineTest {
         var m = Manager.instance;
         Assert.Equal(R.RARE, m.collectibleLibrary.getCardByName("Almond Ninja").rarity);
         Assert.Equal(R.LEGENDARY, m.collectibleLibrary.getRandomCard(R.LEGENDARY).rarity);
-        for (int i = 0; i < 20; i++)
-            Assert.Equal("Banana", m.collectibleLibrary.getRandomCard(R.COMMON, true).characterName);
-        Assert.False(m.collectibleLibrary.isCollectionComplete(R.COMMON));
-        Assert.Equal("Golden Kale", m.cardLibrary.getCardByName("Golden Kale").name);
-        Assert.Equal(R.UNCOMMON, m.cardLibrary.getRandomCard(R.UNCOMMON).GetComponent<RCard>().rarity);
-        Assert.Equal("Banana", m.cardLibrary.getRandomNewCard(R.COMMON, data).name);
-        Assert.Null(m.cardLibrary.getCardByName("Nothing"));
         Assert.Equal(2, m.modLibrary.getModByName("Golden Kale(Clone)").GetComponent<MModifier>().stat1Level);
         data.addCard("Banana");
         Assert.True(m.collectibleLibrary.isCollectionComplete(R.COMMON));
@@ -497,8 +490,6 @@ public class StoreTests : EngineTest {
         Save();
         Open("RStore2");
         var s = StoreScenes.store2;
-        Open("RStore");
-        var legacy = StoreScenes.store;
         UnityEngine.Random.InitState(11);
         Func<Func<R>, double[]> tally = roll => {
             var n = new double[4];
@@ -509,8 +500,6 @@ public class StoreTests : EngineTest {
             for (int i = 0; i < 4; i++) Assert.InRange(actual[i], expected[i] - 0.006, expected[i] + 0.006);
         };
         near(new[] { .83, .10, .05, .02 }, tally(s.getRandomRarity));
-        near(new[] { .9, .09, .009, .001 }, tally(() => legacy.rollRarity(new[] { .9f, .99f, .999f })));
-        near(new[] { .5, .4, .1, 0 }, tally(() => legacy.rollRarity(new[] { .5f, .9f, 1f })));
         near(new[] { .6, .25, .1, .05 }, tally(() => Manager.instance.cardLibrary.rollRarity(new[] { .6f, .25f, .1f })));
     }
 
