@@ -16,13 +16,6 @@ using static GlobalGenScenes;
 using Object = UnityEngine.Object;
 
 public class GlobalGenTests : EngineTest {
-    static void Press(int button) {
-        Input.PressMouse(button);
-        Host.Frame();
-        Input.ReleaseMouse(button);
-        Host.Frame();
-    }
-
     static void Click(string path) {
         Assert.True(Pointer.Click(Find(path).gameObject), path);
         Host.Frame();
@@ -31,8 +24,8 @@ public class GlobalGenTests : EngineTest {
     // Waits for the run's next minigame, then plays it with the example's mouse rules.
     static void Round(RGame g, bool win) {
         Assert.True(Host.RunUntil(() => g.currentMinigame != null && g.currentMinigame.isRunning, 30));
-        if (win) Press(1);
-        Press(0);
+        if (win) Tap(1);
+        Tap(0);
     }
 
     static RGame StartRun(RMinigame game, string mod = null) {
@@ -117,10 +110,10 @@ public class GlobalGenTests : EngineTest {
         Assert.NotEqual("Hi there", text.text);
         Host.Run(1f);
         Assert.Equal("Hi there", text.text);
-        Press(0);
+        Tap(0);
         Host.Run(0.5f);
         Assert.Equal("Bye", text.text);
-        Press(0);
+        Tap(0);
         Host.Run(0.1f);
         Assert.False(dialogue.activeSelf);
         Assert.Empty(Host.exceptions);
@@ -185,12 +178,12 @@ public class GlobalGenTests : EngineTest {
         var g = StartRun(ExamplePrefab(50));
         Assert.True(Host.RunUntil(() => g.currentMinigame != null && g.currentMinigame.isRunning));
         var m = g.currentMinigame;
-        Press(1);
-        Press(1);
-        Press(1);
+        Tap(1);
+        Tap(1);
+        Tap(1);
         Assert.True(m.isSuccess);
         Assert.Contains("isSuccess = False", Host.log);
-        Press(0);
+        Tap(0);
         Assert.False(m.isRunning);
         Assert.True(Host.RunUntil(() => g.score == 50, 10));
         Assert.Equal(3, g.lives);

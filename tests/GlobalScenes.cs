@@ -17,10 +17,6 @@ static class GlobalScenes {
         return Host.Prefab("Example", p => p.AddComponent<RMinigameExample>().score = score).GetComponent<RMinigameExample>();
     }
 
-    static AnimationClip Clip(string name, float time, string evt) {
-        return evt == null ? new AnimationClip(name, 1f) : new AnimationClip(name, 1f, new AnimationEvent(time, evt));
-    }
-
     // The run: RGame with its scoreboard Animator (clips sending the AE* events), Timer, panels and ad offer.
     public static void RegisterRun(params RMinigame[] games) {
         var life = Host.Prefab("Life", p => p.AddComponent<Image>());
@@ -28,10 +24,10 @@ static class GlobalScenes {
             Ui<Camera>("Main Camera", null);
             var g = Ui<RGame>("RGame", null);
             Transform t = g.transform;
-            g.scoreboardAnimator = g.gameObject.AddComponent<Animator>();
-            g.scoreboardAnimator.runtimeAnimatorController = new RuntimeAnimatorController(
-                Clip("Fail", 0.3f, "AElifeDown"), Clip("Score", 0f, "AEscoreUpdate"), Clip("Bonus", 0f, "AEapplyBonus"),
-                Clip("Total", 0f, "AEtotalUpdate"), Clip("Coin Reward", 0.1f, "AECoinReward"), Clip("RGame", 0f, null));
+            g.scoreboardAnimator = RunScene.Anim(g.gameObject, null, RunScene.Clip("Fail", 1f, (0.3f, "AElifeDown")),
+                RunScene.Clip("Score", 1f, (0f, "AEscoreUpdate")), RunScene.Clip("Bonus", 1f, (0f, "AEapplyBonus")),
+                RunScene.Clip("Total", 1f, (0f, "AEtotalUpdate")), RunScene.Clip("Coin Reward", 1f, (0.1f, "AECoinReward")),
+                RunScene.Clip("RGame"));
             g.tryAgainButton = Ui<Button>("TryAgain", t);
             g.loadingScreen = Go("Loading", t, false);
             g.timer = Ui<Timer>("Timer", t);

@@ -44,13 +44,6 @@ public class HubTests : EngineTest {
         Host.Frame();
     }
 
-    static void Tap() {
-        Input.PressMouse(0);
-        Host.Frame();
-        Input.ReleaseMouse(0);
-        Host.Frame();
-    }
-
     // Taps through a town tutorial, one line at a time; returns the lines as shown.
     List<string> TapThrough(int lines) {
         var shown = new List<string>();

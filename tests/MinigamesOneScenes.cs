@@ -1,6 +1,6 @@
 // Builds the prefabs of Hydrate, PBJ Cross Fire, Pizza Race, Food Grab and Hot Chocolate as the prefabs hold them
-// (RunScene.MinigamePrefab adds the Animator and standard clips; the small builders At, Box, Kinematic, Cam and
-// ScreenAt are MinigamesTwoScenes').
+// (RunScene.MinigamePrefab adds the Animator and standard clips, and RunScene has the Clip and Anim builders; the
+// small builders At, Box, Kinematic, Cam and ScreenAt are MinigamesTwoScenes').
 using MITEVIK;
 using TMPro;
 using UnityEngine;
@@ -8,17 +8,9 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using static GameScenes;
 using static MinigamesTwoScenes;
+using static RunScene;
 
 static class MinigamesOneScenes {
-    // An Animator holding the clips, entering defaultState when enabled (null: none).
-    static Animator Anim(GameObject go, string defaultState, params AnimationClip[] clips) {
-        var a = go.AddComponent<Animator>();
-        a.runtimeAnimatorController = new RuntimeAnimatorController(clips) { defaultState = defaultState };
-        return a;
-    }
-
-    static AnimationClip Clip(string name, params (float, string)[] events) { return RunScene.Clip(name, 1f, events); }
-
     static SpriteRenderer Sprite(Transform parent, string name, bool active = true) {
         var sr = Add<SpriteRenderer>(parent, name, active);
         sr.sprite = new Sprite(name);
@@ -37,9 +29,9 @@ static class MinigamesOneScenes {
     // ---- M7 Hydrate: the cup tilts from 0; 40–80 degrees pours into the glass, 95–130 into the drain ----
     public static GameObject Hydrate() {
         var sort = new AnimationEvent(0.5f, "SetLayerPosition") { intParameter = 7 };
-        var setup = RunScene.Clip("Setup", 1f, (1f, "begin"));
+        var setup = Clip("Setup", 1f, (1f, "begin"));
         setup.AddEvent(sort);
-        return RunScene.MinigamePrefab("Hydrate", go => {
+        return MinigamePrefab("Hydrate", go => {
             var h = go.AddComponent<Hydrate>();
             h.pointsForFinishing = 300;
             h.rotateSpeed = 60f;
@@ -72,10 +64,10 @@ static class MinigamesOneScenes {
             b.peanutButter2 = Sprite(go.transform, "PB 2", false);
             b.jelly1 = Sprite(go.transform, "Jelly 1", false);
             b.jelly2 = Sprite(go.transform, "Jelly 2", false);
-            b.animator = Anim(go, "Enter", Clip("Enter", (0.3f, "SetInPosition")), Clip("ExitSuccess"), Clip("ExitFailure"),
+            b.animator = Anim(go, "Enter", Clip("Enter", 1f, (0.3f, "SetInPosition")), Clip("ExitSuccess"), Clip("ExitFailure"),
                 Clip("FailureOverloadJ"), Clip("FailureOverloadPB"));
         }).GetComponent<PBJBread>();
-        return RunScene.MinigamePrefab("PBJCrossFire", go => {
+        return MinigamePrefab("PBJCrossFire", go => {
             var p = go.AddComponent<PBJCrossFire>();
             var t = go.transform;
             p.itemsToSpawn = breads;
@@ -99,7 +91,7 @@ static class MinigamesOneScenes {
         return Host.Prefab(name, go => {
             var s = go.AddComponent<PBJSquirt>();
             s.isJelly = isJelly;
-            Anim(go, "Squirt", Clip("Squirt", (0.2f, "CheckSquirtAction"), (0.3f, "DestroySelf")));
+            Anim(go, "Squirt", Clip("Squirt", 1f, (0.2f, "CheckSquirtAction"), (0.3f, "DestroySelf")));
         }).GetComponent<PBJSquirt>();
     }
 
@@ -108,7 +100,7 @@ static class MinigamesOneScenes {
     public static GameObject PizzaRace(bool soda = false) {
         var water = soda ? Pickup("Soda", -0.5f, 0) : Pickup("Water", 0.5f, 100);
         var bonus = soda ? water : Pickup("Bonus Water", 0.5f, 300);
-        return RunScene.MinigamePrefab("PizzaRace", go => {
+        return MinigamePrefab("PizzaRace", go => {
             var r = go.AddComponent<PizzaRace>();
             var t = go.transform;
             r.timeLimit = 2f;
@@ -167,8 +159,8 @@ static class MinigamesOneScenes {
         var carrot = Food("Carrot", true, FoodEffect.Energy);
         var candy = Food("Candy", false, FoodEffect.Happiness);
         var splat = Host.Prefab("Splat", go => go.AddComponent<SpriteRenderer>());
-        var setup = RunScene.Clip("Setup", 1f, (0.9f, "IntroEnd"), (1f, "begin"));
-        return RunScene.MinigamePrefab("FoodGrab", go => {
+        var setup = Clip("Setup", 1f, (0.9f, "IntroEnd"), (1f, "begin"));
+        return MinigamePrefab("FoodGrab", go => {
             var g = go.AddComponent<RFoodGrab>();
             var t = go.transform;
             g.scorePerFood = 100;
@@ -214,7 +206,7 @@ static class MinigamesOneScenes {
             goal.splatFx = splat;
             goal.animator = goalGo.AddComponent<Animator>();
             g.goal1 = goal;
-        }, setup, RunScene.Clip("FoodGrabEnd", 1f, (1f, "end")), RunScene.Clip("FoodGrabEndFail", 1f, (1f, "end")));
+        }, setup, Clip("FoodGrabEnd", 1f, (1f, "end")), Clip("FoodGrabEndFail", 1f, (1f, "end")));
     }
 
     static FoodGrabPawn Food(string name, bool healthy, FoodEffect effect) {
@@ -260,8 +252,8 @@ static class MinigamesOneScenes {
             go.AddComponent<Image>();
             Anim(go, null, Clip("Remove"));
         });
-        var setup = RunScene.Clip("Setup", 1f, (0.5f, "setup"), (1f, "begin"));
-        return RunScene.MinigamePrefab("HotChocolate", go => {
+        var setup = Clip("Setup", 1f, (0.5f, "setup"), (1f, "begin"));
+        return MinigamePrefab("HotChocolate", go => {
             var h = go.AddComponent<RHotChocolate>();
             var t = go.transform;
             h.anim = go.AddComponent<Animator>();

@@ -5,32 +5,11 @@ using MITEVIK;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
+using static RunScene;
 using S = MinigamesOneScenes;
-using Game = MITEVIK.RGame;
-using Minigame = MITEVIK.RMinigame;
 
 public class MinigamesOneTests : EngineTest {
-    // Loads the scene "RGame" playing only this prefab and returns its first round once it is in play.
-    static T Play<T>(GameObject prefab, Difficulty difficulty = Difficulty.EASY) where T : Minigame {
-        RunScene.Register(prefab);
-        Host.LoadSceneNow("RGame");
-        RunScene.Game.difficulty = difficulty;
-        var m = RunScene.Round() as T;
-        Assert.NotNull(m);
-        return m;
-    }
-
-    // Runs until RGame has taken round n's result (processResults).
-    static Game Finish(int n, float max = 10) {
-        Assert.True(Host.RunUntil(() => RunScene.Game.numGamesPlayed == n, max));
-        return RunScene.Game;
-    }
-
     static void Click(string button) { Assert.True(Pointer.Click(GameObject.Find(button))); }
-
-    static void DragTo(Component item, Vector3 world) {
-        Assert.True(Pointer.Drag(item.gameObject, MinigamesTwoScenes.ScreenAt(item.transform.position), MinigamesTwoScenes.ScreenAt(world)));
-    }
 
     static void Touch(float x, TouchPhase phase) {
         Input.SetTouches(new Touch { position = new Vector2(x, 900f), phase = phase });
@@ -46,7 +25,7 @@ public class MinigamesOneTests : EngineTest {
         Input.gyro.rotationRateUnbiased = new Vector3(0f, 0f, 1f);                     // 60 degrees a second
         Assert.True(Host.RunUntil(() => h.waterMovable.eulerAngles.z > 55f, 2));
         Input.gyro.rotationRateUnbiased = Vector3.zero;                                // held inside the glass's window
-        var game = Finish(1);
+        var game = Processed(1);
         Assert.True(h.isWin);
         Assert.Equal("Win", h.anim.lastPlayedState);
         Assert.True(h.waterFillable.currentFillAmt >= 1f);
@@ -61,7 +40,7 @@ public class MinigamesOneTests : EngineTest {
         Input.gyro.rotationRateUnbiased = new Vector3(0f, 0f, 2f);                     // sweeps past the glass
         Assert.True(Host.RunUntil(() => h.waterMovable.eulerAngles.z > 100f, 2));
         Input.gyro.rotationRateUnbiased = Vector3.zero;                                // held over the drain
-        var game = Finish(1);
+        var game = Processed(1);
         Assert.False(h.isWin);
         Assert.Equal("Lose", h.anim.lastPlayedState);
         float poured = h.waterFillable.currentFillAmt;
@@ -74,7 +53,7 @@ public class MinigamesOneTests : EngineTest {
         Input.gyro.attitude = Quaternion.Euler(0f, 0f, 100f);
         var h2 = RunScene.Round() as Hydrate;
         Assert.Equal(10f, h2.waterMovable.eulerAngles.z, 2);
-        Finish(2);
+        Processed(2);
         Assert.False(h2.isWin);
         Assert.Equal("TimeOut", h2.anim.lastPlayedState);
         Assert.Equal(0, h2.score);
@@ -103,7 +82,7 @@ public class MinigamesOneTests : EngineTest {
         }
         Assert.Equal("Tap", p.cursorAnimator.lastPlayedState);
         Assert.Null(GameObject.Find("PB Squirt(Clone)") ?? GameObject.Find("Jelly Squirt(Clone)"));   // DestroySelf
-        var game = Finish(1);
+        var game = Processed(1);
         Assert.True(p.isWin);
         Assert.Equal("Win", p.anim.playedStates.Last(s => s == "Win" || s == "Lose"));
         Assert.Equal(200, game.score);
@@ -118,7 +97,7 @@ public class MinigamesOneTests : EngineTest {
         Click("Jelly Button");
         Host.Run(0.4f);
         Assert.True(p.currentBread.jelly2.gameObject.activeSelf);
-        var game = Finish(1);
+        var game = Processed(1);
         Assert.False(p.isWin);
         Assert.Equal("Too Much Jelly!", p.loseMessage.text);
 
@@ -131,11 +110,11 @@ public class MinigamesOneTests : EngineTest {
         var half = p2.currentBread;
         Click("Next Button");
         Assert.Equal("ExitFailure", half.animator.lastPlayedState);
-        Finish(2);
+        Processed(2);
         Assert.False(p2.isWin);
 
         var p3 = RunScene.Round() as PBJCrossFire;
-        Finish(3);
+        Processed(3);
         Assert.False(p3.isWin);
         Assert.Equal("Not Fast Enough!", p3.loseMessage.text);
         Assert.Equal(0, game.numLives);
@@ -151,7 +130,7 @@ public class MinigamesOneTests : EngineTest {
             Spread(p);
             Click("Next Button");
         }
-        Assert.Equal(300, Finish(1).score);
+        Assert.Equal(300, Processed(1).score);
         Assert.Empty(Host.exceptions);
     }
 
@@ -176,7 +155,7 @@ public class MinigamesOneTests : EngineTest {
     public void PizzaRace_SwipingOntoWaterKeepsTheRunnerHydratedToTheFinish() {
         var r = Play<PizzaRace>(S.PizzaRace());    // its 2 s timer runs out mid-race: nothing listens
         SteerToPickups(r);
-        var game = Finish(1);
+        var game = Processed(1);
         Assert.True(r.isWin);
         Assert.Equal("Succeed", r.anim.lastPlayedState);
         Assert.True(r.currentHydration > 0f);
@@ -197,7 +176,7 @@ public class MinigamesOneTests : EngineTest {
         Touch(100f, TouchPhase.Began);
         Touch(100f, TouchPhase.Ended);
         Assert.Equal(PizzaRacePlayer.Position.Center, mover.playerPos);
-        var game = Finish(1);
+        var game = Processed(1);
         Assert.False(r.isWin);
         Assert.Equal("Fail", r.anim.lastPlayedState);
         Assert.Equal(0f, r.currentHydration);
@@ -234,7 +213,7 @@ public class MinigamesOneTests : EngineTest {
             DragTo(food, g.goal1.transform.position);
             Assert.True(food.isSorted);
         }
-        var game = Finish(1);
+        var game = Processed(1);
         Assert.True(g.isWin);
         Assert.Equal("FoodGrabEnd", g.anim.lastPlayedState);
         Assert.Equal("Good Food Choices!", g.endMessage.text);
@@ -252,7 +231,7 @@ public class MinigamesOneTests : EngineTest {
         Assert.Equal(100, g.score);
         Assert.NotEqual(wanderFrom, candy.transform.position);               // FoodGrabController walks it about
         DragTo(candy, g.goal1.transform.position);
-        var game = Finish(1);
+        var game = Processed(1);
         Assert.False(g.isWin);
         Assert.Equal("FoodGrabEndFail", g.anim.lastPlayedState);
         Assert.Equal("Maybe Next Time!", g.endMessage.text);
@@ -265,7 +244,7 @@ public class MinigamesOneTests : EngineTest {
         Transform monster = g2.monsterController.transform;
         Vector3 monsterFrom = monster.position;
         Assert.True(Host.RunUntil(() => Vector3.Distance(monster.position, monsterFrom) > 0.1f, 3));   // the monster roams between meals
-        Finish(2);
+        Processed(2);
         Assert.False(g2.isWin);
         Assert.Equal(0, game.score);
         Assert.Equal(1, game.numLives);
@@ -292,7 +271,7 @@ public class MinigamesOneTests : EngineTest {
         Host.Run(0.5f);
         Assert.NotEqual(from, last.transform.position);                       // RHotChocolateRotator turns it
         Assert.Equal(1f, Vector3.Distance(last.transform.position, h.itemParent.position), 3);
-        var game = Finish(1);
+        var game = Processed(1);
         Assert.True(h.isWin);
         Assert.Equal("Win", h.anim.lastPlayedState);
         Assert.Equal(200, game.score);
@@ -304,7 +283,7 @@ public class MinigamesOneTests : EngineTest {
         var h = Play<RHotChocolate>(S.HotChocolate(4, 2));
         for (int i = 0; i < 4; i++) DragTo(Toppings(h)[0], new Vector3(0f, 4f, 0f));
         Assert.True(h.isBonusStage);
-        var game = Finish(1, 2);                                               // before the 5 s time-out
+        var game = Processed(1, 2);                                               // before the 5 s time-out
         Assert.True(h.isWin);
         Assert.Equal(3 * 100 + 50, game.score);                                // the third starts the bonus stage
 
@@ -314,7 +293,7 @@ public class MinigamesOneTests : EngineTest {
         Assert.True(kept.isDraggable);
         Assert.Equal("InContainer", kept.animator.lastPlayedState);
         DragTo(Toppings(h2)[1], new Vector3(0f, 4f, 0f));
-        Finish(2);
+        Processed(2);
         Assert.Equal(1, h2.currentRemovedAmt);
         Assert.False(h2.isWin);
         Assert.Equal("Lose", h2.anim.lastPlayedState);

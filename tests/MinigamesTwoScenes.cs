@@ -8,6 +8,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using static GameScenes;
+using static RunScene;
 
 static class MinigamesTwoScenes {
     // ---- small builders ----
@@ -32,20 +33,6 @@ static class MinigamesTwoScenes {
         return rb;
     }
 
-    // An Animator whose controller holds the clips.
-    public static Animator Anim(GameObject go, params AnimationClip[] clips) {
-        var a = go.AddComponent<Animator>();
-        a.runtimeAnimatorController = new RuntimeAnimatorController(clips);
-        return a;
-    }
-
-    // A clip of that length calling each named function at its end (in order).
-    public static AnimationClip Clip(string name, float length, params string[] calls) {
-        var c = new AnimationClip(name, length);
-        foreach (string f in calls) c.AddEvent(new AnimationEvent(length, f));
-        return c;
-    }
-
     // The orthographic camera of a 2D minigame (5 units half height) with the raycaster pointer events need.
     public static Camera Cam(Transform parent) {
         var cam = Add<Camera>(parent, "Camera");
@@ -66,9 +53,6 @@ static class MinigamesTwoScenes {
         m.timeLimit = timeLimit;
         return m;
     }
-
-    // A result clip whose event at its end hands the round back.
-    static AnimationClip Ends(string name, string call = "end") { return RunScene.Clip(name, 1f, (1f, call)); }
 
     static TextMeshProUGUI Tmp(Transform parent, string name) { return Add<TextMeshProUGUI>(parent, name); }
 
@@ -92,7 +76,7 @@ static class MinigamesTwoScenes {
             p.bonusDisplayOffset = new Vector3(0f, 0.5f, 0f);
             Box(go, 0.4f, 0.4f);
         });
-        return RunScene.MinigamePrefab("Topping Removal", root => {
+        return MinigamePrefab("Topping Removal", root => {
             var t = root.transform;
             Cam(t);
             var tr = Root<RToppingRemoval>(root, "Topping Removal", 10f);
@@ -106,7 +90,7 @@ static class MinigamesTwoScenes {
             Box(pizza, 3f, 3f, true);
             tr.toppingContainer = pizza;
             tr.centerMarker = pizza.transform;
-            tr.pizzaAnimator = Anim(pizza, Clip("Explode", 0.3f, "OnExplode"));
+            tr.pizzaAnimator = Anim(pizza, null, Clip("Explode", 0.3f, (0.3f, "OnExplode")));
             var explode = pizza.AddComponent<RToppingPizzaTrigger>();
             explode.explosionFx = Child(pizza.transform, "Explosion", false);
             explode.toppingMaster = tr.toppingMaster.gameObject;
@@ -122,7 +106,7 @@ static class MinigamesTwoScenes {
             tr.toppingUI.manager = tr;
             for (int i = 0; i < 5; i++) {
                 var icon = Add<RToppingUICount>(tr.toppingUI.transform, "Icon " + i);
-                icon.animator = Anim(icon.gameObject, Clip("OnToppingRemove", 0.3f, "OnDestroy"));
+                icon.animator = Anim(icon.gameObject, null, Clip("OnToppingRemove", 0.3f, (0.3f, "OnDestroy")));
             }
             var kill = At(t, "Kill Zone", 0f, -15f);
             kill.AddComponent<RToppingKillZone>();
@@ -135,10 +119,10 @@ static class MinigamesTwoScenes {
     public static GameObject SaltShaker() {
         var salt = Host.Prefab("Salt", go => {
             go.AddComponent<SpriteRenderer>();
-            Anim(go, Clip("Remove", 0.3f, "OnRemoveEnd"));
+            Anim(go, null, Clip("Remove", 0.3f, (0.3f, "OnRemoveEnd")));
             go.AddComponent<ShakePawn>();
         });
-        return RunScene.MinigamePrefab("Salt Shaker", root => {
+        return MinigamePrefab("Salt Shaker", root => {
             var t = root.transform;
             var s = Root<SaltShaker>(root, "Salt Shaker", 8f);
             var sm = Add<ShakerManager>(t, "Shaker Manager");
@@ -156,7 +140,7 @@ static class MinigamesTwoScenes {
             var pretzel = Child(t, "Pretzel");
             s.item = pretzel.transform;
             s.itemSprite = pretzel.AddComponent<SpriteRenderer>();
-            s.itemAnimator = Anim(pretzel, Clip("PretzelSad", 0.5f, "OnSetupEnd"), Clip("PretzelHappy", 0.5f));
+            s.itemAnimator = Anim(pretzel, null, Clip("PretzelSad", 0.5f, (0.5f, "OnSetupEnd")), Clip("PretzelHappy", 0.5f));
             pretzel.AddComponent<SaltPretzelAnimationEvents>();
             s.itemSmallSize = new Vector3(1f, 1f, 1f);
             s.itemLargeSize = new Vector3(1.3f, 1.3f, 1f);
@@ -166,7 +150,7 @@ static class MinigamesTwoScenes {
             s.endMessageUI = Tmp(t, "End Message");
             s.succeedMessage = "Salt be gone!";
             s.failMessage = "Still too salty!";
-        }, RunScene.Clip("Setup", 1f, (0.2f, "SetupActions"), (1f, "begin")));
+        }, Clip("Setup", 1f, (0.2f, "SetupActions"), (1f, "begin")));
     }
 
     // ---- Sky Divers (M14) ----
@@ -180,7 +164,7 @@ static class MinigamesTwoScenes {
             f.foodArt = Child(go.transform, "Art").transform;
             f.shadow = Add<SpriteRenderer>(go.transform, "Shadow");
             f.particleFx = Add<ParticleSystem>(go.transform, "Particles");
-            Anim(go);
+            Anim(go, null);
             f.splat = splat;
             f.fallSpeed = 4f;
             f.parachuteDrag = 0.5f;
@@ -188,7 +172,7 @@ static class MinigamesTwoScenes {
             go.AddComponent<BoxCollider>().size = new Vector3(0.6f, 0.6f, 0.6f);
             go.AddComponent<Rigidbody>();   // kinematic: Translate moves it
         });
-        return RunScene.MinigamePrefab("Sky Divers", root => {
+        return MinigamePrefab("Sky Divers", root => {
             var t = root.transform;
             var sd = Root<SkyDivers>(root, "Sky Divers", 10f);
             sd.spawnRate = 2f;
@@ -208,7 +192,7 @@ static class MinigamesTwoScenes {
             sd.endPosR = At(t, "End R", 3f, 0f).transform;
             sd.endPosL = At(t, "End L", -3f, 0f).transform;
             sd.endPosC = At(t, "End C", 0f, -2f).transform;
-        }, Ends("Success"));
+        }, Clip("Success", 1f, (1f, "end")));
     }
 
     static void Catcher(SkyDivers sd, string name, FoodType type, float x) {
@@ -226,13 +210,13 @@ static class MinigamesTwoScenes {
     public static GameObject Slendr() {
         var salad = Card("Salad Card", true);
         var donut = Card("Donut Card", false);
-        return RunScene.MinigamePrefab("Slendr", root => {
+        return MinigamePrefab("Slendr", root => {
             var t = root.transform;
             var sl = Root<Slendr>(root, "Slendr", 11f);
             sl.canvas = Child(t, "Canvas");
             sl.introElements = Child(t, "Intro");
             sl.sidePanel = (RectTransform)Add<Image>(sl.canvas.transform, "Side Panel").transform;
-            sl.eggplantAnim = Anim(Child(t, "Eggplant"));
+            sl.eggplantAnim = Anim(Child(t, "Eggplant"), null);
             sl.scoreDisplay = Tmp(sl.canvas.transform, "Score");
             sl.endText = Tmp(sl.canvas.transform, "End Text");
             sl.pointsPerProfile = 100;
@@ -241,14 +225,14 @@ static class MinigamesTwoScenes {
             sl.swipedRightLoc = At(t, "Right", 6f, 0f).transform;
             sl.swipedLeftLoc = At(t, "Left", -6f, 0f).transform;
             sl.profileStartPos = At(t, "Start", 0f, -8f).transform;
-        }, Ends("Succeed", "onEnd"), RunScene.Clip("Fail", 1f, (0.2f, "eggplantShockInit"), (1f, "onEnd")));
+        }, Clip("Succeed", 1f, (1f, "onEnd")), Clip("Fail", 1f, (0.2f, "eggplantShockInit"), (1f, "onEnd")));
     }
 
     static GameObject Card(string name, bool isHealthy) {
         return Host.Prefab(name, go => {
             var p = go.AddComponent<SlendrProfile>();
             p.isHealthy = isHealthy;
-            p.anim = Anim(go, Clip("Fail", 0.5f));
+            p.anim = Anim(go, null, Clip("Fail", 0.5f));
             p.profile = Child(go.transform, "Profile");
             p.yumStamp = Child(go.transform, "Yum", false);
             p.yuckStamp = Child(go.transform, "Yuck", false);
@@ -262,16 +246,16 @@ static class MinigamesTwoScenes {
     // ---- Treadmill (M16) ----
 
     public static GameObject Treadmill() {
-        return RunScene.MinigamePrefab("Treadmill", root => {
+        return MinigamePrefab("Treadmill", root => {
             var t = root.transform;
             var tm = Root<Treadmill>(root, "Treadmill", 5f);
             tm.timeLimitHard = 7f;
             var broc = At(t, "Broccoli", 1f, 0f);
             tm.player = broc.transform;
-            tm.playerAnimator = Anim(broc, Clip("BroccoliVictoryIntro", 0.5f, "OnVictoryEnd"));
+            tm.playerAnimator = Anim(broc, null, Clip("BroccoliVictoryIntro", 0.5f, (0.5f, "OnVictoryEnd")));
             broc.AddComponent<TreadmillAnimationNotifier>().treadmillManager = tm;
-            tm.brocAnimator = Anim(Child(broc.transform, "Face"));
-            tm.treadmillAnimator = Anim(Child(t, "Belt"));
+            tm.brocAnimator = Anim(Child(broc.transform, "Face"), null);
+            tm.treadmillAnimator = Anim(Child(t, "Belt"), null);
             tm.endMessage = Add<Text>(t, "End Message");
             tm.endMessageFg = Add<Text>(t, "End Message Fg");
             tm.pointsForCompleting = 500;
@@ -284,7 +268,7 @@ static class MinigamesTwoScenes {
             tm.treadmillSpeed = 1f;
             tm.treadmillSpeedMedium = 1.2f;
             tm.treadmillSpeedHard = 1.4f;
-        }, Ends("Failure"));
+        }, Clip("Failure", 1f, (1f, "end")));
     }
 
     // ---- Food March ----
@@ -292,7 +276,7 @@ static class MinigamesTwoScenes {
     // Foods march right along y 0: the left platform's Happiness catcher (x 2) takes them unless raised out of
     // the lane, then the right platform's Energy catcher (x 4) does. The foods of the round come in that order.
     public static GameObject FoodMarch(params FoodEffect[] foods) {
-        return RunScene.MinigamePrefab("Food March", root => {
+        return MinigamePrefab("Food March", root => {
             var t = root.transform;
             Cam(t);
             var fm = Root<FoodMarchManager>(root, "Food March", 10f);
@@ -313,9 +297,9 @@ static class MinigamesTwoScenes {
                 Kinematic(p.gameObject);
                 Box(p.gameObject, 0.6f, 0.6f);
             }
-        }, RunScene.Clip("Setup", 1f, (0.5f, "IntroAnimationComplete"), (1f, "begin")),
-            RunScene.Clip("Success", 1f, (0.5f, "OutroAnimationComplete"), (1f, "end")),
-            RunScene.Clip("Fail", 1f, (0.5f, "OutroAnimationComplete"), (1f, "end")));
+        }, Clip("Setup", 1f, (0.5f, "IntroAnimationComplete"), (1f, "begin")),
+            Clip("Success", 1f, (0.5f, "OutroAnimationComplete"), (1f, "end")),
+            Clip("Fail", 1f, (0.5f, "OutroAnimationComplete"), (1f, "end")));
     }
 
     static GameObject Platform(FoodMarchManager fm, AnimationEventNotifier notifier, string name, float x, FoodEffect effect, string side) {

@@ -6,45 +6,18 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
 using static MinigamesTwoScenes;
+using static RunScene;
 
 public class MinigamesTwoTests : EngineTest {
-    // Registers the run with the one minigame, sets the difficulty and plays until the round is in play.
-    static T Start<T>(GameObject prefab, Difficulty difficulty = Difficulty.EASY) where T : MITEVIK.RMinigame {
-        RunScene.Register(prefab);
-        Host.LoadSceneNow("RGame");
-        RunScene.Game.difficulty = difficulty;
-        var m = RunScene.Round() as T;
-        Assert.NotNull(m);
-        return m;
-    }
-
-    // Runs until RGame has processed the results of round n.
-    static MITEVIK.RGame Processed(int n = 1, float max = 30f) {
-        Assert.True(Host.RunUntil(() => RunScene.Game.numGamesPlayed >= n, max));
-        return RunScene.Game;
-    }
-
-    static void Tap() {
-        Input.PressMouse(0);
-        Host.Frame();
-        Input.ReleaseMouse(0);
-        Host.Frame();
-    }
-
-    // Drags go from where it is to the world point to.
-    static bool DragTo(GameObject go, Vector3 to) {
-        return Pointer.Drag(go, ScreenAt(go.transform.position), ScreenAt(to));
-    }
-
     // ---- M12 Topping Removal ----
 
     [Fact]
     public void ToppingRemoval_DraggingToppingsOffToTheTargetWinsTheRound() {
-        var tr = Start<RToppingRemoval>(ToppingRemoval(100f));
+        var tr = Play<RToppingRemoval>(ToppingRemoval(100f));
         Assert.Equal(6, tr.toppingMaster.childCount);
         Assert.Equal(0.4f, tr.calorieGauge.targetMarker.localPosition.x / 4f, 3);
         for (int i = 0; i < 3; i++) {
-            Assert.True(DragTo(tr.toppingMaster.GetChild(i).gameObject, new Vector3(0f, 4.4f, 0f)));
+            DragTo(tr.toppingMaster.GetChild(i), new Vector3(0f, 4.4f, 0f));
             Host.Run(0.2f);
         }
         Assert.True(tr.isWin);
@@ -62,11 +35,11 @@ public class MinigamesTwoTests : EngineTest {
 
     [Fact]
     public void ToppingRemoval_RunningOutOfRemovalsOrTimeLosesAndThePizzaExplodes() {
-        var tr = Start<RToppingRemoval>(ToppingRemoval(40f));
-        DragTo(tr.toppingMaster.GetChild(5).gameObject, new Vector3(0.3f, -0.3f, 0f));   // put back on the pizza
+        var tr = Play<RToppingRemoval>(ToppingRemoval(40f));
+        DragTo(tr.toppingMaster.GetChild(5), new Vector3(0.3f, -0.3f, 0f));   // put back on the pizza
         Assert.Equal(5, tr.toppingsLeft);
         for (int i = 0; i < 5; i++) {
-            DragTo(tr.toppingMaster.GetChild(i).gameObject, new Vector3(0f, 4.4f, 0f));
+            DragTo(tr.toppingMaster.GetChild(i), new Vector3(0f, 4.4f, 0f));
             Host.Run(0.1f);
         }
         Assert.False(tr.isWin);
@@ -86,9 +59,9 @@ public class MinigamesTwoTests : EngineTest {
 
     [Fact]
     public void ToppingRemoval_CatchingAFallingToppingPaysItsBonus_TheKillZoneTakesTheRest() {
-        var tr = Start<RToppingRemoval>(ToppingRemoval(40f));
-        var caught = tr.toppingMaster.GetChild(0).gameObject;
-        var dropped = tr.toppingMaster.GetChild(1).gameObject;
+        var tr = Play<RToppingRemoval>(ToppingRemoval(40f));
+        var caught = tr.toppingMaster.GetChild(0);
+        var dropped = tr.toppingMaster.GetChild(1);
         DragTo(caught, new Vector3(2.4f, 2.8f, 0f));
         Assert.True(Host.RunUntil(() => caught.transform.position.y < 0f, 3f));
         DragTo(caught, caught.transform.position + new Vector3(0f, 1f, 0f));
@@ -106,7 +79,7 @@ public class MinigamesTwoTests : EngineTest {
 
     [Fact]
     public void SaltShaker_ShakingSaltOffToTheGoalWinsTheRound() {
-        var s = Start<SaltShaker>(SaltShaker());
+        var s = Play<SaltShaker>(SaltShaker());
         Assert.Equal(5, s.shakeableParent.childCount);
         Input.gyro.userAcceleration = new Vector3(0f, 1f, 1f);
         Assert.True(Host.RunUntil(() => s.anim.lastPlayedState == "End", 3f));
@@ -124,7 +97,7 @@ public class MinigamesTwoTests : EngineTest {
 
     [Fact]
     public void SaltShaker_AShakeCountsOnlyPastTheTarget_AccelerationPlusTwist() {
-        var s = Start<SaltShaker>(SaltShaker());
+        var s = Play<SaltShaker>(SaltShaker());
         Input.gyro.userAcceleration = new Vector3(0f, 0.5f, 0.5f);   // 0.4 after dampening: under 0.6
         Host.Run(1f);
         Assert.Equal(5, s.shakeableParent.childCount);
@@ -137,7 +110,7 @@ public class MinigamesTwoTests : EngineTest {
 
     [Fact]
     public void SaltShaker_TimeOutLoses_HardSpawnsMoreSalt() {
-        var s = Start<SaltShaker>(SaltShaker(), Difficulty.HARD);
+        var s = Play<SaltShaker>(SaltShaker(), Difficulty.HARD);
         Assert.Equal(8, s.shakeableParent.childCount);
         Host.Run(8.2f);
         Assert.False(s.isWin);
@@ -149,7 +122,7 @@ public class MinigamesTwoTests : EngineTest {
 
     [Fact]
     public void SkyDivers_EveryFoodLandingOnItsCatcherWinsTheRound() {
-        var sd = Start<SkyDivers>(SkyDivers(FoodType.Fruit));
+        var sd = Play<SkyDivers>(SkyDivers(FoodType.Fruit));
         Assert.True(Host.RunUntil(() => !sd._isRunning, 10f));
         Assert.True(sd.isWin);
         Assert.Equal(3, sd._score);
@@ -162,7 +135,7 @@ public class MinigamesTwoTests : EngineTest {
 
     [Fact]
     public void SkyDivers_TurningTheWrongCatcherUnderTheFoodLoses_MediumDropsFourWithMoreTime() {
-        var sd = Start<SkyDivers>(SkyDivers(FoodType.Fruit), Difficulty.MEDIUM);
+        var sd = Play<SkyDivers>(SkyDivers(FoodType.Fruit), Difficulty.MEDIUM);
         Assert.Equal(4, sd.totalFoodsToSpawn);
         Assert.Equal(12.3f, sd.game.timer.timeLimit);
         var wrong = sd.inputHandler.plate.transform.GetChild(1);
@@ -192,7 +165,7 @@ public class MinigamesTwoTests : EngineTest {
 
     [Fact]
     public void Slendr_SwipingEveryCardTheRightWayWinsTheRound() {
-        var sl = Start<Slendr>(Slendr());
+        var sl = Play<Slendr>(Slendr());
         Assert.True(sl.canvas.activeSelf);
         Assert.False(sl.introElements.activeSelf);
         for (int i = 0; i < 6; i++) {
@@ -211,7 +184,7 @@ public class MinigamesTwoTests : EngineTest {
 
     [Fact]
     public void Slendr_AShortSwipeSortsNothing_AWrongSwipeOrTimeOutLoses() {
-        var sl = Start<Slendr>(Slendr());
+        var sl = Play<Slendr>(Slendr());
         var card = sl.currentProfile;
         Swipe(sl, card.isHealthy ? 150f : -150f);   // under 15% of 1080 px
         Assert.Same(card, sl.currentProfile);
@@ -230,7 +203,7 @@ public class MinigamesTwoTests : EngineTest {
 
     [Fact]
     public void Treadmill_TappingToStayOnTheBeltUntilTimeOutWinsTheRound() {
-        var tm = Start<Treadmill>(Treadmill());
+        var tm = Play<Treadmill>(Treadmill());
         for (int i = 0; i < 5 && tm.anim.lastPlayedState != "Victory"; i++) {
             Tap();
             Host.Run(0.95f);
@@ -245,7 +218,7 @@ public class MinigamesTwoTests : EngineTest {
 
     [Fact]
     public void Treadmill_FallingBehindOrOvershootingLoses_HardRunsLongerOnAFasterBelt() {
-        var tm = Start<Treadmill>(Treadmill(), Difficulty.HARD);
+        var tm = Play<Treadmill>(Treadmill(), Difficulty.HARD);
         Assert.Equal(7f, tm.game.timer.timeLimit);
         Assert.Equal(1.4f, tm.treadmillSpeed);
         Host.Run(1.5f);
@@ -274,7 +247,7 @@ public class MinigamesTwoTests : EngineTest {
 
     [Fact]
     public void FoodMarch_SteeringEachFoodToItsCatcherWinsTheRound() {
-        var fm = Start<FoodMarchManager>(FoodMarch(FoodEffect.Happiness, FoodEffect.Energy, FoodEffect.Happiness));
+        var fm = Play<FoodMarchManager>(FoodMarch(FoodEffect.Happiness, FoodEffect.Energy, FoodEffect.Happiness));
         Assert.True(Host.RunUntil(() => fm.score == 1, 3f));
         MoveLeftPlatform(fm, 3f);
         Assert.Equal(1.5f, fm.inputManager.leftPlatform.transform.position.y);   // clamped at the top
@@ -290,7 +263,7 @@ public class MinigamesTwoTests : EngineTest {
 
     [Fact]
     public void FoodMarch_AFoodReachingTheWrongCatcherOrTimeOutLoses() {
-        var fm = Start<FoodMarchManager>(FoodMarch(FoodEffect.Happiness, FoodEffect.Energy));
+        var fm = Play<FoodMarchManager>(FoodMarch(FoodEffect.Happiness, FoodEffect.Energy));
         MoveLeftPlatform(fm, 1.5f);   // the Happiness food passes on to the Energy catcher
         Assert.True(Host.RunUntil(() => fm.anim.lastPlayedState == "Fail", 4f));
         Assert.Equal(0, fm.score);
@@ -315,7 +288,7 @@ public class MinigamesTwoTests : EngineTest {
         Assert.Same(a, food.lastConveyorHit);
         Assert.Equal(0f, food.transform.position.y, 3);
         Assert.True(food.transform.position.x > -2.2f);
-        DragTo(food.gameObject, new Vector3(0f, 4f, 0f));
+        DragTo(food, new Vector3(0f, 4f, 0f));
         Assert.Same(b, food.lastConveyorHit);
         float x = food.transform.position.x;
         Host.Run(0.5f);

@@ -12,7 +12,10 @@
 //       Victory, Lose 1, Lose 2, Win, Lose, TimeOut, Succeed, Fail, Explode, End (event end at 1 s).
 //       A clip given replaces the standard clip of its name. Inspector values build leaves 0/empty become:
 //       mgName = name, setupLength 1, tutorialAnimName "Tutorial", tutorialLength 1, timeLimit 5.
-//   RunScene.Clip(name, length, (time, function)...)   a clip with animation events, e.g. Clip("Win", 1, (1f, "onEnd")).
+//   RunScene.Clip(name, length, (time, function)...)   a clip (1 s unless given) with animation events, e.g.
+//       Clip("Win", 1, (1f, "onEnd")).
+//   RunScene.Anim(go, defaultState, clips...)   an Animator whose controller holds the clips and enters defaultState
+//       (null: none) whenever it is enabled.
 //   RunScene.Template()   the TemplateMinigame prefab "Template": gameObject1 and gameObject3 (RMonoButton → miss),
 //       gameObject2 (RMonoButton → win), loseButton (Button → theButton); 2, 3 and loseButton start hidden.
 //   RunScene.Game         the RGame playing (scene "RGame", or "RGame(Clone)" made by a minigame opened alone).
@@ -20,12 +23,16 @@
 //   RunScene.Round(max)   runs frames until the next round is in play (RGame set isRunning and the minigame's main()
 //                         started the timer); returns that minigame, or null if none came within max seconds.
 //   RunScene.Over(max)    runs frames until the game-over results show the back button; false if they never did.
+//   RunScene.Play<T>(prefab, difficulty)   registers the run with only that minigame, loads "RGame" at that difficulty
+//                         and returns the first round once it is in play.
+//   RunScene.Processed(n, max)   runs frames until RGame has processed round n's results; returns the RGame.
 using System;
 using System.Collections.Generic;
 using MITEVIK;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
+using Xunit;
 
 public static class RunScene {
     static readonly string[] Results = { "Victory", "Lose 1", "Lose 2", "Win", "Lose", "TimeOut", "Succeed", "Fail", "Explode", "End" };
@@ -38,10 +45,16 @@ public static class RunScene {
         Host.RegisterScene("RGame", () => Build(new GameObject("RGame"), minigamePrefabs));
     }
 
-    public static AnimationClip Clip(string name, float length, params (float time, string function)[] events) {
+    public static AnimationClip Clip(string name, float length = 1f, params (float time, string function)[] events) {
         var clip = new AnimationClip(name, length);
         foreach (var e in events) clip.AddEvent(new AnimationEvent(e.time, e.function));
         return clip;
+    }
+
+    public static Animator Anim(GameObject go, string defaultState, params AnimationClip[] clips) {
+        var a = go.AddComponent<Animator>();
+        a.runtimeAnimatorController = new RuntimeAnimatorController(clips) { defaultState = defaultState };
+        return a;
     }
 
     public static GameObject MinigamePrefab(string name, Action<GameObject> build, params AnimationClip[] clips) {
@@ -111,6 +124,20 @@ public static class RunScene {
 
     public static bool Over(float maxSeconds = 60) {
         return Host.RunUntil(() => Game.backButton.activeSelf, maxSeconds);
+    }
+
+    public static T Play<T>(GameObject prefab, Difficulty difficulty = Difficulty.EASY) where T : MITEVIK.RMinigame {
+        Register(prefab);
+        Host.LoadSceneNow("RGame");
+        Game.difficulty = difficulty;
+        var m = Round() as T;
+        Assert.NotNull(m);
+        return m;
+    }
+
+    public static MITEVIK.RGame Processed(int n = 1, float max = 30f) {
+        Assert.True(Host.RunUntil(() => Game.numGamesPlayed >= n, max));
+        return Game;
     }
 
     // ---- the scene's objects ----

@@ -13,6 +13,7 @@ using MModifier = MITEVIK.RModifier;
 using MData = MITEVIK.RPlayerData;
 using MStore = MITEVIK.RStore;
 using static GameScenes;
+using static RunScene;
 
 public static class StoreScenes {
     // The components of the scene built last, for the tests to tap and read.
@@ -38,19 +39,6 @@ public static class StoreScenes {
         var b = go.AddComponent<Button>();
         b.onClick.AddPersistentListener(target, method, arg);
         return b;
-    }
-
-    static Animator Anim(GameObject go, params AnimationClip[] clips) {
-        var a = go.AddComponent<Animator>();
-        a.runtimeAnimatorController = new RuntimeAnimatorController(clips);
-        return a;
-    }
-
-    static AnimationClip Clip(string name, float length, params string[] eventsAtStartAndEnd) {
-        var clip = new AnimationClip(name, length);
-        for (int i = 0; i < eventsAtStartAndEnd.Length; i++)
-            clip.AddEvent(new AnimationEvent(i == 0 ? 0f : length, eventsAtStartAndEnd[i]));
-        return clip;
     }
 
     static GameObject[] NewSlots(Transform p, string prefix, int n) {
@@ -94,9 +82,9 @@ public static class StoreScenes {
         // The dialogue: its open/close clips raise the AE callbacks.
         var d = Add<RStoreDialogue>(t, "Store Dialogue");
         s.storeDialogue = d;
-        d.anim = Anim(d.gameObject,
-            Clip("OpenDialogue", 0.25f, "AEopenStart", "AEopenComplete"),
-            Clip("CloseDialogue", 0.25f, "AEcloseStart", "AEcloseComplete"));
+        d.anim = Anim(d.gameObject, null,
+            Clip("OpenDialogue", 0.25f, (0f, "AEopenStart"), (0.25f, "AEopenComplete")),
+            Clip("CloseDialogue", 0.25f, (0f, "AEcloseStart"), (0.25f, "AEcloseComplete")));
         d.message = Add<TextMeshPro>(d.transform, "Message");
         d.description = Add<TextMeshPro>(d.transform, "Description");
         d.confirmButton = Child(d.transform, "Confirm", false);
@@ -174,8 +162,8 @@ public static class StoreScenes {
         var t = s.transform;
         store = s;
         // The crane drops its ball, then lets the prize display be closed.
-        s.anim = Anim(s.gameObject, new AnimationClip("CraneAnimation", 1f, new AnimationEvent(1f, "playBallDrop")),
-            new AnimationClip("BallDrop", 0.5f, new AnimationEvent(0.5f, "enableRewardsDisplayInput")));
+        s.anim = Anim(s.gameObject, null, Clip("CraneAnimation", 1f, (1f, "playBallDrop")),
+            Clip("BallDrop", 0.5f, (0.5f, "enableRewardsDisplayInput")));
         s.confetti = confetti;
         s.confettiToSpawn = 3;
         s.confettiDelay = 0.5f;
