@@ -208,6 +208,10 @@ public class MinigamesOneTests : EngineTest {
         var intro = g.introLocation.GetChild(0).GetComponent<UnityEngine.UI.Image>();
         Assert.Equal(g.targetPawn.foodSprite.sprite, intro.overrideSprite);
         Assert.True(g.goal1.isEnabled);
+        var candy = Next(g, false);
+        candy.transform.position = g.monsterController.transform.position;  // a wandering food meets the monster
+        Host.Frame();
+        Assert.Equal(0.5f, candy.controller.moveSpeed);                       // and runs off to the edge
         for (int i = 0; i < 2; i++) {
             var food = Next(g, true);
             DragTo(food, g.goal1.transform.position);

@@ -29,7 +29,7 @@ namespace UnityEngine {
             Resetting?.Invoke();
         }
 
-        // One frame: Start for new components, FixedUpdate, Update, coroutines, invokes, Animator events,
+        // One frame: Start for new components, FixedUpdate, contacts, Update, coroutines, invokes, Animator events,
         // LateFrame, OnGUI, due destroys, the pending scene load, then Input.NextFrame().
         public static void Frame(float dt = 1f / 60f) {
             Time.Advance(dt);
