@@ -65,13 +65,18 @@ public class RunTests : EngineTest {
         var mods = new Dictionary<Stats, int> {
             { Stats.ENERGY, -2 }, { Stats.SLEEP, 1 }, { Stats.MOOD, -5 }, { Stats.BLOOD_PRESSURE, -5 }, { Stats.IMMUNITY, 30 } };
         var g = Load(mods);
+        Manager.instance.data.disabledTutorials.Add("Template(Clone)");   // seen, so begin would call main at once
         Host.Frame();
         Assert.Equal(1, g.numLives);
         Assert.Equal("x1", g.heartText.text);
         // SLEEP: the skip button shows during setup; a skip is a win worth 500 and spends the charge.
         Assert.True(Host.RunUntil(() => g.gameSkipButton.activeSelf));
         Pointer.Click(g.gameSkipButton);
-        Play("L");
+        // The skipped round never begins, so the next one ends at its own 5 s limit, on its own handler.
+        var next = RunScene.Round();
+        float from = Time.time;
+        Assert.True(Host.RunUntil(() => next.anim.lastPlayedState == "Lose 2", 10));
+        Assert.InRange(Time.time - from, 4.8f, 5.2f);
         Assert.Equal(0, mods[Stats.SLEEP]);
         Assert.Equal(500, g.score);
         // MOOD -5 speeds up and BLOOD_PRESSURE -5 raises difficulty after every game.

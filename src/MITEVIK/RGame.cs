@@ -183,8 +183,10 @@ namespace MITEVIK {
                 currentMinigame.isRunning = true;
 
                 // A skip requested during setup counts as a win worth a flat 500 points before the
-                // scoreMultiplier is applied, and the minigame never runs.
+                // scoreMultiplier is applied, and the minigame never runs: it leaves play before its
+                // Setup clip can call begin.
                 if(isGameSkip) {
+                    tempObject.SetActive(false);
                     currentMinigame.isRunning = false;
                     currentMinigame.isWin = true;
                     currentMinigame.score = 500;
