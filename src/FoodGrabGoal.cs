@@ -4,6 +4,8 @@ using TMPro;
 
 public class FoodGrabGoal : MonoBehaviour {
 	public RFoodGrab gameManager;
+	// The older FoodGrab, which sorts by targetEffect; set on its own prefab only.
+	public FoodGrab foodGrabManager;
 	public FoodGrabMonster monster;
 
 	public TextMeshPro title;
@@ -39,7 +41,17 @@ public class FoodGrabGoal : MonoBehaviour {
 				//Disable Food Collider
 				tCollider.enabled = false;
 				//Determine Food Status
-				if(tPawn.isHealthy){			
+				if(foodGrabManager != null){
+					SpawnJuice(tPawn);
+					if(System.Array.IndexOf(tPawn.foodEffect, targetEffect) >= 0){
+						foodGrabManager.currentActiveFoods--;
+						foodGrabManager.OnSort();
+						tPawn.OnSort ();
+					}else{
+						tPawn.OnFail();
+						foodGrabManager.EndFoodGrab(false);
+					}
+				}else if(tPawn.isHealthy){			
 					// Decrement before OnSort so the manager sees the remaining count.
 					gameManager.currentActiveFoods--;
 					gameManager.OnSort(tPawn);

@@ -207,21 +207,34 @@ public class GlobalGenTests : EngineTest {
                 pawn.isHealthy = true;
                 pawn.animator = p.AddComponent<Animator>();
                 pawn.foodSprite = p.AddComponent<SpriteRenderer>();
-                p.AddComponent<BoxCollider2D>();
+                MinigamesTwoScenes.Kinematic(p);
+                MinigamesTwoScenes.Box(p, 0.8f, 0.8f);
                 pawn.controller = p.AddComponent<FoodGrabController>();
                 pawn.controller.animator = pawn.animator;
                 pawn.controller.enabled = false;
+                var drag = p.AddComponent<FoodGrabDraggable>();
+                drag.animator = pawn.animator;
+                drag.pawn = pawn;
             }).GetComponent<FoodGrabPawn>());
         }
+        var splat = Host.Prefab("Splat", p => p.AddComponent<SpriteRenderer>());
         return Host.Prefab("FoodGrab", p => {
             var fg = p.AddComponent<FoodGrab>();
             fg.timeLimit = 2f;
             fg.totalFoodsToSpawn = 3;
+            fg.scorePerFood = 100;
             fg.masterFoodList = foods;
-            fg.goal1 = Ui<FoodGrabGoal>("Goal1", p.transform);
-            fg.goal2 = Ui<FoodGrabGoal>("Goal2", p.transform);
-            fg.goal1.title = Ui<TextMeshPro>("Title", fg.goal1.transform);
-            fg.goal2.title = Ui<TextMeshPro>("Title", fg.goal2.transform);
+            var goals = new FoodGrabGoal[2];
+            for (int i = 0; i < 2; i++) {
+                goals[i] = Ui<FoodGrabGoal>("Goal" + (i + 1), p.transform);
+                goals[i].transform.position = new Vector3(6 * i - 3, -3, 0);
+                goals[i].title = Ui<TextMeshPro>("Title", goals[i].transform);
+                goals[i].foodGrabManager = fg;
+                goals[i].splatFx = splat;
+                MinigamesTwoScenes.Box(goals[i].gameObject, 1.6f, 1.6f, true);
+            }
+            fg.goal1 = goals[0];
+            fg.goal2 = goals[1];
             Transform[] slots = new Transform[3];
             for (int i = 0; i < 3; i++) {
                 slots[i] = Go(new[] { "Cat1", "Cat2", "Spawn" }[i], p.transform).transform;
@@ -256,6 +269,29 @@ public class GlobalGenTests : EngineTest {
         Assert.True(Host.RunUntil(() => fg.endMessage.text == "Maybe Next Time!", 3));
         Assert.True(g.timer.forceStop);
         Assert.True(Host.RunUntil(() => g.lives == 2, 3));
+        Assert.Empty(Host.exceptions);
+    }
+
+    [Fact]
+    public void G7_FoodGrabFoodsSortedOntoTheirCategoriesWin_OneOnTheWrongGoalLoses() {
+        var g = StartRun(FoodGrabPrefab());
+        Host.Run(0.7f);
+        var fg = (FoodGrab)g.currentMinigame;
+        foreach (var f in fg.spawnParent.GetComponentsInChildren<FoodGrabPawn>())
+            DragTo(f, (f.foodEffect.Contains(fg.goal1.targetEffect) ? fg.goal1 : fg.goal2).transform.position);
+        Assert.Equal("Good Sorting!", fg.endMessage.text);
+        Assert.True(fg.isSuccess);
+        Assert.Equal(300, fg.score);
+        Assert.Equal("0", fg.foodCountUI.text);
+        Assert.True(Host.RunUntil(() => g.currentMinigame != fg && g.currentMinigame != null, 20));
+        Assert.Equal(3, g.lives);
+        var next = (FoodGrab)g.currentMinigame;
+        Host.Run(0.7f);
+        var food = next.spawnParent.GetComponentInChildren<FoodGrabPawn>();
+        DragTo(food, (food.foodEffect.Contains(next.goal1.targetEffect) ? next.goal2 : next.goal1).transform.position);
+        Assert.Equal("Maybe Next Time!", next.endMessage.text);
+        Assert.True(food.isSorted);
+        Assert.True(Host.RunUntil(() => g.lives == 2, 5));
         Assert.Empty(Host.exceptions);
     }
 

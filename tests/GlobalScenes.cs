@@ -2,6 +2,7 @@
 // the run, the store and the gallery (the Resources, splash and hub are in example/GlobalGenScenes.cs).
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using static GlobalGenScenes;
 
@@ -21,7 +22,7 @@ static class GlobalScenes {
     public static void RegisterRun(params RMinigame[] games) {
         var life = Host.Prefab("Life", p => p.AddComponent<Image>());
         Host.RegisterScene("RGame", () => {
-            Ui<Camera>("Main Camera", null);
+            Ui<Camera>("Main Camera", null).gameObject.AddComponent<Physics2DRaycaster>();
             var g = Ui<RGame>("RGame", null);
             Transform t = g.transform;
             g.scoreboardAnimator = RunScene.Anim(g.gameObject, null, RunScene.Clip("Fail", 1f, (0.3f, "AElifeDown")),
