@@ -72,6 +72,8 @@ public class MinigamesTwoTests : EngineTest {
         DragTo(dropped, new Vector3(-2.4f, 2.8f, 0f));
         Assert.True(Host.RunUntil(() => dropped == null, 5f));
         Assert.Equal(80, tr.score);
+        Processed();
+        Assert.Equal(105, tr.score);   // time-out, then disable: the bonus once
         Assert.Empty(Host.exceptions);
     }
 

@@ -74,8 +74,7 @@ namespace MITEVIK
         public override void disable()
         {
             _isRunning = false;
-            // Bonus is added here and also in OnTimeOut, so both add it when a time-out is
-            // followed by disable.
+            // The bonus is added here only, once for every ending, time-outs included.
             score += bonusPoints;
             base.disable();
         }
@@ -118,7 +117,6 @@ namespace MITEVIK
             isWin = false;
             anim.Play("TimeOut");
             pizzaAnimator.Play("Explode");
-            score += bonusPoints;
             sendLossEvent();
         }
         public void removeTopping(RToppingPizza tTopping)
