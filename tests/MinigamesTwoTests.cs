@@ -172,8 +172,9 @@ public class MinigamesTwoTests : EngineTest {
         Assert.False(sl.introElements.activeSelf);
         for (int i = 0; i < 6; i++) {
             Swipe(sl, sl.currentProfile.isHealthy ? 300f : -300f);
-            Host.Run(0.5f);
+            Host.Run(0.2f);   // the next swipe comes while this card still slides off
         }
+        Host.Run(0.5f);
         Assert.True(sl.isWin);
         Assert.Equal("6/6", sl.scoreDisplay.text);
         Assert.Null(GameObject.Find("Salad Card(Clone)"));

@@ -263,7 +263,8 @@ namespace MITEVIK
                 if (currentProfile.isHealthy)
                 {
                     //move off the card 
-                    LeanTween.move(currentProfile.gameObject, swipedRightLoc.position, profileRemoveSpeed).setEase(LeanTweenType.easeOutSine).onComplete += destroyProfile;
+                    SlendrProfile swipedProfile = currentProfile;
+                    LeanTween.move(currentProfile.gameObject, swipedRightLoc.position, profileRemoveSpeed).setEase(LeanTweenType.easeOutSine).onComplete += () => destroyProfile(swipedProfile);
 
                     _score++;
                     nextProfile();
@@ -288,7 +289,8 @@ namespace MITEVIK
                 if (!currentProfile.isHealthy)
                 {
                     //move off the card 
-                    LeanTween.move(currentProfile.gameObject, swipedLeftLoc.position, profileRemoveSpeed).setEase(LeanTweenType.easeOutSine).onComplete += destroyProfile;
+                    SlendrProfile swipedProfile = currentProfile;
+                    LeanTween.move(currentProfile.gameObject, swipedLeftLoc.position, profileRemoveSpeed).setEase(LeanTweenType.easeOutSine).onComplete += () => destroyProfile(swipedProfile);
 
                     _score++;
                     nextProfile();
@@ -358,9 +360,9 @@ namespace MITEVIK
 
         }
 
-        void destroyProfile()
+        void destroyProfile(SlendrProfile tProfile)
         {
-            Destroy(previousProfile.gameObject);
+            Destroy(tProfile.gameObject);
         }
 
         //used for testing 
