@@ -196,6 +196,11 @@ public class MinigamesOneTests : EngineTest {
         float before = r.currentHydration;
         Host.Run(0.25f);
         Assert.Equal(0.25f / (3f * 0.7f), before - r.currentHydration, 3);           // drains over 2.1 s, not 2
+
+        r.InitPizzaRace();                                                            // a race again on the same copy
+        Host.Frame();
+        var sodas = r.GetComponentsInChildren<Transform>().Where(t => t.name == "Soda(Clone)");
+        Assert.Equal(6, sodas.Count());                                               // the last race's went
     }
 
     // ---- M10 Food Grab ----

@@ -144,7 +144,8 @@ public class PizzaRace : RMinigame{
 
 		//refreshes the list each time a game is played, requires all items on the list (spawned) to be destoryed
 		for (int i = spawnedItems.Count - 1; i >= 0; i--) {
-			Destroy (spawnedItems [i]);//need to destroy all the spawn objects still in the scene
+			if (spawnedItems [i] != null) //a picked-up item may have destroyed itself already
+				Destroy (spawnedItems [i].gameObject);//need to destroy all the spawn objects still in the scene
 			spawnedItems.RemoveAt (i); //remove all items from the list
 		}
 		// The list becomes null here; spawnObstacles creates a new one when it adds the first
