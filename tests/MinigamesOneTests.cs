@@ -201,6 +201,7 @@ public class MinigamesOneTests : EngineTest {
         Host.Frame();
         var sodas = r.GetComponentsInChildren<Transform>().Where(t => t.name == "Soda(Clone)");
         Assert.Equal(6, sodas.Count());                                               // the last race's went
+        Assert.Equal(6f, sodas.Min(t => t.position.z));                               // and these start at 6 again
     }
 
     // ---- M10 Food Grab ----

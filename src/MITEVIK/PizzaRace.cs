@@ -178,6 +178,7 @@ public class PizzaRace : RMinigame{
 	void spawnObstacles () {
 		int pos = 0;
 		bool spawnBonus = true;
+		float spawnDistance = obstacleSpawnStart; //every race starts its obstacles here again
 
 		for (int i = itemCount; i >= 0; i--) {
 			int lanePos = Random.Range (0, 3); //will need to resubstitute with the variables of the lanePositions
@@ -200,7 +201,7 @@ public class PizzaRace : RMinigame{
 				} 
 			}
 
-			GameObject spawnedItemGraphics = (GameObject)Instantiate (items [pos], new Vector3 (lanePositions[lanePos], 1f, obstacleSpawnStart), Quaternion.identity);
+			GameObject spawnedItemGraphics = (GameObject)Instantiate (items [pos], new Vector3 (lanePositions[lanePos], 1f, spawnDistance), Quaternion.identity);
 			PizzaRaceInteractable spawnedItem = spawnedItemGraphics.GetComponent <PizzaRaceInteractable> ();
 
 			spawnedItem.gameManager = this;
@@ -213,7 +214,7 @@ public class PizzaRace : RMinigame{
 
 			//the position of the camera can't be changed, has to remain static and is adjusted to this spacing which is 15f units away from the finish
 			//2 obstacles per second
-			obstacleSpawnStart = obstacleSpawnStart + ((distanceToFinish - 15f) / itemCount);
+			spawnDistance = spawnDistance + ((distanceToFinish - 15f) / itemCount);
 		}
 
 	}
