@@ -178,8 +178,9 @@ namespace MITEVIK {
         Debug.Log("Next Bread Function Call");
         currentBread.isInPosition = false;
         currentBreadAnimator.Play("ExitSuccess");
-        // currentBread takes previousBread before SpawnBread replaces it with a new slice.
-        currentBread = previousBread;
+        // previousBread keeps the finished slice before SpawnBread replaces currentBread with a new
+        // one; after the last slice currentBread stays on it.
+        previousBread = currentBread;
         localScore++;
         SpawnBread();
       }
