@@ -78,6 +78,7 @@ public class MinigamesOneTests : EngineTest {
         for (int i = 0; i < 2; i++) {
             Spread(p);
             Assert.True(p.currentBread.isPeanutButtered && p.currentBread.isJellied);
+            if (i == 1) Assert.True(Host.RunUntil(() => p.game.timer.timerImage.fillAmount < 0.1f, 5));   // time runs out as Win plays
             Click("Next Button");
         }
         Assert.Equal("Tap", p.cursorAnimator.lastPlayedState);

@@ -81,8 +81,11 @@ namespace MITEVIK {
   }
    
   public void TimeUp() {
-   loseMessage.text = "Not Fast Enough!";
-   EndPBJCrossFire(false);
+   // The timer runs on while the result clip plays; a round already ended keeps its result.
+   if (_isRunning) {
+    loseMessage.text = "Not Fast Enough!";
+    EndPBJCrossFire(false);
+   }
   }
 
   #region Initialization Items
