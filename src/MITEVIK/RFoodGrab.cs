@@ -80,9 +80,10 @@ namespace MITEVIK
 
         protected virtual void spawnTargets()
         {
-            // The last child of spawnParent is never picked, and Random.Range with int bounds
-            // excludes the upper value, so with 5 children indices 0 to 3 are used.
-            int numberOfObjects = spawnParent.childCount - 1;
+            // The distractors spawned first are children of spawnParent too and are left out. The
+            // last spawn point is never picked, and Random.Range with int bounds excludes the upper
+            // value, so with 5 spawn points indices 0 to 3 are used.
+            int numberOfObjects = spawnParent.childCount - activeFoodList.Count - 1;
 
             for (int i = healthyFoodToSpawn; i > 0; i--)
             {
