@@ -262,9 +262,9 @@ static class MinigamesTwoScenes {
             tm.leftLimit = -1f;
             tm.rightLimit = 3f;
             tm.playerFriction = 0.9f;
-            tm.playerRunSpeed = 0.05f;
-            tm.playerRunSpeedMedium = 0.06f;
-            tm.playerRunSpeedHard = 0.07f;
+            tm.playerRunSpeed = 0.1f;
+            tm.playerRunSpeedMedium = 0.12f;
+            tm.playerRunSpeedHard = 0.14f;
             tm.treadmillSpeed = 1f;
             tm.treadmillSpeedMedium = 1.2f;
             tm.treadmillSpeedHard = 1.4f;

@@ -144,8 +144,8 @@ namespace MITEVIK
 
         private void HandleMouseInput()
         {
-            // On touch devices this may fire together with the touch handler for the same tap.
-            if (Input.GetButtonDown("Fire1"))
+            // On touch devices a tap also presses Fire1; HandleTouchInput has already run it.
+            if (Input.touchCount == 0 && Input.GetButtonDown("Fire1"))
             {
                 PlayerRun();
             }
