@@ -49,9 +49,8 @@ namespace MITEVIK
 
                     if (currentJuggle < maxJuggle)
                     {
-                        // The += moves the topping itself by bonusDisplayOffset, not just the
-                        // spawn point of the display.
-                        Instantiate(coinBonusDisplay, transform.position += bonusDisplayOffset, Quaternion.identity);
+                        // The display spawns bonusDisplayOffset from the topping, which stays put.
+                        Instantiate(coinBonusDisplay, transform.position + bonusDisplayOffset, Quaternion.identity);
                         toppingRemovalManager.bonusPoints += bonusAmt;
                         currentJuggle++;
                     }
