@@ -75,8 +75,8 @@ public class PizzaRace : RMinigame{
 	protected void enableEditorMode() {
 		if(debugButtonPanel != null) {
 			debugButtonPanel.SetActive(true);
+			debugButtonPanel.SetActive(false);
 		}
-		debugButtonPanel.SetActive(false);
 	}
 
     public void TimeUp()
