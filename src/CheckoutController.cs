@@ -28,6 +28,8 @@ public class CheckoutController : MonoBehaviour
             this.transform.position = (Vector3.Lerp(_startPos, _endPos, currentProgress));
         if (currentProgress >= 0.99f)
         {
+            // Measured from where the food is now, not from an earlier drop point.
+            initPos = this.transform.position;
             SetMovePosition();
         }
     }

@@ -6,17 +6,17 @@ public class CheckoutDraggable : MonoBehaviour, IBeginDragHandler, IEndDragHandl
     
     public CheckoutController controller;
 
+    /// <summary>
+    /// Stops the controller once the press becomes a drag, so conveyor motion does not fight the
+    /// pointer; OnEndDrag starts it again. A press released without a drag leaves it running.
+    /// </summary>
     public void OnBeginDrag(PointerEventData eventData)
     {
+        controller.enabled = false;
     }
 
-    /// <summary>
-    /// Stops the controller as soon as a press may become a drag, so conveyor motion does not fight
-    /// the pointer.
-    /// </summary>
     public void OnInitializePotentialDrag(PointerEventData eventData)
     {
-        controller.enabled = false;
     }
 
     public void OnDrag(PointerEventData eventData)

@@ -529,6 +529,21 @@ public class GlobalGenTests : EngineTest {
         Assert.Throws<SerializationException>(() => RGameData.loadData());
     }
 
+    // ---- parts the MITEVIK minigames and Checkout use ----
+
+    [Fact]
+    public void CheckoutFoodTappedRidesOn_DroppedFoodRidesToItsConveyorsEnd() {
+        var food = MinigamesTwoScenes.Checkout(out _, out _);
+        Host.Run(0.5f);
+        float x = food.transform.position.x;
+        Pointer.Click(food.gameObject, MinigamesTwoScenes.ScreenAt(food.transform.position));
+        Host.Run(0.5f);
+        Assert.True(food.transform.position.x > x);
+        DragTo(food, new Vector3(0f, 4f, 0f));
+        Host.Run(1.5f);
+        Assert.Equal(3f, food.transform.position.x, 3);
+    }
+
     // ---- components nothing references, attached as a scene would hold them ----
 
     [Fact]
