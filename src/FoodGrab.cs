@@ -84,11 +84,11 @@ public class FoodGrab : RMinigame {
 
 	void DetermineComparison(){
 		int maxFoodTypes = System.Enum.GetNames(typeof(FoodEffect)).Length;
-		int cat1 = Random.Range(0, maxFoodTypes -1);
-		int cat2 = Random.Range(0, maxFoodTypes -1);
+		int cat1 = Random.Range(0, maxFoodTypes);
+		int cat2 = Random.Range(0, maxFoodTypes);
 
 		while (cat1 == cat2) {
-			cat2 = Random.Range(0, maxFoodTypes -1);
+			cat2 = Random.Range(0, maxFoodTypes);
 		}
 
 		category1 = (FoodEffect)cat1;
@@ -165,14 +165,14 @@ public class FoodGrab : RMinigame {
 
 	void SpawnGameFood(){
 		FoodGrabPawn tFood;
-		int tParentCount = spawnParent.childCount -1;
+		int tParentCount = spawnParent.childCount;
 
 		if(totalFoodsToSpawn > 0){
 			for (int i = totalFoodsToSpawn; i > 0; i--) {
 				// The same random scalar is added to x, y and z, so the offset runs along the
 				// diagonal: a roll of 0.5 moves the spawn by (0.5, 0.5, 0.5).
 				Vector3 tSpawnLocation = spawnParent.GetChild((Random.Range(0,tParentCount))).position + (Vector3.one * (Random.Range (-0.7f, 0.7f)));
-				tFood = Instantiate(masterSpawnList[(Random.Range(0, masterSpawnList.Count - 1))], tSpawnLocation, Quaternion.identity) as FoodGrabPawn;
+				tFood = Instantiate(masterSpawnList[(Random.Range(0, masterSpawnList.Count))], tSpawnLocation, Quaternion.identity) as FoodGrabPawn;
 				tFood.transform.SetParent(spawnParent);
 				// The parent must be set before enabling, because enabling runs OnEnable, which
 				// picks the first target only when a parent is set.

@@ -254,9 +254,11 @@ public class GlobalGenTests : EngineTest {
 
     [Fact]
     public void G7_FoodGrabRoundSetsUpItsCategoriesThenTimesOutAsALoss() {
+        UnityEngine.Random.InitState(4);   // draws the last effect, StressRelief, and spawns food for goal 2
         var g = StartRun(FoodGrabPrefab());
         Host.Frame();
         var fg = (FoodGrab)g.currentMinigame;
+        Assert.Contains(FoodEffect.StressRelief, new[] { fg.goal1.targetEffect, fg.goal2.targetEffect });
         Assert.NotEqual(fg.goal1.targetEffect, fg.goal2.targetEffect);
         Assert.Equal(fg.goal1.targetEffect.ToString(), fg.category1Text.text);
         Assert.Equal(fg.goal2.targetEffect.ToString(), fg.goal2.title.text);
@@ -264,6 +266,7 @@ public class GlobalGenTests : EngineTest {
         Assert.Equal(2, fg.masterSpawnList.Count);
         Host.Run(0.6f);
         Assert.Equal(6, fg.spawnParent.childCount);
+        Assert.Contains(fg.spawnParent.GetComponentsInChildren<FoodGrabPawn>(), f => f.foodEffect.Contains(fg.goal2.targetEffect));
         Assert.True(fg.goal1.isEnabled && fg.goal2.isEnabled);
         Assert.True(fg.category1Master == null);
         Assert.True(Host.RunUntil(() => fg.endMessage.text == "Maybe Next Time!", 3));
