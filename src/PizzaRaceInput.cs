@@ -31,6 +31,7 @@ public class PizzaRaceInput : MonoBehaviour {
 			//Initial Touch
 			case TouchPhase.Began:
 			startPos = touch.position;
+			direction = Vector2.zero; // a tap with no movement must not reuse the last swipe's direction
 			// Each new touch allows exactly one lane change.
 			isDirected = false; //if isDirected then the player has already pushed his directory in advance so the movement is ignored
 			break;

@@ -547,6 +547,17 @@ public class GlobalGenTests : EngineTest {
         Assert.Equal(3f, food.transform.position.x, 3);
     }
 
+    [Fact]
+    public void PizzaRaceTapAfterASwipeMovesTowardItsScreenSide() {
+        var r = RunScene.Play<MITEVIK.PizzaRace>(MinigamesOneScenes.PizzaRace());
+        foreach (var (x, phase) in new[] { (540f, TouchPhase.Began), (740f, TouchPhase.Moved), (740f, TouchPhase.Ended),
+                (100f, TouchPhase.Began), (100f, TouchPhase.Ended) }) {
+            Input.SetTouches(new Touch { position = new Vector2(x, 900f), phase = phase });
+            Host.Frame();
+        }
+        Assert.Equal(PizzaRacePlayer.Position.Center, r.player.GetComponent<PizzaRacePlayer>().playerPos);
+    }
+
     // ---- components nothing references, attached as a scene would hold them ----
 
     [Fact]
