@@ -25,7 +25,7 @@ public class RCameraShake : MonoBehaviour
       x *= shakeMagnitude * damper;
       y *= shakeMagnitude * damper;
 
-      transform.position = new Vector3(x, originalPos.y, originalPos.z);
+      transform.position = new Vector3(originalPos.x + x, originalPos.y + y, originalPos.z);
 
       yield return null;
     }

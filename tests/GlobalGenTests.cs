@@ -558,6 +558,18 @@ public class GlobalGenTests : EngineTest {
         Assert.Equal(PizzaRacePlayer.Position.Center, r.player.GetComponent<PizzaRacePlayer>().playerPos);
     }
 
+    [Fact]
+    public void SkyDiversLossShakesTheCameraAroundWhereItStands() {
+        var sd = RunScene.Play<MITEVIK.SkyDivers>(MinigamesTwoScenes.SkyDivers(FoodType.Vegetable));
+        var cam = sd.camShake.transform;
+        cam.position = new Vector3(4f, 2f, -10f);
+        Assert.True(Host.RunUntil(() => !sd._isRunning, 10f));
+        Assert.False(sd.isWin);
+        Assert.InRange(cam.position.x, 3.9f, 4.1f);
+        Assert.InRange(cam.position.y, 1.9f, 2.1f);
+        Assert.NotEqual(2f, cam.position.y);
+    }
+
     // ---- components nothing references, attached as a scene would hold them ----
 
     [Fact]
