@@ -16,6 +16,7 @@ public class RGame : RLevel
     public RMinigame testGamePrefab;
 
     private bool usedAd = false;
+    private int coinsPaid = 0;
 
     public Button tryAgainButton;
     public GameObject loadingScreen;
@@ -146,6 +147,7 @@ public class RGame : RLevel
         }
         if (!resurrect) {
             score = 0;
+            coinsPaid = 0;
         }
         Debug.Log (score);
         // Sets lives before applyMod runs, so the equipped modifier's life change is added on top
@@ -558,7 +560,8 @@ public class RGame : RLevel
 
     /// <summary>
     /// Converts the score to coins at 100 points per coin over 1.5 s, counting the total down as
-    /// coins go up. Example: 2550 points gives 25 coins, and the remainder is dropped.
+    /// coins go up. Example: 2550 points gives 25 coins, and the remainder is dropped. After a
+    /// revive the kept score's coins were paid at the first result, so only the rest is paid.
     /// </summary>
     public IEnumerator incrementCoinReward()
     {
@@ -582,7 +585,8 @@ public class RGame : RLevel
             yield return null;
         }
         // Setting coins triggers a save, so the reward is saved once here rather than every frame.
-        RPizzacade.instance.gameData.coins += (int)tempCoinValue;
+        RPizzacade.instance.gameData.coins += (int)tempCoinValue - coinsPaid;
+        coinsPaid = (int)tempCoinValue;
     }
 
     //testables, in no particular order

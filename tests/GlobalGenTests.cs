@@ -317,6 +317,7 @@ public class GlobalGenTests : EngineTest {
         Round(g, false);
         Assert.True(Host.RunUntil(() => g.tryAgainButton.enabled, 20));
         Assert.Equal(400, g.score);
+        Assert.Equal(4, RPizzacade.instance.gameData.coins);   // the kept 300 points were paid once
         Assert.False(g.adObject.activeSelf);
         Assert.Empty(Host.exceptions);
     }
