@@ -173,7 +173,7 @@ public class RGameData
 
 	public void removeMod(string tKey)
 	{
-		if (modInventory.ContainsKey(tKey))
+		if (modInventory != null && modInventory.ContainsKey(tKey))
 		{
 			// Removes the key when the count reaches zero, so stored counts are always positive.
 			int count = --modInventory[tKey];

@@ -523,6 +523,7 @@ public class GlobalGenTests : EngineTest {
         var d = new RGameData();
         d.giveCoins(7);
         Assert.False(d.takeCoins(8));
+        d.removeMod("DoubleScore");
         d.addMod("DoubleScore");
         var back = RGameData.loadData();
         Assert.Equal(7, back.coins);
