@@ -86,9 +86,9 @@ public class RMain : RLevel {
             {
                 gallery.SetActive(false);
             }
-            // One generic building unlocks for every 5 cards. Example: 12 cards unlock 2. Uses
-            // GetChild, so more unlocks than children would throw.
-            tempCount = tempCount / 5;
+            // One generic building unlocks for every 5 cards. Example: 12 cards unlock 2. Capped at
+            // the number of buildings, as GetChild throws past the last child.
+            tempCount = Math.Min(tempCount / 5, genericBuildings.transform.childCount);
             for (int i = 0; i < tempCount; i++)
             {
                 genericBuildings.transform.GetChild(i).gameObject.SetActive(true);

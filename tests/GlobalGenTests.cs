@@ -94,6 +94,11 @@ public class GlobalGenTests : EngineTest {
         Host.Frame();
         Assert.Empty(Find("RMain/Generic").GetComponentsInChildren<BuildingSpawner>());
         Assert.True(Find("RMain/Legendary/WrapCard18").GetComponent<Animator>().stopped);
+        // 25 cards would unlock five buildings; the hub has four.
+        for (int i = 12; i < 24; i++) data.addCard("Common", "Card" + i);
+        Host.LoadSceneNow("RMain");
+        Host.Frame();
+        Assert.Equal(4, data.genericBuildings);
         Assert.Empty(Host.exceptions);
     }
 
