@@ -23,10 +23,11 @@ public class ShakerManager : MonoBehaviour {
     }
     /// <summary>
     /// Spawns one random spawnable at each of the first numberToSpawn points. spawnPosition is
-    /// never cleared, so a second call adds the points again and spawns twice.
+    /// cleared first, so a second call spawns at each point once again.
     /// </summary>
     public void SpawnSalt()
     {
+        spawnPosition.Clear();
         for (int i = numberToSpawn - 1; i >= 0; i--)
         {
             spawnPosition.Add(spawnPositionMaster.GetChild(i).transform);
