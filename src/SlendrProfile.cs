@@ -66,7 +66,7 @@ public class SlendrProfile : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
         // Measured from the drag start, so a slow swipe counts the same as a fast one.
         float dragDelta = eventData.position.x - dragStartPos;
 
-        if (Mathf.Abs(dragDelta) >= swipeThreshold)
+        if (!isSorted && Mathf.Abs(dragDelta) >= swipeThreshold)
         {
             if (dragDelta > 0)
             {

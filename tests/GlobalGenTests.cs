@@ -577,6 +577,18 @@ public class GlobalGenTests : EngineTest {
         Assert.NotEqual(2f, cam.position.y);
     }
 
+    [Fact]
+    public void SlendrCardDraggedAgainAfterItsSwipeCountsOnce() {
+        var sl = RunScene.Play<MITEVIK.Slendr>(MinigamesTwoScenes.Slendr());
+        var card = sl.currentProfile;
+        var to = new Vector2(card.isHealthy ? 840f : 240f, 960f);
+        Pointer.Drag(card.gameObject, new Vector2(540f, 960f), to);
+        Pointer.Drag(card.gameObject, new Vector2(540f, 960f), to);
+        Host.Run(0.5f);
+        Assert.Equal(1, sl._score);
+        Assert.NotEqual("Fail", sl.anim.lastPlayedState);
+    }
+
     // ---- components nothing references, attached as a scene would hold them ----
 
     [Fact]
