@@ -45,7 +45,7 @@ public class PizzaRacePlayer : MonoBehaviour
        speedPlayerIsMoving = speedPlayerIsMoving * friction;
 		controller.SimpleMove (Vector3.forward * speedPlayerIsMoving);
 		}
-		distanceTraveled = initPos + player.transform.position.z; //didnt account for the initial position of the player
+		distanceTraveled = player.transform.position.z - initPos;
 		timePassed = timePassed + Time.deltaTime;
 
     }

@@ -100,12 +100,13 @@ public class RGameData
 		{
 			BinaryFormatter b = new BinaryFormatter();
 			b.Binder = new SaveDataBinder();
-			FileStream f = File.Open(Application.persistentDataPath + path, FileMode.Open);
-			RGameData gameData = (RGameData)b.Deserialize(f);
-			Debug.Log(gameData.coins);
-			f.Close();
+			using (FileStream f = File.Open(Application.persistentDataPath + path, FileMode.Open))
+			{
+				RGameData gameData = (RGameData)b.Deserialize(f);
+				Debug.Log(gameData.coins);
 
-			return gameData;
+				return gameData;
+			}
 		}
 
 		return new RGameData();

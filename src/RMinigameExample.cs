@@ -13,7 +13,7 @@ public class RMinigameExample : RMinigame {
         if (Input.GetMouseButtonDown(0))
         {
             Debug.Log("Ending minigame.");
-            isRunning = false;
+            endMiniGame();
         }
         if (Input.GetMouseButtonDown(1))
         {

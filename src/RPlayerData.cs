@@ -138,11 +138,12 @@ public class RPlayerData {
 		if (File.Exists(Application.persistentDataPath + RGameData.path)) 
 		{
 			BinaryFormatter bf = new BinaryFormatter();
-			FileStream file = File.Open (Application.persistentDataPath + path, FileMode.Open);
-			RPlayerData data = (RPlayerData)bf.Deserialize(file);
-			file.Close();
-			
-			return data;
+			using (FileStream file = File.Open (Application.persistentDataPath + path, FileMode.Open))
+			{
+				RPlayerData data = (RPlayerData)bf.Deserialize(file);
+
+				return data;
+			}
 		} 
 		else
 		{

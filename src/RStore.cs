@@ -362,7 +362,7 @@ public class RStore : RLevel {
 			Destroy(child);
 		});
 
-		// Featured cards the player already owns are instantiated but never parented to the shop.
+		// Featured cards the player already owns are left out of the shop, and their copies destroyed.
 		for (int ctr = 0; ctr < featuredCards.Length; ctr++) {
 			GameObject itemToAdd = Instantiate (featuredCards [ctr]);
 			itemToAdd.SetActive (true);
@@ -377,6 +377,8 @@ public class RStore : RLevel {
 				Button tmpButton = itemToAdd.AddComponent<Button> ();
 
 				formatToBuy (itemToAdd, tmpButton);
+			} else {
+				Destroy (itemToAdd);
 			}
 		}
 	}
@@ -407,6 +409,7 @@ public class RStore : RLevel {
 
 	public void onCancelPurchase() {
 		purchaseCardUI.SetActive (false);
+		Destroy (award);
 	}
 
 	public void formatToBuy(GameObject tToBuy, Button tButton) {

@@ -23,9 +23,9 @@ public class RWanda : MonoBehaviour {
   private IEnumerator Wanda() {
     while(true) {
       Vector3 direction = Random.insideUnitSphere;
-      // The two terms sum to direction * distanceMax, so the target lies within distanceMax of the
-      // current position.
-      Vector3 randomPosition = transform.position + direction * distanceMin + direction * (distanceMax - distanceMin);
+      // The first term is distanceMin along the direction, so the target lies between distanceMin
+      // and distanceMax of the current position.
+      Vector3 randomPosition = transform.position + direction * (distanceMin / direction.magnitude) + direction * (distanceMax - distanceMin);
       NavMeshHit hit;
       NavMesh.SamplePosition(randomPosition, out hit, distanceMax, 1);
       nav.destination = hit.position;

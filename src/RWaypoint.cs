@@ -11,10 +11,11 @@ public class RWaypoint : MonoBehaviour {
   public void OnDrawGizmos() {
     Gizmos.color = debugColor;
     Gizmos.DrawSphere(transform.position, 0.3f);
-    // All() stops at the first false, so entries after a null are neither drawn nor linked.
+    // All() stops at the first false, so a null entry returns true and the entries after it are
+    // still drawn and linked.
     paths.All(path => {
       if (path == null) {
-        return false;
+        return true;
       }
       Gizmos.DrawLine(transform.position, path.transform.position);
       return true;  // dummy return so the predicate works
@@ -24,7 +25,7 @@ public class RWaypoint : MonoBehaviour {
   private void OnValidate() {
     paths.All(path => {
       if (path == null) {
-        return false;
+        return true;
       }
       // Makes every link two-way in the editor by adding this waypoint to each neighbour's list.
       if (!path.paths.Contains(this)) {
