@@ -153,15 +153,17 @@ public class StoreTests : EngineTest {
 
     [Fact]
     public void LegacyStore_CraneBronzeGivesTwoCardsAndSavesTheCoins() {
-        Save(d => d.coins = 150);
+        Save(d => { d.coins = 150; d.inventory["Almond"] = d.inventory["Banana"] = 1; });
         Open("RStore");
         var s = StoreScenes.store;
         Tap(s.commonButton, 2f);
         Assert.Equal(50, data.coins);
         Assert.Equal(50, MData.loadData().coins);   // saved at once
-        Assert.Equal(2, Cards());
+        Assert.Equal(4, Cards());
         Assert.True(s.rewardDisplay.activeSelf);
         Assert.Equal(1, s.rewardContainers[1].childCount);
+        var owned = s.rewardContainers[0].GetComponentInChildren<RCollectible>();   // a common card: one the player had
+        Assert.True(owned.mod.activeSelf && !owned.card.activeSelf);
         Tap(s.closeRewardsButton);
         Assert.Equal(0, s.rewardContainers[0].childCount);
         Assert.True(s.commonButton.GetComponent<BoxCollider>().enabled);

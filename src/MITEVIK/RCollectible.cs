@@ -27,13 +27,10 @@ namespace MITEVIK
             mod.SetActive(false);
         }
 
-        /// <summary>
-        /// Sets the same states as displayCard, so the card is shown and the mod hidden.
-        /// </summary>
         public void displayMod()
         {
-            card.SetActive(true);
-            mod.SetActive(false);
+            card.SetActive(false);
+            mod.SetActive(true);
         }
 
         /// <summary>
