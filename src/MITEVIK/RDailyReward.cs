@@ -159,8 +159,6 @@ namespace MITEVIK
                 Rarity tempRarity = (Rarity) (roll <= .1f ? 3 : 2);
                 RCollectible temp = MITEVIK.instance.collectibleLibrary.getRandomCard(tempRarity);
                 Debug.Log(temp.characterName);
-                // Added before the check below, so that check always sees the card already owned.
-                MITEVIK.instance.data.addCard(temp.characterName);
 
                 GameObject tempGO = GameObject.Instantiate(temp.gameObject);
                 temp = tempGO.GetComponent<RCollectible>();
@@ -168,6 +166,7 @@ namespace MITEVIK
                 {
                     temp.displayCard();
                 }
+                MITEVIK.instance.data.addCard(temp.characterName);
 
                 tempGO.transform.parent = cardContainer.transform;
                 tempGO.transform.localPosition = new Vector3(0f, -2.72f, 0);
