@@ -127,21 +127,24 @@ public class RunTests : EngineTest {
 
     [Fact]
     public void TryAgain_ResetsTheRunAndModifiers_AndStartsANewRun() {
-        var g = Load(new Dictionary<Stats, int> { { Stats.ENERGY, -2 }, { Stats.BLOOD_PRESSURE, -5 } });
+        var g = Load(new Dictionary<Stats, int> { { Stats.ENERGY, -2 }, { Stats.BLOOD_PRESSURE, -5 }, { Stats.MOOD, -5 } });
         Play("WL");
         Assert.True(RunScene.Over());
         Assert.Equal(Difficulty.MEDIUM, g.difficulty);
+        Assert.Equal("x 1.12", g.multiplierValue.text);
+        Host.Run(2);   // MOOD scales the coins last
         Pointer.Click(g.tryAgainButton);
         Assert.Equal(3, g.numLives);
         Assert.Equal(0, g.score);
         Assert.Equal(Difficulty.EASY, g.difficulty);
         Assert.Equal("x3", g.heartText.text);
+        Assert.Equal("x 1", g.multiplierValue.text);
         Assert.Equal("0", g.scoreText.text);
         Assert.Equal("0", g.coinText.text);
         Assert.False(g.backButton.activeSelf);
         Play("W");
         Assert.NotNull(RunScene.Round());
-        // A new run without the modifiers: one win no longer raises the difficulty.
+        // A new run without the modifiers: one win no longer raises the difficulty, and scores at x 1.
         Assert.Equal(500, g.score);
         Assert.Equal(1, g.numGamesPlayed);
         Assert.Equal(Difficulty.EASY, g.difficulty);

@@ -534,6 +534,9 @@ namespace MITEVIK {
             scoreDifference = 0;
             coinsAwarded = 0;
             isGameSkip = false;
+            scoreMultiplier = 1;
+            multiplierValue.text = "x 1";
+            multiplierValueBg.text = "x 1";
             scoreText.text = "0";
             coinText.text = "0";
             gameSkipButton.SetActive(false);
