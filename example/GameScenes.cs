@@ -24,7 +24,7 @@ public static class GameScenes {
         new CardInfo("Steamed Broccoli", MITEVIK.Rarity.UNCOMMON, Stats.IMMUNITY, 1),
         new CardInfo("Carrot Sticks", MITEVIK.Rarity.UNCOMMON, Stats.CONCENTRATION, 1),
         new CardInfo("Almond Ninja", MITEVIK.Rarity.RARE, Stats.SLEEP, 1, Stats.BLOOD_PRESSURE, -1),
-        new CardInfo("Salmon Sensei", MITEVIK.Rarity.RARE, Stats.BLOOD_PRESSURE, 2),
+        new CardInfo("Salmon Sensei", MITEVIK.Rarity.RARE, Stats.BLOOD_PRESSURE, 2, Stats.CONCENTRATION, -2),
         new CardInfo("Broccoli Boys", MITEVIK.Rarity.LEGENDARY, Stats.IMMUNITY, 2, Stats.ENERGY, 1),
         new CardInfo("Golden Kale", MITEVIK.Rarity.LEGENDARY, Stats.MOOD, 2, Stats.SLEEP, 1),
     };

@@ -314,7 +314,7 @@ public class HubTests : EngineTest {
         Assert.Equal("lv. 2", main.gameSkipText.text);                         // sleep 1 + 1
         Assert.Equal(" x 3", main.coinMultiplierText.text);                     // mood 2
         Assert.Equal("x 3", main.heartText.text);
-        Assert.Equal("Pain 3", main.modSpeedSpriteRenderer.sprite.name);
+        Assert.Equal("Pain 2", main.modSpeedSpriteRenderer.sprite.name);       // concentration -2
 
         click("Broccoli Boys");  // the fourth is refused
         Assert.False(Lit("Broccoli Boys"));

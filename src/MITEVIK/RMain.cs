@@ -283,7 +283,7 @@ namespace MITEVIK {
             else if (tLevel < -6) {
                 modSpeedSpriteRenderer.sprite = painScale[1];
             }
-            else if (tLevel < -3) {
+            else if (tLevel < 0) {
                 modSpeedSpriteRenderer.sprite = painScale[2];
             }
             else if (tLevel == 0) {
