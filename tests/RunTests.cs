@@ -34,7 +34,9 @@ public class RunTests : EngineTest {
 
     [Fact]
     public void ArcadeRun_WinsScoreTimesMultiplier_SpeedsUp_GetsHarder_EndsWithCoins() {
-        var g = Load();
+        var template = RunScene.Template();
+        template.GetComponent<MITEVIK.RMinigame>().tutorialAnimName = "How To";   // no such clip: the first round starts at once
+        var g = Load(null, template);
         Play("WWWWWM");
         Assert.NotNull(RunScene.Round());
         // 500 ×3, then ×1.12 after the third win: 560 ×2; the fifth win moves EASY to MEDIUM; two misses take a life.

@@ -74,14 +74,14 @@ namespace MITEVIK {
                     tempHasTutorialAnimation = true;
                 }
             }
-            // Without a matching tutorial clip, main is never called on this path.
+            // Without a matching tutorial clip, main is called at once.
             if (tempHasTutorialAnimation) {
                 anim.Play("Tutorial");
 
                 yield return new WaitForSeconds(this.tutorialLength);
-
-                main();
             }
+
+            main();
         }
 
         virtual public void main() {
