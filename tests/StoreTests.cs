@@ -229,6 +229,15 @@ public class StoreTests : EngineTest {
         var s = StoreScenes.store;
         Tap(s.oliveButton, 1f);
         Assert.Equal("Want gems?", s.watchAdText.text);
+        Advertisement.hostNextResult = ShowResult.Skipped;
+        foreach (bool ready in new[] { false, true }) {   // no ad ready, then a skipped ad: the way back stays open
+            Advertisement.hostReady = ready;
+            Tap(s.watchAdButton, 1f);
+            Tap(s.machineButton, 1f);
+            Assert.False(s.oliveInventory.activeSelf);
+            Tap(s.oliveButton, 1f);
+        }
+        Advertisement.hostNextResult = ShowResult.Finished;
         Tap(s.watchAdButton, 1f);
         Assert.InRange(data.gems, 2, 4);
         Assert.Equal(1, data.adCycle);

@@ -261,9 +261,13 @@ namespace MITEVIK
             if (Advertisement.IsReady(zoneId))
             {
                 // The reward is only granted through HandleShowResult, and only for a Finished
-                // result. Skipped and Failed views change nothing.
+                // result. Skipped and Failed views pay nothing.
                 var options = new ShowOptions { resultCallback = HandleShowResult };
                 Advertisement.Show(zoneId, options);
+            }
+            else
+            {
+                machineButton.GetComponent<BoxCollider>().enabled = true;
             }
         }
 
@@ -395,6 +399,9 @@ namespace MITEVIK
 
         private void HandleShowResult(ShowResult result)
         {
+            // The way back to the machines opens again; a finished view's reward display then
+            // disables all input until it closes.
+            machineButton.GetComponent<BoxCollider>().enabled = true;
             switch (result)
             {
                 case ShowResult.Failed:
