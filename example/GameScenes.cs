@@ -373,7 +373,7 @@ public static class GameScenes {
         var town = new GameObject("Town");
         main.town = town;
         main.panning = town.AddComponent<RTownPanning>();
-        main.panning.startX = 0f;
+        main.panning.startX = 10f;
         main.gameButton = Building<RArcadeBuilding>(town.transform, "Arcade", smoke, main, "loadGame");
         main.blimpButton = Building<RArcadeBuilding>(town.transform, "Blimp", smoke, main, "enableModSelect");
         main.galleryButton = Building<RGalleryBuilding>(town.transform, "Gallery", smoke, main, "loadGallery");

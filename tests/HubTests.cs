@@ -98,6 +98,7 @@ public class HubTests : EngineTest {
         Assert.True(Host.RunUntil(() => Building("Broccoli Boys").transform.childCount == 1 && Building("House 1").transform.childCount == 1, 3f));
 
         Host.Run(0.5f);
+        Assert.Equal(-10f, main.town.transform.position.x);   // the scene's startX
         Assert.True(DragTown(-200) < -2f);
         // A popup with an RPanningController holds the town still while it is on.
         var popup = new GameObject("Popup");

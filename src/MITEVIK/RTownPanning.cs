@@ -70,7 +70,7 @@ namespace MITEVIK {
       leftLimit = min.x;
       // With edges at -8 and 8 and a limit of 50, x may range from -42 to -8.
       rightLimit = -limit + max.x;
-      min.x = -startX;
+      transform.position = new Vector3(-startX, transform.position.y, transform.position.z);
     }
   }
 }
