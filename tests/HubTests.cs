@@ -108,6 +108,9 @@ public class HubTests : EngineTest {
         Assert.Equal(0f, DragTown(-200));
         popup.SetActive(false);
         Assert.True(DragTown(-200) < -2f);
+        DragTown(800);   // a flick that coasts past the left end rebounds inside it
+        Host.Run(3f);
+        Assert.True(main.town.transform.position.x < Camera.main.ViewportToWorldPoint(Vector3.up).x - 0.2f);
 
         Assert.True(LoadsScene("Store", "RStore2", 1f));
         Assert.Equal("Transition", m.transitions.anim.lastPlayedState);

@@ -42,12 +42,12 @@ namespace MITEVIK {
       } else {
         if (transform.position.x + velocity.x > leftLimit) {
           transform.position = new Vector3(leftLimit, transform.position.y, transform.position.z);
-          // Once released, hitting a limit rebounds at bounce (10%) of the speed.
-          velocity.x = Mathf.Abs(velocity.x) * bounce;
+          // Once released, hitting a limit rebounds inward at bounce (10%) of the speed.
+          velocity.x = -Mathf.Abs(velocity.x) * bounce;
         }
         if (transform.position.x + velocity.x < rightLimit ) {
           transform.position = new Vector3(rightLimit, transform.position.y, transform.position.z);
-          velocity.x = -Mathf.Abs(velocity.x) * bounce;
+          velocity.x = Mathf.Abs(velocity.x) * bounce;
         }
       }
 
