@@ -201,8 +201,8 @@ public class StoreTests : EngineTest {
     public void LegacyStore_AStallCardExpiredADayAgoIsReplacedCleanlyAndSellsAsShown() {
         Save(d => {
             d.gems = 400;
-            d.rotatingInventory = new Dictionary<string, DateTime> {
-                { "Almond", DateTime.Now.AddHours(5) }, { "Banana", DateTime.Now.AddDays(-1) },
+            d.rotatingInventory = new Dictionary<string, DateTime> {   // "Kiwi": a card the library no longer holds
+                { "Almond", DateTime.Now.AddHours(5) }, { "Kiwi", DateTime.Now.AddDays(-1) },
                 { "Golden Kale", DateTime.Now.AddHours(5) }, { "Carrot Sticks", DateTime.Now.AddHours(5) } };
         });
         Open("RStore");

@@ -131,10 +131,9 @@ namespace MITEVIK
             }
 
             Debug.Log("No collectible by name \"" + tName + "\" found!");
-            // The GameObject is created but never used, and new on a MonoBehaviour gives an object
-            // Unity does not attach to anything.
+            // A stand-in collectible of that name, on its own new GameObject.
             GameObject tempGO = new GameObject(tName);
-            return new RCollectible();
+            return tempGO.AddComponent<RCollectible>();
         }
 
         /// <summary>
