@@ -65,7 +65,7 @@ public class RunTests : EngineTest {
     [Fact]
     public void Modifiers_FromManager_SetLivesSkipSpeedDifficultyAndCoins() {
         var mods = new Dictionary<Stats, int> {
-            { Stats.ENERGY, -2 }, { Stats.SLEEP, 1 }, { Stats.MOOD, -5 }, { Stats.BLOOD_PRESSURE, -5 }, { Stats.IMMUNITY, 30 } };
+            { Stats.ENERGY, -2 }, { Stats.SLEEP, 1 }, { Stats.MOOD, -5 }, { Stats.BLOOD_PRESSURE, -5 }, { Stats.IMMUNITY, 27 } };
         var g = Load(mods);
         Manager.instance.data.disabledTutorials.Add("Template(Clone)");   // seen, so begin would call main at once
         Host.Frame();
@@ -86,9 +86,9 @@ public class RunTests : EngineTest {
         Assert.Equal(Difficulty.MEDIUM, g.difficulty);
         Assert.True(RunScene.Over());
         Host.Run(2);
-        // IMMUNITY 30 rose to 31 on the win; the golden heart pays 31, game over adds 500/25, MOOD -5 divides by 6.
+        // A golden heart (IMMUNITY 27) keeps its value through the win and pays 27, game over adds 500/25, MOOD -5 divides by 6.
         Assert.False(mods.ContainsKey(Stats.IMMUNITY));
-        Assert.Equal("8", g.coinText.text);
+        Assert.Equal("7", g.coinText.text);
         Assert.Empty(Host.exceptions);
     }
 

@@ -659,7 +659,7 @@ namespace MITEVIK {
 
                 // A negative IMMUNITY (black heart) rises by one per win; reaching zero removes
                 // it.
-                if(modDict.ContainsKey(Stats.IMMUNITY) && modDict[Stats.IMMUNITY] != 0) {
+                if(modDict.ContainsKey(Stats.IMMUNITY) && modDict[Stats.IMMUNITY] < 0) {
                     modDict[Stats.IMMUNITY]++;
 
                     if(modDict[Stats.IMMUNITY] == 0) {
