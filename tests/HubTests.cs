@@ -247,6 +247,7 @@ public class HubTests : EngineTest {
         Assert.False(main.storeButton.activeSelf);
         TapThrough(4);
         Assert.True(main.storeButton.activeSelf);
+        Assert.True(On(main.gameButton));
         Assert.True(m.data.isStoreUnlocked && !m.data.isFirstStoreTutorial);
 
         // The gallery waits for the store's own tutorial; nothing runs meanwhile.

@@ -507,6 +507,7 @@ namespace MITEVIK {
 
             storeButton.GetComponent<RMonoButton>().enabled = true;
             blimpButton.GetComponent<RMonoButton>().enabled = true;
+            gameButton.GetComponent<RMonoButton>().enabled = true;
             town.GetComponent<RTownPanning>().enabled = true;
         }
 
