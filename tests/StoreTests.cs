@@ -373,6 +373,15 @@ public class StoreTests : EngineTest {
         Assert.True(m.collectibleLibrary.isCollectionComplete(R.COMMON));
         Assert.Equal(2, data.numCardsUnlocked);
         Assert.Equal(R.COMMON, m.collectibleLibrary.getRandomCard(R.COMMON, true).rarity);  // a full set ends the search
+
+        RCollectibleLibrary bare = null;   // rarity parents left unassigned in the inspector: its four children serve
+        Host.BuildScene(() => {
+            bare = GameScenes.Add<RCollectibleLibrary>(null, "Bare Library");
+            bare.rarityParents = new Transform[0];
+            foreach (var r in new[] { "Common", "Uncommon", "Rare", "Legendary" })
+                GameScenes.Add<RCollectible>(GameScenes.Child(bare.transform, r).transform, r + " Card");
+        });
+        Assert.Equal("Rare Card", bare.getRandomCard(R.RARE).name);
     }
 
     [Fact]

@@ -16,8 +16,8 @@ namespace MITEVIK
 
         private void Awake()
         {
-            // Assign parents if not assigned
-            if (rarityParents == null)
+            // Assign parents if not assigned (an array left empty in the inspector)
+            if (rarityParents == null || rarityParents.Length == 0)
             {
                 // Filled from children only when exactly four exist; otherwise the four entries
                 // stay null.
