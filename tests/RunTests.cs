@@ -124,6 +124,11 @@ public class RunTests : EngineTest {
         Assert.Equal(wallet.coinAmount, Manager.instance.data.coins);
         Assert.Equal("500", g.scoreText.text);
         Assert.True(g.backButton.activeSelf);
+        int paid = wallet.coinAmount + wallet.gemAmount;
+        Pointer.Click(g.watchAdButton);   // one reward per run
+        Host.Run(4);
+        Assert.Equal(3, Advertisement.showCount);
+        Assert.Equal(paid, wallet.coinAmount + wallet.gemAmount);
         Assert.Empty(Host.exceptions);
     }
 

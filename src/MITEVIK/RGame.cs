@@ -65,7 +65,8 @@ namespace MITEVIK {
                 zoneId = null;
             }
 
-            if(Advertisement.IsReady(zoneId)) {
+            // One revive ad per run; a finished one uses it up until restart.
+            if(isRevivable && Advertisement.IsReady(zoneId)) {
                 sendKochavaAdViewEvent();
                 ShowOptions options = new ShowOptions();
                 options.resultCallback = HandleShowResult;
@@ -81,7 +82,7 @@ namespace MITEVIK {
                 case ShowResult.Finished:
                     // Revive game
 
-                    isRevivable = true;
+                    isRevivable = false;
                     gameBonusRoll();
                     break;
                 case ShowResult.Skipped:
