@@ -300,6 +300,7 @@ public class HubTests : EngineTest {
         Assert.Equal("x 4", main.heartText.text);
         Pointer.Click(GameObject.Find("Close Mods"));
         Assert.Equal("ToggleModOff", main.anim.lastPlayedState);
+        Assert.True(On(main.blimpButton));
         Pointer.Click(main.gameButton);
         Assert.True(Host.RunUntil(() => Host.sceneName == "RGame", 8f));
         Assert.Equal(1, m.modDict[Stats.ENERGY]);

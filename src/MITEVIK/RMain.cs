@@ -381,13 +381,11 @@ namespace MITEVIK {
             anim.Play("ToggleModOn");
         }
 
-        /// <summary>
-        /// The blimp button is not re-enabled here, so it stays off after the menu closes.
-        /// </summary>
         public void disableModSelect() {
             storeButton.GetComponent<RMonoButton>().enabled = true;
             gameButton.GetComponent<RMonoButton>().enabled = true;
             galleryButton.GetComponent<RMonoButton>().enabled = true;
+            blimpButton.GetComponent<RMonoButton>().enabled = true;
             town.GetComponent<RTownPanning>().enabled = true;
 
             anim.Play("ToggleModOff");
