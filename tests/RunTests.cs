@@ -179,6 +179,13 @@ public class RunTests : EngineTest {
         // Score achievements: 500 reaches the beginner and novice tiers.
         var reported = ((Local)Social.Active).reportedProgress;
         Assert.True(reported.ContainsKey("YOUR_LEVEL2_ACHIEVEMENT_ID") && !reported.ContainsKey("YOUR_LEVEL3_ACHIEVEMENT_ID"));
+        Pointer.Click(g.tryAgainButton);   // the next run's high score is offered too
+        Play("WLLL");
+        Assert.True(RunScene.Over());
+        Pointer.Click(g.backButton);
+        Assert.True(board.addScoreUI.activeSelf);
+        Pointer.Click(board.addScoreUI.GetComponentInChildren<UnityEngine.UI.Button>().gameObject);
+        Assert.Equal("ANN", rows[1].nameDisplay.text);   // the last name is offered
         Pointer.Click(g.backButton);
         Assert.True(Manager.instance.loadingScreen.activeSelf);
         Assert.True(Host.RunUntil(() => Host.sceneName == "RMain", 5));

@@ -527,6 +527,7 @@ namespace MITEVIK {
 
         public void restart() {
             isRevivable = true;
+            isHighScoreProcessed = false;
             bgmSource.pitch = 1f;
             backButton.SetActive(false);
             tryAgainButton.SetActive(false);
