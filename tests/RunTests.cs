@@ -51,6 +51,10 @@ public class RunTests : EngineTest {
         // The timer counts down into its image (5 s limit at 1.12 speed).
         Host.Run(2.5f);
         Assert.InRange(g.timer.timerImage.fillAmount, 0.3f, 0.6f);
+        g.timer.stopTimer();   // stopped and started again while its countdown runs: only the new countdown counts
+        g.timer.start();
+        Host.Run(2.5f);
+        Assert.InRange(g.timer.timerImage.fillAmount, 0.3f, 0.6f);
         Play("L");   // this round times out, then the lose button ends the last life
         Assert.True(RunScene.Over());
         Assert.Equal(0, g.numLives);

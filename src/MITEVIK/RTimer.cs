@@ -32,8 +32,7 @@ namespace MITEVIK {
 
     public IEnumerator countDown() {
       Debug.Log(timeLimit);
-      // A new countdown clears forceStop, so a stop issued before a restart no longer stops a
-      // countdown that is still running.
+      // A new countdown clears forceStop; stopTimer has already ended any countdown before it.
       forceStop = false;
       float tempTimeElapsed = 0.0f;
 
@@ -69,6 +68,7 @@ namespace MITEVIK {
     /// </summary>
     public void stopTimer() {
       forceStop = true;
+      StopAllCoroutines();
     }
 
     private void reset() {
