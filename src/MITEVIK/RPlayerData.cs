@@ -134,9 +134,12 @@ public class RPlayerData
 				BinaryFormatter bf = new BinaryFormatter ();
 				bf.Binder = new RPlayerDataBinder();
 				FileStream file = File.Open (Application.persistentDataPath + path,  FileMode.Open);
-				RPlayerData rpd = (RPlayerData)bf.Deserialize(file);
-
-				file.Close ();
+				RPlayerData rpd;
+				try {
+					rpd = (RPlayerData)bf.Deserialize(file);
+				} finally {
+					file.Close ();
+				}
 				return (rpd);
 			}
 			return (new RPlayerData());
