@@ -145,6 +145,7 @@ public class RunTests : EngineTest {
         Assert.Equal("x 1.12", g.multiplierValue.text);
         Host.Run(2);   // MOOD scales the coins last
         Pointer.Click(g.tryAgainButton);
+        Assert.Equal(3, Manager.instance.wallet.coinAmount);   // the run's coins are kept: 500 / 25, MOOD -5 divides by 6
         Assert.Equal(3, g.numLives);
         Assert.Equal(0, g.score);
         Assert.Equal(Difficulty.EASY, g.difficulty);
@@ -193,13 +194,13 @@ public class RunTests : EngineTest {
         Pointer.Click(g.backButton);
         Assert.True(Manager.instance.loadingScreen.activeSelf);
         Assert.True(Host.RunUntil(() => Host.sceneName == "RMain", 5));
-        Assert.Equal(20, Manager.instance.wallet.coinAmount);   // 500 / 25 credited on leaving
+        Assert.Equal(40, Manager.instance.wallet.coinAmount);   // 500 / 25 for each run: at try again, and on leaving
         Host.Pause(true);
         var saved = MITEVIK.RPlayerData.loadData();
         Assert.Equal(10, saved.highScores.Count);
         Assert.Equal("ANN", saved.highScores[0].name);
         Assert.Equal(500, saved.highScores[0].score);
-        Assert.Equal(20, saved.coins);
+        Assert.Equal(40, saved.coins);
         Assert.Empty(Host.exceptions);
     }
 

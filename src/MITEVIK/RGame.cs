@@ -534,6 +534,8 @@ namespace MITEVIK {
             watchAdButton.SetActive(false);
             scoreBookmark = 0;
             scoreDifference = 0;
+            // The finished run's coins are credited before the new run starts counting from zero.
+            MITEVIK.instance.wallet.incrementCoins(coinsAwarded);
             coinsAwarded = 0;
             isGameSkip = false;
             scoreMultiplier = 1;
@@ -958,8 +960,8 @@ namespace MITEVIK {
 
 
         public IEnumerator launchMain() {
-            // Coins are credited only here, when leaving, so coins shown on the results screen are
-            // not in the wallet until then.
+            // Coins are credited here, when leaving (or by restart, at try again), so coins shown on
+            // the results screen are not in the wallet until then.
             MITEVIK.instance.wallet.incrementCoins(coinsAwarded);
             bgmSource.Stop();
             resultsBG.SetActive(false);
