@@ -131,7 +131,7 @@ namespace MITEVIK
             }
 
             Debug.Log("No collectible by name \"" + tName + "\" found!");
-            // A stand-in collectible of that name, on its own new GameObject.
+            // A placeholder collectible of that name, on its own new GameObject.
             GameObject tempGO = new GameObject(tName);
             return tempGO.AddComponent<RCollectible>();
         }
