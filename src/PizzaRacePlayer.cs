@@ -84,9 +84,8 @@ public class PizzaRacePlayer : MonoBehaviour
 	/// The enum value is used directly as the lane's x position, so lanes are at -2, 0 and 2.
 	/// </summary>
 	void switchLanes () { 
-		float temp = (float)playerPos;
 		LeanTween.cancel(player);
-		LeanTween.moveX(player, temp, laneSwitchSpeed).setEase (LeanTweenType.easeOutSine);
+		LeanTween.moveX(player, (float)playerPos, laneSwitchSpeed).setEase (LeanTweenType.easeOutSine);
 		playerAnimator.Play (_changeLanesHash);
 	}
 
