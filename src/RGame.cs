@@ -447,9 +447,8 @@ public class RGame : RLevel
             {
                 tValueTracker = tTarget;
             }
-            float temp = tValueTracker;
-            bgm.pitch = temp;
-            Time.timeScale = temp;
+            bgm.pitch = tValueTracker;
+            Time.timeScale = tValueTracker;
             yield return null;
         }
     }
@@ -620,9 +619,9 @@ public class RGame : RLevel
     public void AEapplyBonus()
     {
         int tempScore = currentMinigame.score;
-        foreach (int tinteger in baseMultipliers)
+        foreach (int tMultiplier in baseMultipliers)
         {
-            tempScore *= tinteger;
+            tempScore *= tMultiplier;
         }
         scoreToAdd = tempScore;
         scoreText.text = tempScore.ToString();
