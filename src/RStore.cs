@@ -416,10 +416,10 @@ public class RStore : RLevel {
 		tButton.onClick.AddListener (() => selectItemToPurchase(tToBuy));
 
 		GameObject cardLayout = RPizzacade.findChildGameObjectByName (tToBuy, "Layout");
-		MaskableGraphic tmpRect = RPizzacade.findChildGameObjectByName (cardLayout, "Outline").GetComponent<MaskableGraphic> ();
+		MaskableGraphic tmpImage = RPizzacade.findChildGameObjectByName (cardLayout, "Outline").GetComponent<MaskableGraphic> ();
 
-		tButton.targetGraphic = tmpRect;
-		tmpRect.raycastTarget = true;
+		tButton.targetGraphic = tmpImage;
+		tmpImage.raycastTarget = true;
 	}
 
 	public GameObject[] loadCards(List<string> tList) {
