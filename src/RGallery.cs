@@ -129,10 +129,10 @@ public class RGallery : MonoBehaviour {
 	/// Unowned cards are shown as black silhouettes by blacking out every graphic on them.
 	/// </summary>
 	public void setMysteryCard(GameObject tCard) {
-		MaskableGraphic[] arr = tCard.GetComponentsInChildren<MaskableGraphic> ();
+		MaskableGraphic[] graphics = tCard.GetComponentsInChildren<MaskableGraphic> ();
 
-		foreach (MaskableGraphic tmp in arr) {
-			tmp.color = Color.black;
+		foreach (MaskableGraphic graphic in graphics) {
+			graphic.color = Color.black;
 		}
 
 	}
