@@ -75,9 +75,9 @@ public class ResourcesDotLoadIsTerrible : MonoBehaviour {
 	{
 		foreach(string s in tDirs)
 		{
-			string[] dirs = Directory.GetFiles(s);
+			string[] files = Directory.GetFiles(s);
 
-			foreach(string file in dirs)
+			foreach(string file in files)
 			{
 				if (file.EndsWith(".mov"))
 				{
