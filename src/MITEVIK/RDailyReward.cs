@@ -153,10 +153,9 @@ namespace MITEVIK
             }
             else
             {
-                // The card slot gives Legendary with about 10% chance and Rare otherwise, going by
-                // the enum cast of 3 and 2.
+                // The card slot gives Legendary with about 10% chance and Rare otherwise.
                 float roll = UnityEngine.Random.Range(0f, 1f);
-                Rarity tempRarity = (Rarity) (roll <= .1f ? 3 : 2);
+                Rarity tempRarity = roll <= .1f ? Rarity.LEGENDARY : Rarity.RARE;
                 RCollectible temp = MITEVIK.instance.collectibleLibrary.getRandomCard(tempRarity);
                 Debug.Log(temp.characterName);
 
