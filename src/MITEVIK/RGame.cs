@@ -311,173 +311,173 @@ namespace MITEVIK {
             bonusObject.SetActive(true);
             StartCoroutine(rouletteDisplay(tRarity));
             Debug.Log("Here is your " + tRarity.ToString() + " reward!");
-            Rarity tempArity;
+            Rarity tempRarity;
 
             // ==== THIS BLOCK OF CODE DETERMINES QUALITY OF BONUS =====
-            bool tempBool = UnityEngine.Random.Range(0f, 1f) > 0.7f;
-            int tempInt = 0;
+            bool tempIsGems = UnityEngine.Random.Range(0f, 1f) > 0.7f;
+            int tempAmount = 0;
             float tempRNG = UnityEngine.Random.Range(0f, 1f);
             // Quality odds: COMMON 60%, UNCOMMON 25%, RARE 10%, LEGENDARY 5%.
             if(tempRNG <= 0.6f) {
-                tempArity = Rarity.COMMON;
+                tempRarity = Rarity.COMMON;
             } else if(tempRNG <= 0.85f) {
-                tempArity = Rarity.UNCOMMON;
+                tempRarity = Rarity.UNCOMMON;
             } else if(tempRNG <= 0.95f) {
-                tempArity = Rarity.RARE;
+                tempRarity = Rarity.RARE;
             } else {
-                tempArity = Rarity.LEGENDARY;
+                tempRarity = Rarity.LEGENDARY;
 
             }
             // ==== THIS CODE BLOCK DETERMINES QUANTITY OF BONUS =====
             switch(tRarity) {
                 case Rarity.COMMON:
-                    if(tempBool) {
-                        switch(tempArity) {
+                    if(tempIsGems) {
+                        switch(tempRarity) {
                             case Rarity.COMMON:
-                                tempInt = 1;
+                                tempAmount = 1;
                                 break;
                             case Rarity.UNCOMMON:
-                                tempInt = 2;
+                                tempAmount = 2;
                                 break;
                             case Rarity.RARE:
-                                tempInt = 5;
+                                tempAmount = 5;
                                 break;
                             case Rarity.LEGENDARY:
-                                tempInt = 10;
+                                tempAmount = 10;
                                 break;
                         }
                     } else {
-                        switch(tempArity) {
+                        switch(tempRarity) {
                             case Rarity.COMMON:
-                                tempInt = 5;
+                                tempAmount = 5;
                                 break;
                             case Rarity.UNCOMMON:
-                                tempInt = 10;
+                                tempAmount = 10;
                                 break;
                             case Rarity.RARE:
-                                tempInt = 25;
+                                tempAmount = 25;
                                 break;
                             case Rarity.LEGENDARY:
-                                tempInt = 50;
+                                tempAmount = 50;
                                 break;
                         }
                     }
                     break;
                 case Rarity.UNCOMMON:
-                    if(tempBool) {
-                        switch(tempArity) {
+                    if(tempIsGems) {
+                        switch(tempRarity) {
                             case Rarity.COMMON:
-                                tempInt = 5;
+                                tempAmount = 5;
                                 break;
                             case Rarity.UNCOMMON:
-                                tempInt = 10;
+                                tempAmount = 10;
                                 break;
                             case Rarity.RARE:
-                                tempInt = 15;
+                                tempAmount = 15;
                                 break;
                             case Rarity.LEGENDARY:
-                                tempInt = 20;
+                                tempAmount = 20;
                                 break;
                         }
                     } else {
-                        switch(tempArity) {
+                        switch(tempRarity) {
                             case Rarity.COMMON:
-                                tempInt = 25;
+                                tempAmount = 25;
                                 break;
                             case Rarity.UNCOMMON:
-                                tempInt = 50;
+                                tempAmount = 50;
                                 break;
                             case Rarity.RARE:
-                                tempInt = 75;
+                                tempAmount = 75;
                                 break;
                             case Rarity.LEGENDARY:
-                                tempInt = 100;
+                                tempAmount = 100;
                                 break;
                         }
                     }
                     break;
                 case Rarity.RARE:
-                    if(tempBool) {
-                        switch(tempArity) {
+                    if(tempIsGems) {
+                        switch(tempRarity) {
                             case Rarity.COMMON:
-                                tempInt = 10;
+                                tempAmount = 10;
                                 break;
                             case Rarity.UNCOMMON:
-                                tempInt = 20;
+                                tempAmount = 20;
                                 break;
                             case Rarity.RARE:
-                                tempInt = 30;
+                                tempAmount = 30;
                                 break;
                             case Rarity.LEGENDARY:
-                                tempInt = 40;
+                                tempAmount = 40;
                                 break;
                         }
                     } else {
-                        switch(tempArity) {
+                        switch(tempRarity) {
                             case Rarity.COMMON:
-                                tempInt = 50;
+                                tempAmount = 50;
                                 break;
                             case Rarity.UNCOMMON:
-                                tempInt = 100;
+                                tempAmount = 100;
                                 break;
                             case Rarity.RARE:
-                                tempInt = 175;
+                                tempAmount = 175;
                                 break;
                             case Rarity.LEGENDARY:
-                                tempInt = 250;
+                                tempAmount = 250;
                                 break;
                         }
                     }
                     break;
                 case Rarity.LEGENDARY:
-                    if(tempBool) {
-                        switch(tempArity) {
+                    if(tempIsGems) {
+                        switch(tempRarity) {
                             case Rarity.COMMON:
-                                tempInt = 20;
+                                tempAmount = 20;
                                 break;
                             case Rarity.UNCOMMON:
-                                tempInt = 40;
+                                tempAmount = 40;
                                 break;
                             case Rarity.RARE:
-                                tempInt = 60;
+                                tempAmount = 60;
                                 break;
                             case Rarity.LEGENDARY:
-                                tempInt = 80;
+                                tempAmount = 80;
                                 break;
                         }
                     } else {
-                        switch(tempArity) {
+                        switch(tempRarity) {
                             case Rarity.COMMON:
-                                tempInt = 200;
+                                tempAmount = 200;
                                 break;
                             case Rarity.UNCOMMON:
-                                tempInt = 300;
+                                tempAmount = 300;
                                 break;
                             case Rarity.RARE:
-                                tempInt = 400;
+                                tempAmount = 400;
                                 break;
                             case Rarity.LEGENDARY:
-                                tempInt = 500;
+                                tempAmount = 500;
                                 break;
                         }
                     }
                     break;
             }
             Debug.Log("Score qualifier: " + tRarity.ToString());
-            Debug.Log("Bonus quality: " + tempArity.ToString());
-            Debug.Log("Reward type: " + (tempBool ? "Gem" : "Coin"));
-            Debug.Log("Reward amount: " + tempInt);
+            Debug.Log("Bonus quality: " + tempRarity.ToString());
+            Debug.Log("Reward type: " + (tempIsGems ? "Gem" : "Coin"));
+            Debug.Log("Reward amount: " + tempAmount);
 
-            RGameBonusRoll RGBR_  = bonusObject.GetComponent<RGameBonusRoll>();
-            RGBR_.setAwardText("+" + tempInt.ToString());
-            RGBR_.awardText.gameObject.SetActive(true);
-            if(tempBool) {
-                RGBR_.gemAward.SetActive(true);
+            RGameBonusRoll tempRGBR = bonusObject.GetComponent<RGameBonusRoll>();
+            tempRGBR.setAwardText("+" + tempAmount.ToString());
+            tempRGBR.awardText.gameObject.SetActive(true);
+            if(tempIsGems) {
+                tempRGBR.gemAward.SetActive(true);
             } else {
-                RGBR_.coinAward.SetActive(true);
+                tempRGBR.coinAward.SetActive(true);
             }
             // Calls the coroutine overload; the wallet is credited after its 2.5 s delay.
-            StartCoroutine(processBonus(tempBool, tempInt));
+            StartCoroutine(processBonus(tempIsGems, tempAmount));
         }
 
         public IEnumerator processBonus(bool tIsGems, int tAmount) {
