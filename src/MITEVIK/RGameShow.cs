@@ -156,7 +156,6 @@ namespace MITEVIK
 			foreach (XmlNode anItemNode in itemList) 
 			{
 				TriviaItem tempItem = new TriviaItem();
-				XmlNodeList itemChildren = anItemNode.ChildNodes;
 				foreach (XmlNode infoNode in anItemNode.ChildNodes)
 				{
 					switch (infoNode.Name) 
