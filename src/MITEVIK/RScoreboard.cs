@@ -17,14 +17,14 @@ namespace MITEVIK
 
         public void Awake()
         {
-            int dateLength = names.Length;
+            int nameCount = names.Length;
 
             scoreEntries = new List<RScoreEntry>();
             // Dates are used only if there is one per name; otherwise every entry is stamped now.
             // DateTime.Parse throws on text it cannot read.
-            if (dateLength == dates.Length)
+            if (nameCount == dates.Length)
             {
-                for (int i = 0; i < dateLength; i++)
+                for (int i = 0; i < nameCount; i++)
                 {
                     // scores must have at least as many items as names.
                     scoreEntries.Add(new RScoreEntry(names[i], scores[i], DateTime.Parse(dates[i])));
@@ -32,7 +32,7 @@ namespace MITEVIK
             }
             else
             {
-                for (int i = 0; i < dateLength; i++)
+                for (int i = 0; i < nameCount; i++)
                 {
                     scoreEntries.Add(new RScoreEntry(names[i], scores[i]));
                 }
