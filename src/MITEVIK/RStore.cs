@@ -764,13 +764,13 @@ namespace MITEVIK
         {
             tGO.transform.localPosition = Vector3.zero;
             tGO.transform.localScale = Vector3.one;
-            SpriteRenderer[] ren = tGO.GetComponentsInChildren<SpriteRenderer>();
-            MeshRenderer[] ren2 = tGO.GetComponentsInChildren<MeshRenderer>();
-            foreach (SpriteRenderer sr in ren)
+            SpriteRenderer[] spriteRenderers = tGO.GetComponentsInChildren<SpriteRenderer>();
+            MeshRenderer[] meshRenderers = tGO.GetComponentsInChildren<MeshRenderer>();
+            foreach (SpriteRenderer sr in spriteRenderers)
             {
                 sr.sortingOrder += 5;
             }
-            foreach (MeshRenderer mr in ren2)
+            foreach (MeshRenderer mr in meshRenderers)
             {
                 mr.sortingOrder += 5;
             }
