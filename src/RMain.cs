@@ -13,7 +13,7 @@ using System;
 public class RMain : RLevel {
 
     [System.Serializable]
-    public class ZenlebexEvent : UnityEvent<RModifier> { }
+    public class ModifierEvent : UnityEvent<RModifier> { }
 
     public string[] tutorialScript;
     public GameObject buildingSpawnerPrefab;
@@ -34,7 +34,7 @@ public class RMain : RLevel {
     public GameObject genericBuildings, legendaryBuildings;
     public int genericBuildingCount = 0;
 
-    public ZenlebexEvent onZenlebex;
+    public ModifierEvent onZenlebex;
 
     public Text dialogueBox;
     public bool touchDown;
