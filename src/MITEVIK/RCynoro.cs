@@ -7,8 +7,6 @@ namespace MITEVIK
 {
 	public class RCynoro:MonoBehaviour
 	{
-		public RCynoro(){}
-
 		private void Awake()
 		{
 			// Create the shared instance on first use so the loading screen can be hidden.
