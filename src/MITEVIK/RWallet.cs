@@ -83,9 +83,9 @@ namespace MITEVIK
 		{
 			// Counting uses floats so small per-frame steps add up. From 100 to 600 over 0.5 s it
 			// moves 1000 per second, about 16.7 per frame at 60 fps.
-			float tempOldValue = (float)tOldValue;
-			float tempNewValue = (float)tNewValue;
-			float tempDifference = (float)(tNewValue - tOldValue);
+			float tempOldValue = tOldValue;
+			float tempNewValue = tNewValue;
+			float tempDifference = tNewValue - tOldValue;
 			//loop while the floats are ready to be done, check for direction as well
             
 			if (tempDifference > 0)
